@@ -1,0 +1,15 @@
+using PrineRo.ViewModels;
+using Xamarin.Forms;
+
+namespace PrineRo.Views
+{
+	public partial class ItemDetailPage : ContentPage
+	{
+		public ItemDetailPage ()
+		{
+			InitializeComponent ();
+			BindingContext = new ItemDetailViewModel();
+		}
+		
+	}
+}

@@ -1,0 +1,7 @@
+namespace PrineRo.Model.RequestModel
+{
+    public class UpiCredBlockDataMandate
+    {
+        public string EncryptedBase64String { get; set; }
+    }
+}

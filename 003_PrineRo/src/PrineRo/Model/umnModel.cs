@@ -1,0 +1,7 @@
+namespace PrineRo.Model
+{
+	public class UmnMandate
+    {
+        public string Umn { get; set; }
+    }
+}

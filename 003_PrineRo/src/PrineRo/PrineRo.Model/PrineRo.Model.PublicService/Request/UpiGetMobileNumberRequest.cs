@@ -1,0 +1,19 @@
+using Newtonsoft.Json;
+
+namespace PrineRo.Model.PublicService.Request
+{
+    public class UpiGetMobileNumberRequest
+    {
+        [JsonProperty(PropertyName = "DeviceId")]
+        public string DeviceId { get; set; }
+
+        [JsonProperty(PropertyName = "Imei")]
+        public string Imei { get; set; }
+
+        [JsonProperty(PropertyName = "DeviceBindingGuid")]
+        public string DeviceBindingGuid { get; set; }
+
+        [JsonProperty(PropertyName = "AppVersion")]
+        public string AppVersion { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+
+namespace PrineRo.Model.PublicService.Request
+{
+    public class UpiValidateUserRegistration
+    {
+        [JsonProperty(PropertyName = "MobileNumber")]
+        public string MobileNumber { get; set; }
+
+
+    }
+}

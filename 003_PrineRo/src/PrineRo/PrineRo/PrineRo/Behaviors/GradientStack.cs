@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace PrineRo.Behaviors
+{
+    public class GradientStack : StackLayout
+    {
+        public GradientStack()
+        {
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Threading.Tasks;
+using Xamarin.Forms;
+
+namespace PrineRo.Behaviors
+{
+    public class SlideLayoutDownBehavior : Behavior<Layout>
+    {
+        uint duration = 400;
+
+        protected override async void OnAttachedTo(Layout bindable)
+        {
+           
+            base.OnAttachedTo(bindable);
+            bindable.Opacity = 0;
+            bindable.TranslationY= -50;
+            await Task.WhenAll(
+                bindable.FadeTo(1, duration),
+                bindable.TranslateTo(0, 0, duration));
+        }
+
+        protected override async void OnDetachingFrom(Layout bindable)
+        {
+            uint duration = 400;
+            base.OnDetachingFrom(bindable);
+            
+            bindable.IsVisible = true;
+            bindable.Opacity = 1;
+            bindable.TranslationY = 0;
+            await Task.WhenAll(
+                bindable.FadeTo(0, duration),
+                bindable.TranslateTo(0, -50, duration));
+            bindable.IsVisible = false;
+        }
+    }
+}

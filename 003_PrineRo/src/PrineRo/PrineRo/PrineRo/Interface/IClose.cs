@@ -1,0 +1,7 @@
+namespace PrineRo.Interface
+{
+    public interface IClose
+    {
+        void ClearIntent(string s);
+    }
+}

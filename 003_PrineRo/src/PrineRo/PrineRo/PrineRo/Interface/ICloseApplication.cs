@@ -1,0 +1,8 @@
+namespace PrineRo.Interface
+{
+    public interface ICloseApplication
+    {
+        void closeApplication();
+        void closeProcess();
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrineRo.Interface
+{
+    public interface IFileHelper
+    {
+        string GetLocalFilePath(string filename);
+
+      
+    }
+}

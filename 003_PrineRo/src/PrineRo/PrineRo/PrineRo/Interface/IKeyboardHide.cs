@@ -1,0 +1,7 @@
+namespace PrineRo.Interface
+{
+    public interface IKeyboardHide
+    {
+        void HideKeyboard();
+    }
+}

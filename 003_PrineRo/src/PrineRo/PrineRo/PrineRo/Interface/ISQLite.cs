@@ -1,0 +1,10 @@
+using SQLite;
+
+namespace PrineRo.Interface
+{
+    public interface ISQLite
+    {
+        SQLiteConnection GetConnection();
+        SQLiteConnection GetConnection(string dpath);
+    }
+}

@@ -1,0 +1,10 @@
+namespace PrineRo.Model.PublicService.Request
+{
+    public enum HistoryFilters
+    {
+        Eq,
+        Ge,
+        Le,
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrineRo.Model.PublicService.Request
+{
+    public enum ListKeysType
+    {
+        ListKeys,
+        GetToken,
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace PrineRo.Model.PublicService.Request
+{
+   public enum TransactionType
+    {
+        Vpa,
+        AccountIfsc,
+        MobileMmid,
+        AadhaarIin,
+        OnlyAadhar,
+
+    }
+}

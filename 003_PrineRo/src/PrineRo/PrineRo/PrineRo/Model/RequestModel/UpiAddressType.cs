@@ -1,0 +1,11 @@
+namespace PrineRo.Model.RequestModel
+{
+    public enum UpiAddressType
+    {
+        AADHAAR,
+        ACCOUNT,
+        MOBILE,
+        CARD,
+
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PrineRo.Views.MasterPages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Help : ContentPage
+    {
+        public Help()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PrineRo.DataService
+{
+    public class virtualIDdlink
+    {
+        public string virtualId { get; set; }
+        public string mobileNo { get; set; }
+    }
+}

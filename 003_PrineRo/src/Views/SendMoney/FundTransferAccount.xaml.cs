@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace PrineRo.Views.SendMoney
+{
+    public partial class FundTransferAccount : ContentPage
+    {
+    }
+}
