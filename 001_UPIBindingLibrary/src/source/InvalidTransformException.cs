@@ -44,7 +44,7 @@ namespace Org.Apache.Xml.Security.Transforms {
 			if (Handle != IntPtr.Zero)
 				return;
 
-			JniObjectReference __r = _members.InstanceMethods.StartCreateInstance ("()V", GetType ());
+			JniObjectReference __r = _members.InstanceMethods.StartCreateInstance ("()V", GetType (), null);
 			SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 			_members.InstanceMethods.FinishCreateInstance ("()V", this, null);
 		}

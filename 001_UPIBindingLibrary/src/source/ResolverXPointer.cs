@@ -45,7 +45,7 @@ namespace Org.Apache.Xml.Security.Utils.Resolver.Implementations {
 			if (Handle != IntPtr.Zero)
 				return;
 
-			JniObjectReference __r = _members.InstanceMethods.StartCreateInstance ("()V", GetType ());
+			JniObjectReference __r = _members.InstanceMethods.StartCreateInstance ("()V", GetType (), null);
 			SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 			_members.InstanceMethods.FinishCreateInstance ("()V", this, null);
 		}

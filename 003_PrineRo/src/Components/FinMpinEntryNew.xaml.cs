@@ -4,9 +4,7 @@ using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PrineRo.ObvaTro;
-using static PrineRo.Pages.BasePage;
 using PrineRo.Helpers;
-using PrineRo.Constants;
 using System.Net.NetworkInformation;
 
 namespace PrineRo.Components

@@ -37,6 +37,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using MainUtility = PrineRo.Helpers.MainUtility;
 using Platform = Xamarin.Essentials.Platform;
+using Environment = System.Environment;
 
 
 namespace PrineRo.Droid
@@ -86,6 +87,7 @@ namespace PrineRo.Droid
             Iconize.With(new FontAwesomeRegularModule());
             Platform.Init(this, savedInstanceState);
             global::Xamarin.Forms.Forms.Init(this, savedInstanceState);
+            global::Xamarin.Forms.DependencyService.RegisterSingleton<IClService>(this);
             try
             {
                 SecurityChecksUtil securityChecksUtil = new SecurityChecksUtil();

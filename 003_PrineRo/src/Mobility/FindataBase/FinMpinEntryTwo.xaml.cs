@@ -1,6 +1,5 @@
 using System;
 using System.Text.RegularExpressions;
-using PrineRo.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

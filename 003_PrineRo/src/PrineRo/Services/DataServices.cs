@@ -1,6 +1,4 @@
 using DorviRel.UPI.CommonObjects.PublicService.Request;
-using PrineRo.CommonObjects;
-using PrineRo.CommonObjects.PublicService.Response;
 using PrineRo.ObvaTro;
 using PrineRo.Helpers;
 using PrineRo.Model;
@@ -15,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using static PrineRo.CommonObjects.PublicService.Response.CommonResponse;
 
 namespace PrineRo.DataService
 {

@@ -1,9 +1,8 @@
 using Acr.UserDialogs;
-using PrineRo.Data;
 using PrineRo.DataService;
 using PrineRo.ObvaTro;
 using PrineRo.Helpers;
-using PrineRo.Helpers.DBAcces;
+using static PrineRo.Helpers.DBAcces;
 using PrineRo.Interface;
 using PrineRo.Model;
 using PrineRo.Model.PublicService.Request;
@@ -208,7 +207,7 @@ namespace PrineRo.ViewModel
                 var value = (string)item.GetValue(model);
                 if (value != null)
                 {
-                    var encryptedValue = value.EncryptAes(keySeed);
+                    var encryptedValue = FinCryptography.EncryptAes(value, keySeed);
                     item.SetValue(model, encryptedValue);
                 }
             }
@@ -222,7 +221,7 @@ namespace PrineRo.ViewModel
                 var encryptedValue = (string)item.GetValue(model);
                 if (encryptedValue != null)
                 {
-                    var value = encryptedValue.DecryptAes(keySeed);
+                    var value = FinCryptography.DecryptAes(encryptedValue, keySeed);
                     item.SetValue(model, value);
                 }
             }

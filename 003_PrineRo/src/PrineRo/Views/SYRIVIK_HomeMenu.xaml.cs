@@ -9,11 +9,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PrineRo.Components;
 using PrineRo.Views.MasterPages;
-using PrineRo.Domain;
 using PrineRo.Models;
 using PrineRo.ObvaTro;
-using PrineRo.Views.FinUPI.EBill;
-using PrineRo.Views.FinUPI.EMandate;
 using PrineRo.Helpers;
 
 namespace PrineRo.Views

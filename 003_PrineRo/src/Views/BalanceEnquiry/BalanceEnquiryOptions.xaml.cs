@@ -4,8 +4,6 @@ using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using PrineRo.ViewModel;
-using PrineRo.Model.ResponseModel;
-using static PrineRo.DataService.RestURL;
 using PrineRo.Interface;
 using Xamarin.Essentials;
 using PrineRo.Model.PublicService.Request;

@@ -1,7 +1,6 @@
 using PrineRo.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PrineRo.Views.NetBanking;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

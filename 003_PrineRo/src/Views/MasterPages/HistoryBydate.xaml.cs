@@ -1,6 +1,5 @@
 using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.PublicService.Response;
-using PrineRo.Service;
 using System;
 using Xamarin.Forms;
 using PrineRo.Model;

@@ -6,7 +6,6 @@ using Acr.UserDialogs;
 using Plugin.Connectivity;
 using Plugin.SimpleAudioPlayer;
 using System.Text.RegularExpressions;
-using PrineRo.Views.UPITransfer;
 using Newtonsoft.Json;
 using PrineRo.Model.RequestModel;
 using PrineRo.ViewModel;

@@ -15,7 +15,6 @@ using PrineRo.Model;
 using SQLite;
 using System.Data.SqlTypes;
 using PrineRo.ObvaTro;
-using PrineRo.Extensions;
 using Newtonsoft.Json;
 
 

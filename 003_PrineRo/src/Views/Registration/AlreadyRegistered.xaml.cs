@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using PrineRo.Account;
 using PrineRo.Components;
 using PrineRo.DataService;
 using PrineRo.ObvaTro;
@@ -80,7 +79,7 @@ namespace PrineRo.Views.Registration
             {
                 try
                 {
-                    App.current.MainPage = new Help();
+                    App.current.MainPage = new MasterPages.Help();
                 }
                 catch { }
             }

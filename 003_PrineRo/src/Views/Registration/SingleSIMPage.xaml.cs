@@ -14,7 +14,6 @@ using Plugin.Connectivity.Abstractions;
 using PrineRo.DataService;
 using Plugin.SecureStorage;
 using System.Linq;
-using PrineRo.Model.ResponseModel;
 using PrineRo.Interface;
 
 namespace PrineRo.Views.Registration

@@ -65,23 +65,23 @@ namespace PrineRo.ViewModel
             switch (type)
             {
                 case "VirtualID":
-                    transType = (int)TransactionTypeId.VirtualID;
+                    transType = (int)TransactionType.Vpa;
                     break;
 
                 case "IFSC":
-                    transType = (int)TransactionTypeId.IFSC;
+                    transType = (int)TransactionType.AccountIfsc;
                     break;
 
                 case "MobileNo":
-                    transType = (int)TransactionTypeId.MobileNo;
+                    transType = (int)TransactionType.MobileMmid;
                     break;
 
                 case "Aadhar and IIN":
-                    transType = (int)TransactionTypeId.AadharWithIIN;
+                    transType = (int)TransactionType.AadhaarIin;
                     break;
 
                 case "Aadhar":
-                    transType = (int)TransactionTypeId.Aadhar;
+                    transType = (int)TransactionType.OnlyAadhar;
                     break;
             }
             return transType;

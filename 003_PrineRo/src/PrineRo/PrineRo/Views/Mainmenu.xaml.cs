@@ -1,5 +1,4 @@
 using System;
-using PrineRo.Model.SendMoney.Response;
 using PrineRo.ViewModel;
 using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.PublicService.Response;
@@ -11,8 +10,6 @@ using Acr.UserDialogs;
 using Plugin.Connectivity;
 using Plugin.SecureStorage;
 using PrineRo.ObvaTro;
-using PrineRo.Model.FundTransfer;
-using PrineRo.Services.Impl;
 using PrineRo.Helpers;
 using System.Security.Cryptography.X509Certificates;
 using PrineRo.Services;

@@ -9,15 +9,12 @@ using Newtonsoft.Json;
 using Acr.UserDialogs;
 using PrineRo.Model;
 using PrineRo.DataService;
-using PrineRo.Model.ResponseModel;
-using PrineRo.Database;
 using PrineRo.Model.RequestModel;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
 using Plugin.Media.Abstractions;
 using Plugin.Media;
 using Xamarin.Essentials;
-using PrineRo.CustomGestures;
 
 using PrineRo.Components;
 using PrineRo.ObvaTro;

@@ -1,12 +1,7 @@
 using System;
-using PrineRo.Auxillary;
-using PrineRo.Effects;
 using PrineRo.Model.PublicService;
 using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.PublicService.Response;
-using PrineRo.Model.UpdateTransaction;
-using PrineRo.Model.VirtualID.Response;
-using PrineRo.Service.Rest;
 using PrineRo.ViewModel;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;

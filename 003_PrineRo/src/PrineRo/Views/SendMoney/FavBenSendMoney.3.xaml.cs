@@ -1,6 +1,4 @@
-using PrineRo.CommonClasses;
 using PrineRo.Components;
-using PrineRo.popup;
 using Newtonsoft.Json;
 using Plugin.Iconize;
 using Plugin.Settings;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PrineRo.ViewModel;
-using PrineRo.Model.ResponseModel;
 using Xamarin.Forms;
 using Plugin.SecureStorage;
 using PrineRo.Model.RequestModel;

@@ -1,14 +1,6 @@
 using PrineRo.Components;
-using PrineRo.Data.Repository;
 using PrineRo.Helpers;
-using PrineRo.Model.Beans;
-using PrineRo.Model.Requests;
-using PrineRo.Model.Responses;
 using PrineRo.Services;
-using PrineRo.Services.Session;
-using PrineRo.Views.FinBoxPayments;
-using PrineRo.Views.Merchants;
-using PrineRo.Views.Transactions;
 using Newtonsoft.Json;
 using Plugin.Iconize;
 using System;

@@ -10,7 +10,6 @@ using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.PublicService.Response;
 using PrineRo.Model.RequestModel;
 using PrineRo.ViewModel;
-using PrineRo.Views.Resources.StatusPage;
 using Plugin.SecureStorage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

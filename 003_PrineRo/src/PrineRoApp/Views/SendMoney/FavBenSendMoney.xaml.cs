@@ -2,8 +2,6 @@ using PrineRo.DataService;
 using PrineRo.ObvaTro;
 using PrineRo.Helpers;
 using PrineRo.Model.PublicService.Response;
-using PrineRo.Services.Common;
-using PrineRo.Services.DataService;
 using PrineRo.ViewModel;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using PrineRo.DataService;
 using Newtonsoft.Json;
 using Acr.UserDialogs;
 using PrineRo.ObvaTro;
-using PrineRo.FinRegisterService;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

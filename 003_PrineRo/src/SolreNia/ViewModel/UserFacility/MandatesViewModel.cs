@@ -1,6 +1,4 @@
 using PrineRo.DataService;
-using PrineRo.DataService.Models;
-using PrineRo.Model.ErrorLog;
 using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.PublicService.Response;
 using PrineRo.Model.RequestModel;

@@ -1,5 +1,4 @@
 using PrineRo.DataService;
-using PrineRo.DataService.Models;
 using PrineRo.ObvaTro;
 using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.PublicService.Response;

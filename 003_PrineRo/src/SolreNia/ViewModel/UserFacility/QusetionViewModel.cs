@@ -1,6 +1,4 @@
-using PrineRo.Activity.UserFacility;
 using PrineRo.DataService;
-using PrineRo.DataService.Models;
 using PrineRo.Model.PublicService.Response;
 using Newtonsoft.Json;
 using System;

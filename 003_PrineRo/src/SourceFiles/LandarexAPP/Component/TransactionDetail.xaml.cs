@@ -13,9 +13,7 @@ using PrineRo.Models;
 using PrineRo.Views;
 using Newtonsoft.Json;
 using PrineRo.Helpers;
-using PrineRo.Models.ResponseModels;
 using PrineRo.Services;
-using PrineRo.Services.SQLite;
 using Xamarin.Forms.Xaml;
 
 namespace PrineRo.Components

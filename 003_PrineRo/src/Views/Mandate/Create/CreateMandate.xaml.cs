@@ -8,7 +8,6 @@ using Plugin.SecureStorage;
 using PrineRo.ObvaTro;
 using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.RequestModel;
-using PrineRo.Resource;
 using Acr.UserDialogs;
 using PrineRo.Model;
 using System.Net.Http;

@@ -2,16 +2,12 @@ namespace PrineRo.Views.Mandate.RequestMandate
 {
     using System;
     using Acr.UserDialogs;
-    using PrineRo.Controls;
-    using PrineRo.Data;
     using PrineRo.DataService;
     using PrineRo.Helpers;
     using PrineRo.Interface;
-    using PrineRo.Model.PublicService.Base;
     using PrineRo.Model.PublicService.Request;
     using PrineRo.Model.PublicService.Response;
     using PrineRo.Model.RequestModel;
-    using PrineRo.Model.ServiceResponse;
     using PrineRo.Views;
     using PrineRo.ViewModel;
     using Newtonsoft.Json;
@@ -20,7 +16,6 @@ namespace PrineRo.Views.Mandate.RequestMandate
     using Plugin.Connectivity;
     using PrineRo.ObvaTro;
     using static PrineRo.ObvaTro.FinUPIData;
-    using PrineRo.Manager;
     using SQLite;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
@@ -28,8 +23,6 @@ namespace PrineRo.Views.Mandate.RequestMandate
     using SQLiteNetExtensions.Extensions;
     using Plugin.Permissions.Abstractions;
     using Plugin.Permissions;
-    using PrineRo.UPITransfer;
-    using PrineRo.Validators;
     using Plugin.Iconize;
     using System.Net.Http;
     using System.Threading.Tasks;

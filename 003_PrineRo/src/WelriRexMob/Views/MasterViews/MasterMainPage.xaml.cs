@@ -1,6 +1,5 @@
 using PrineRo.Helpers;
 using PrineRo.Models.MasterPageModels;
-using PrineRo.Views.PolicyFlow;
 
 using System;
 

@@ -1,12 +1,10 @@
 using System;
 using PrineRo.DataService;
-using PrineRo.Utilities;
 using PrineRo.Model.PublicService.Response;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
-using PrineRo.FindataRepository;
 using Newtonsoft.Json.Linq;
 using PrineRo.ObvaTro;
 

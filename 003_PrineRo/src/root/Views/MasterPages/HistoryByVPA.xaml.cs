@@ -11,7 +11,6 @@ using PrineRo.Services;
 using PrineRo.Model.PublicService.Response;
 using PrineRo.ViewModel;
 using PrineRo.Helpers;
-using PrineRo.Validations;
 
 namespace PrineRo.Views.MasterPages
 {

@@ -57,7 +57,7 @@ namespace Org.Apache.Xml.Security.Keys.Storage.Implementations
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='org.apache.xml.security.keys.storage']/class[@name='StorageResolverSpi']/method[@name='a' and count(parameter)=0]"
 		[Register ("a", "()Ljava/util/Iterator;", "GetAHandler")]
-		public override global::Java.Util.IIterator A ()
+		public override unsafe global::Java.Util.IIterator A ()
 		{
 			try {
 				return global::Java.Lang.Object.GetObject<global::Java.Util.IIterator> (_members.InstanceMethods.InvokeVirtualObjectMethod ("a.()Ljava/util/Iterator;", this, null).Handle, JniHandleOwnership.TransferLocalRef);

@@ -1,6 +1,5 @@
 using System;
 using PrineRo.DataService;
-using PrineRo.Models.BankMandate;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;

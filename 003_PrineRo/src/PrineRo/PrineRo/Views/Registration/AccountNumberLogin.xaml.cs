@@ -1,7 +1,5 @@
-using PrineRo.Classes;
 using PrineRo.ObvaTro;
 using PrineRo.Helpers;
-using PrineRo.UPI;
 using Plugin.Connectivity;
 using System;
 using Xamarin.Forms;

@@ -7,7 +7,6 @@ using PrineRo.Components;
 using PrineRo.DataService;
 using PrineRo.ObvaTro;
 using PrineRo.Helpers;
-using PrineRo.Helpers.ComponentHelper;
 using PrineRo.Model.PublicService.Request;
 using PrineRo.Model.PublicService.Response;
 using PrineRo.Model.RequestModel;

@@ -4,7 +4,6 @@ using Acr.UserDialogs;
 using PrineRo.Helpers;
 using PrineRo.Model.PublicService.Response;
 using PrineRo.ViewModel;
-using PrineRo.ViewModel.CommonPage;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

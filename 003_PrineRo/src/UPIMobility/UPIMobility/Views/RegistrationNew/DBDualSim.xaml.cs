@@ -13,11 +13,9 @@ using Android.Telecom;
 using Android.OS;
 using PrineRo.Interface;
 using PrineRo.DataService;
-using PrineRo.Validations.FilterInputType;
 using PrineRo.ViewModel;
 using PrineRo.Model;
 using PrineRo.Model.RequestModel;
-using PrineRo.Services.ServiceHandler;
 using PrineRo.ObvaTro;
 using PrineRo.Views.Registration;
 

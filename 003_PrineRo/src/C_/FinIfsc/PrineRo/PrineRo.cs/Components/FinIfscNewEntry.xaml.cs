@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using PrineRo.ObvaTro;
 using PrineRo.Helpers;
-using PrineRo.Login;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;

@@ -1,9 +1,4 @@
-using PrineRo.ApplicationDataBase.Entity;
-using PrineRo.DataStore;
-using PrineRo.Models.BAL;
 using PrineRo.Views.HelperView;
-using PrineRo.Models.Request;
-using PrineRo.Models.Response;
 using Newtonsoft.Json;
 using Plugin.SecureStorage;
 using Xamarin.Forms;

@@ -1,9 +1,7 @@
-using PrineRo.Auth;
 using PrineRo.DataService;
 using PrineRo.Model;
 using PrineRo.Model.PublicService.Response;
 using PrineRo.Model.RequestModel;
-using PrineRo.Utilities;
 using PrineRo.ViewModel;
 using System;
 using Xamarin.Forms;

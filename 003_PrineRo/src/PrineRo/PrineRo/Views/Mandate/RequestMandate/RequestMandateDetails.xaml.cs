@@ -3,7 +3,6 @@ using PrineRo.Components;
 using PrineRo.Helpers;
 using PrineRo.Models;
 using PrineRo.Services;
-using PrineRo.Services.RequestMoney;
 using Newtonsoft.Json;
 using Plugin.Iconize;
 using System;

@@ -1,7 +1,6 @@
 using System;
 using Acr.UserDialogs;
 using PrineRo.DataService;
-using PrineRo.Dependency;
 using PrineRo.Helpers;
 using PrineRo.Interface;
 using PrineRo.ViewModel;

@@ -1,5 +1,4 @@
 using PrineRo.DataService;
-using PrineRo.Extra;
 using PrineRo.ObvaTro;
 using PrineRo.Helpers;
 using PrineRo.Model.PublicService.Response;

@@ -1,0 +1,55 @@
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Org.Apache.Xml.Security.Transforms.Implementations {
+
+	// Metadata.xml XPath class reference: path="/api/package[@name='org.apache.xml.security.transforms']/class[@name='TransformSpi']"
+	[global::Android.Runtime.Register ("org/apache/xml/security/transforms/TransformSpi", DoNotGenerateAcw=true)]
+	public abstract partial class TransformSpi : global::Java.Lang.Object {
+		static readonly JniPeerMembers _members = new XAPeerMembers ("org/apache/xml/security/transforms/TransformSpi", typeof (TransformSpi));
+
+		internal static IntPtr class_ref {
+			get { return _members.JniPeerType.PeerReference.Handle; }
+		}
+
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		public override global::Java.Interop.JniPeerMembers JniPeerMembers {
+			get { return _members; }
+		}
+
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		protected override IntPtr ThresholdClass {
+			get { return _members.JniPeerType.PeerReference.Handle; }
+		}
+
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		protected override global::System.Type ThresholdType {
+			get { return _members.ManagedPeerType; }
+		}
+
+		protected TransformSpi (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+
+		// Metadata.xml XPath constructor reference: path="/api/package/class[@name='TransformSpi']/constructor[@name='TransformSpi' and count(parameter)=0]"
+		[Register (".ctor", "()V", "")]
+		public unsafe TransformSpi () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		{
+			const string __id = "()V";
+
+			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+				return;
+
+			try {
+				var __r = _members.InstanceMethods.StartCreateInstance (__id, ((object) this).GetType (), null);
+				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
+				_members.InstanceMethods.FinishCreateInstance (__id, this, null);
+			} finally {
+			}
+		}
+	}
+}
