@@ -114,6 +114,8 @@ namespace Android.App
         public ComponentName CallingActivity => Caller?.ComponentName;
         public Android.App.Application Application => (Application)Android.App.Application.Context;
         public IWindowManager WindowManager { get; } = new WindowManagerImpl();
+        /// <summary>The focused view: nothing has focus on the headless phone.</summary>
+        public View CurrentFocus => null;
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -305,7 +307,7 @@ namespace Android.App
             a.Stop();
             a.Destroy();
             Phone.RaiseChanged();
-            if (resumeNext && Current == null) AllFinished?.Invoke();
+            if (resumeNext && Current == null) Post(() => { if (Current == null) AllFinished?.Invoke(); });
         }
 
         // ---- broadcasts ----
@@ -332,14 +334,20 @@ namespace Android.App
             "android.permission.ACCESS_COARSE_LOCATION", "android.permission.RECORD_AUDIO", "android.permission.POST_NOTIFICATIONS", "android.permission.READ_MEDIA_IMAGES"
         };
         static readonly HashSet<string> NotForApps = new HashSet<string> { "android.permission.MANAGE_DOCUMENTS", "android.permission.READ_PRIVILEGED_PHONE_STATE", "android.permission.WRITE_SECURE_SETTINGS" };
-        static string GrantsFile => Path.Combine(PhoneSettings.DataFolder, "system", "permissions.list");
+        /// <summary>Shared with the Plugins stand-in (Essentials/Plugin.Permissions): { "android.permission.X": "granted" | "denied" }.</summary>
+        static string GrantsFile => Path.Combine(PhoneSettings.DataFolder, "permissions.json");
 
-        static HashSet<string> Grants() { lock (_lock) return File.Exists(GrantsFile) ? new HashSet<string>(File.ReadAllLines(GrantsFile).Where(l => l.Length > 0)) : new HashSet<string>(); }
+        static Newtonsoft.Json.Linq.JObject Grants() { lock (_lock) return File.Exists(GrantsFile) ? Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(GrantsFile)) : new Newtonsoft.Json.Linq.JObject(); }
 
-        /// <summary>Whether the app holds a permission: runtime ("dangerous") ones once the user allowed them (kept in &lt;data&gt;/system/permissions.list),
+        static void Grant(string permission, bool granted)
+        {
+            lock (_lock) { var g = Grants(); g[permission] = granted ? "granted" : "denied"; File.WriteAllText(GrantsFile, g.ToString()); }
+        }
+
+        /// <summary>Whether the app holds a permission: runtime ("dangerous") ones once the user allowed them (&lt;data&gt;/permissions.json),
         /// normal ones always, signature/privileged ones never.</summary>
         public static Permission CheckPermission(string permission) =>
-            NotForApps.Contains(permission) ? Permission.Denied : !Dangerous.Contains(permission) || Grants().Contains(permission) ? Permission.Granted : Permission.Denied;
+            NotForApps.Contains(permission) ? Permission.Denied : !Dangerous.Contains(permission) || (string)Grants()[permission] == "granted" ? Permission.Granted : Permission.Denied;
 
         /// <summary>Asks the phone's user for each runtime permission not yet granted, one "permission" dialog at a time (buttons Allow/Deny).</summary>
         public static Task<Permission[]> RequestPermissionsAsync(string[] permissions)
@@ -354,12 +362,11 @@ namespace Android.App
                         var p = permissions[i];
                         results[i] = CheckPermission(p);
                         if (results[i] == Permission.Granted || NotForApps.Contains(p) || (ManifestFound && !ManifestPermissions.Contains(p))) continue;
-                        var d = Phone.ShowDialog("permission", Label, "Allow " + Label + " to " + Describe(p) + "? (" + p + ")", new[] { "Allow", "Deny" });
-                        if (await d.Result == "Allow")
-                        {
-                            lock (_lock) { Directory.CreateDirectory(Path.GetDirectoryName(GrantsFile)); File.AppendAllText(GrantsFile, p + "\n"); }
-                            results[i] = Permission.Granted;
-                        }
+                        var (group, what) = Describe(p);
+                        var d = Phone.ShowDialog("permission", group, "Allow " + Label + " to " + what + "?", new[] { "Allow", "Deny" });
+                        var allowed = await d.Result == "Allow";
+                        Grant(p, allowed);
+                        if (allowed) results[i] = Permission.Granted;
                     }
                     return results;
                 }, TaskScheduler.Default).Unwrap();
@@ -368,19 +375,21 @@ namespace Android.App
             }
         }
 
-        static string Describe(string p)
+        static (string group, string what) Describe(string p)
         {
             switch (p.Substring(p.LastIndexOf('.') + 1))
             {
-                case "READ_SMS": return "read your SMS messages";
-                case "RECEIVE_SMS": return "receive SMS messages";
-                case "SEND_SMS": return "send and view SMS messages";
-                case "READ_PHONE_STATE": case "READ_PHONE_NUMBERS": return "make and manage phone calls";
-                case "CAMERA": return "take pictures and record video";
-                case "READ_EXTERNAL_STORAGE": case "WRITE_EXTERNAL_STORAGE": case "READ_MEDIA_IMAGES": return "access photos, media and files on your device";
-                case "ACCESS_FINE_LOCATION": case "ACCESS_COARSE_LOCATION": return "access this device's location";
-                case "READ_CONTACTS": return "access your contacts";
-                default: return "use " + p;
+                case "READ_SMS": return ("SMS", "read your SMS messages");
+                case "RECEIVE_SMS": return ("SMS", "receive SMS messages");
+                case "SEND_SMS": return ("SMS", "send and view SMS messages");
+                case "READ_PHONE_STATE": case "READ_PHONE_NUMBERS": case "CALL_PHONE": return ("Phone", "make and manage phone calls");
+                case "CAMERA": return ("Camera", "take pictures and record video");
+                case "READ_EXTERNAL_STORAGE": case "WRITE_EXTERNAL_STORAGE": case "READ_MEDIA_IMAGES": return ("Storage", "access photos, media and files on your device");
+                case "ACCESS_FINE_LOCATION": case "ACCESS_COARSE_LOCATION": return ("Location", "access this device's location");
+                case "READ_CONTACTS": return ("Contacts", "access your contacts");
+                case "RECORD_AUDIO": return ("Microphone", "record audio");
+                case "POST_NOTIFICATIONS": return ("Notifications", "send you notifications");
+                default: return (p, "use " + p);
             }
         }
 
@@ -395,7 +404,7 @@ namespace Android.App
                 {
                     var res = AppAssembly?.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("AndroidManifest.xml", StringComparison.OrdinalIgnoreCase));
                     if (res != null) using (var s = AppAssembly.GetManifestResourceStream(res)) return _manifest = XDocument.Load(s);
-                    foreach (var dir in new[] { AppAssembly == null ? null : Path.GetDirectoryName(AppAssembly.Location), AppContext.BaseDirectory }.Where(d => !string.IsNullOrEmpty(d)))
+                    foreach (var dir in AppFolders)
                         foreach (var f in new[] { "AndroidManifest.xml", Path.Combine("Properties", "AndroidManifest.xml") })
                             if (File.Exists(Path.Combine(dir, f))) return _manifest = XDocument.Load(Path.Combine(dir, f));
                 }
@@ -407,8 +416,26 @@ namespace Android.App
         static bool ManifestFound => Manifest != null;
         public static string PackageName => (string)Manifest?.Root?.Attribute("package") ?? "com.prinero.upi";
         public static string VersionName => (string)Manifest?.Root?.Attribute(A + "versionName") ?? "1.0";
+        public static int TargetSdkVersion => int.TryParse((string)Manifest?.Root?.Element("uses-sdk")?.Attribute(A + "targetSdkVersion"), out var v) ? v : PhoneSettings.AndroidVersion;
         public static int VersionCode => int.TryParse((string)Manifest?.Root?.Attribute(A + "versionCode"), out var v) ? v : 1;
-        public static string Label => (string)Manifest?.Root?.Element("application")?.Attribute(A + "label") ?? AppAssembly?.GetCustomAttribute<ApplicationAttribute>()?.Label ?? "PrineRo";
+        public static string Label => ResolveString((string)Manifest?.Root?.Element("application")?.Attribute(A + "label") ?? AppAssembly?.GetCustomAttribute<ApplicationAttribute>()?.Label) ?? "PrineRo";
+
+        /// <summary>Folders where the app's files lie: beside the app assembly, then beside the phone program.</summary>
+        public static IEnumerable<string> AppFolders => new[] { AppAssembly == null ? null : Path.GetDirectoryName(AppAssembly.Location), AppContext.BaseDirectory }.Where(d => !string.IsNullOrEmpty(d)).Distinct();
+
+        /// <summary>"@string/name" from Resources/values*/strings.xml of the app; other text as it is.</summary>
+        public static string ResolveString(string value)
+        {
+            if (value == null || !value.StartsWith("@string/")) return value;
+            var name = value.Substring(8);
+            foreach (var dir in AppFolders.Select(d => Path.Combine(d, "Resources", "values")).Where(Directory.Exists))
+                foreach (var f in Directory.GetFiles(dir, "*.xml"))
+                {
+                    var s = XDocument.Load(f).Root?.Elements("string").FirstOrDefault(e => (string)e.Attribute("name") == name);
+                    if (s != null) return s.Value;
+                }
+            return name;
+        }
         public static IEnumerable<string> ManifestPermissions => Manifest?.Root?.Elements("uses-permission").Select(e => (string)e.Attribute(A + "name")).Where(n => n != null).ToList() ?? new List<string>();
 
         static IEnumerable<Type> ActivityTypes => AppAssembly == null ? Enumerable.Empty<Type>()
@@ -476,7 +503,8 @@ namespace Android.App
         /// <summary>"drawable/applogo" for an id of the app's generated Resource class (Resource.Drawable.applogo), or null.</summary>
         public static string ResourceName(int id)
         {
-            var resource = AppAssembly?.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.GetNestedTypes().Length > 0);
+            var designer = AppAssembly?.GetCustomAttribute<ResourceDesignerAttribute>();
+            var resource = (designer == null ? null : AppAssembly.GetType(designer.FullName)) ?? AppAssembly?.GetTypes().FirstOrDefault(t => t.Name == "Resource" && t.GetNestedTypes().Length > 0);
             foreach (var nested in resource?.GetNestedTypes() ?? new Type[0])
                 foreach (var f in nested.GetFields(BindingFlags.Public | BindingFlags.Static))
                     if (f.FieldType == typeof(int) && (int)f.GetValue(null) == id) return nested.Name.ToLowerInvariant() + "/" + f.Name;

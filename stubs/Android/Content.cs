@@ -50,6 +50,7 @@ namespace Android.Content
                 case TelephonyService: return new Android.Telephony.TelephonyManager();
                 case TelephonySubscriptionService: return Android.Telephony.SubscriptionManager.From(this);
                 case ClipboardService: return _clipboard;
+                case InputMethodService: return new Android.Views.InputMethods.InputMethodManager();
                 default: return null;
             }
         }
@@ -143,6 +144,8 @@ namespace Android.Content
         public Intent PutExtra(string name, long value) { X.PutLong(name, value); return this; }
         public Intent PutExtra(string name, double value) { X.Put(name, value); return this; }
         public Intent PutExtra(string name, Bundle value) { X.PutBundle(name, value); return this; }
+        public Intent PutExtra(string name, IParcelable value) { X.Put(name, value); return this; }
+        public IParcelable GetParcelableExtra(string name) => Extras?.Raw(name) as IParcelable;
         public Intent PutExtras(Bundle extras) { X.PutAll(extras); return this; }
         public bool HasExtra(string name) => Extras?.ContainsKey(name) == true;
         public string GetStringExtra(string name) => Extras?.GetString(name);
@@ -359,8 +362,8 @@ namespace Android.Content.Res
         AssetManager() { }
         public Stream Open(string fileName)
         {
-            var path = Path.Combine(AppContext.BaseDirectory, "Assets", fileName);
-            if (File.Exists(path)) return File.OpenRead(path);
+            var path = ActivityThread.AppFolders.Select(d => Path.Combine(d, "Assets", fileName)).FirstOrDefault(File.Exists);
+            if (path != null) return File.OpenRead(path);
             var asm = ActivityThread.AppAssembly;
             var res = asm?.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith(fileName, StringComparison.OrdinalIgnoreCase));
             if (res != null) return asm.GetManifestResourceStream(res);

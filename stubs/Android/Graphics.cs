@@ -131,6 +131,14 @@ namespace Android.Graphics
             return new Bitmap(source.Bytes, swap ? height : width, swap ? width : height);
         }
         public static Bitmap CreateBitmap(int width, int height, Config config) => Blank(width, height);
+        /// <summary>A bitmap from ARGB pixels (row by row), kept as a real PNG.</summary>
+        public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config)
+        {
+            var b = PngBuilder.Create(width, height, true);
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++) { var c = new Color(colors[y * width + x]); b.SetPixel(new Pixel(c.R, c.G, c.B, c.A, false), x, y); }
+            using (var ms = new MemoryStream()) { b.Save(ms); return new Bitmap(ms.ToArray(), width, height); }
+        }
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap(src.Bytes, dstWidth, dstHeight);
         public void Recycle() { }
 
@@ -183,8 +191,7 @@ namespace Android.Graphics
             if (name != null)
             {
                 var file = name.Split('/')[1];
-                var dir = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
-                if (Directory.Exists(dir))
+                foreach (var dir in Android.App.ActivityThread.AppFolders.Select(a => System.IO.Path.Combine(a, "Resources")).Where(Directory.Exists))
                     foreach (var d in Directory.GetDirectories(dir, name.Split('/')[0] + "*"))
                         foreach (var f in Directory.GetFiles(d, file + ".*"))
                             return Decode(File.ReadAllBytes(f), null);

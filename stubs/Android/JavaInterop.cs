@@ -67,6 +67,15 @@ namespace Java.Interop
         object Invoke(object self, string method, string signature, object[] args);
     }
 
+    /// <summary>Marks an assembly as a Java library (a "jar" beside the app): its registrar type's static Register() is run once, when a
+    /// Java class is first looked up, so the library's classes exist. Assemblies next to the app that carry it are loaded for that.</summary>
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class JavaLibraryAttribute : Attribute
+    {
+        public JavaLibraryAttribute(Type registrar) { Registrar = registrar; }
+        public Type Registrar { get; }
+    }
+
     /// <summary>The phone's JVM: handles for Java objects, the routing table of Java-side replacements, and calls from the Java side into C# peers.</summary>
     public static class JavaSide
     {
@@ -166,17 +175,62 @@ namespace Java.Interop
         /// <summary>Class reference (as FindClass): a class with no replacement and outside the framework fails like a missing jar.</summary>
         public static JniType FindClass(string jniClassName)
         {
+            bool Known() => _classes.ContainsKey(jniClassName) || FrameworkPrefixes.Any(jniClassName.StartsWith) || jniClassName.StartsWith("[");
+            lock (_lock) if (_types.TryGetValue(jniClassName, out var t)) return t;
+            bool known; lock (_lock) known = Known();
+            if (!known) LoadLibraries();
             lock (_lock)
             {
                 if (_types.TryGetValue(jniClassName, out var t)) return t;
-                if (!_classes.ContainsKey(jniClassName) && !FrameworkPrefixes.Any(jniClassName.StartsWith) && !jniClassName.StartsWith("["))
-                    throw new Java.Lang.NoClassDefFoundError(jniClassName.Replace('/', '.'));
+                if (!Known()) throw new Java.Lang.NoClassDefFoundError(jniClassName.Replace('/', '.'));
                 return _types[jniClassName] = new JniType(jniClassName);
             }
         }
 
+        static readonly HashSet<Assembly> _libraries = new HashSet<Assembly>();
+        static bool _folderScanned;
+
+        /// <summary>Runs the registrars of Java libraries ([assembly: JavaLibrary]) among loaded assemblies and the assemblies beside the app.</summary>
+        public static void LoadLibraries()
+        {
+            lock (_libraries)
+            {
+                if (!_folderScanned)
+                {
+                    _folderScanned = true;
+                    var loaded = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
+                    var marker = System.Text.Encoding.ASCII.GetBytes(nameof(JavaLibraryAttribute));
+                    foreach (var f in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+                    {
+                        if (loaded.Contains(System.IO.Path.GetFileNameWithoutExtension(f))) continue;
+                        try { if (Contains(System.IO.File.ReadAllBytes(f), marker)) Assembly.LoadFrom(f); } catch (Exception) { }
+                    }
+                }
+                foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    if (a.IsDynamic || !_libraries.Add(a)) continue;
+                    foreach (var lib in a.GetCustomAttributes<JavaLibraryAttribute>())
+                        lib.Registrar.GetMethod("Register", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.Invoke(null, null);
+                }
+            }
+        }
+
+        static bool Contains(byte[] data, byte[] marker)
+        {
+            for (int i = Array.IndexOf(data, marker[0]); i >= 0 && i <= data.Length - marker.Length; i = Array.IndexOf(data, marker[0], i + 1))
+            {
+                int k = 0;
+                while (k < marker.Length && data[i + k] == marker[k]) k++;
+                if (k == marker.Length) return true;
+            }
+            return false;
+        }
+
         static IJavaClass ImplFor(string cls)
         {
+            if (cls == null) return null;
+            bool registered; lock (_lock) registered = _classes.ContainsKey(cls);
+            if (!registered && !FrameworkPrefixes.Any(cls.StartsWith)) LoadLibraries();
             lock (_lock)
             {
                 for (var c = cls; c != null;)

@@ -109,13 +109,13 @@ namespace Java.Lang
     }
 
     public interface ICloneable : IJavaObject { }
-    public interface IRunnable : IJavaObject { void Run(); }
 
     [Register("java/lang/String", DoNotGenerateAcw = true)]
     public sealed class String : Object, ICharSequence
     {
         readonly string _value;
         public String(string value) { _value = value ?? ""; }
+        internal String(IntPtr h, JniHandleOwnership t) : base(h, t) { _value = JavaSide.Target(h)?.ToString() ?? ""; }
         public char CharAt(int index) => _value[index];
         public int Length() => _value.Length;
         public ICharSequence SubSequenceFormatted(int start, int end) => new String(_value.Substring(start, end - start));
@@ -181,9 +181,6 @@ namespace Java.Lang
             throw new Java.IO.IOException("Cannot run program \"" + prog + "\": error=2, No such file or directory");
         }
     }
-
-    [Register("java/lang/Thread", DoNotGenerateAcw = true)]
-    public class Thread : Object { public static void Sleep(long millis) => System.Threading.Thread.Sleep((int)millis); }
 }
 
 namespace Java.IO

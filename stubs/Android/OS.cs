@@ -42,6 +42,11 @@ namespace Android.OS
         public override string ToString() => "Bundle[{" + string.Join(", ", _values.Select(kv => kv.Key + "=" + kv.Value)) + "}]";
     }
 
+    public interface IParcelable : IJavaObject { }
+    public interface IBinder : IJavaObject { }
+    [Register("android/os/Binder", DoNotGenerateAcw = true)]
+    public class Binder : Java.Lang.Object, IBinder { }
+
     /// <summary>The phone has one looper: the UI thread of the Forms stand-in.</summary>
     [Register("android/os/Looper", DoNotGenerateAcw = true)]
     public sealed class Looper : Java.Lang.Object
@@ -190,7 +195,7 @@ namespace Android.Provider
 namespace Android.Net
 {
     [Register("android/net/Uri", DoNotGenerateAcw = true)]
-    public abstract class Uri : Java.Lang.Object
+    public abstract class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
         sealed class StringUri : Uri { public StringUri(string s) : base(s) { } }
         readonly string _s;

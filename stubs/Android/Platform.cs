@@ -50,17 +50,16 @@ namespace Xamarin.Forms.Platform.Android
         public override void OnBackPressed()
         {
             var app = _application ?? global::Xamarin.Forms.Application.Current;
-            var page = Phone.Popups.LastOrDefault() ?? app?.ModalStack.LastOrDefault() ?? app?.MainPage;
-            if (page != null && page.SendBackButtonPressed()) return;
+            if (app != null && app.SendBackButtonPressed()) return;
             base.OnBackPressed();
         }
     }
 
     public static class ColorExtensions
     {
-        public static AColor ToAndroid(this Color self) => self.R < 0 ? AColor.Transparent
+        public static AColor ToAndroid(this Color self) => self.IsDefault ? AColor.Transparent
             : new AColor((int)(self.R * 255), (int)(self.G * 255), (int)(self.B * 255), (int)(self.A * 255));
-        public static AColor ToAndroid(this Color self, Color defaultColor) => self.R < 0 ? defaultColor.ToAndroid() : self.ToAndroid();
+        public static AColor ToAndroid(this Color self, Color defaultColor) => self.IsDefault ? defaultColor.ToAndroid() : self.ToAndroid();
     }
 
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
@@ -160,6 +159,8 @@ namespace Xamarin.Forms.Platform.Android
         protected virtual void OnElementChanged(VisualElementChangedEventArgs e) => ElementChanged?.Invoke(this, e);
         protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e) { }
     }
+
+    public abstract class PlatformEffect : PlatformEffect<global::Android.Views.ViewGroup, global::Android.Views.View> { }
 }
 
 namespace AndroidX.AppCompat.Widget

@@ -45,17 +45,20 @@ namespace Android.Telephony
     {
         readonly int _slot;
         internal TelephonyManager(int slot = 0) { _slot = slot; }
-        static void NeedsPrivilege(string what)
+        /// <summary>Device identifiers as Android 10+ hands them to a non-privileged app: SecurityException when the app targets SDK 29+, null below.</summary>
+        static string Identifier(string what, Func<string> value)
         {
-            if (PhoneSettings.AndroidVersion >= 29) throw new Java.Lang.SecurityException("getDeviceId: The user 10234 does not meet the requirements to access device identifiers.");
+            if (PhoneSettings.AndroidVersion < 29) return value();
+            if (ActivityThread.TargetSdkVersion < 29) return null;
+            throw new Java.Lang.SecurityException(what + ": The user 10234 does not meet the requirements to access device identifiers.");
         }
-        public string DeviceId { get { NeedsPrivilege("getDeviceId"); return Sims.Imei(_slot); } }
-        public string GetDeviceId(int slotIndex) { NeedsPrivilege("getDeviceId"); return Sims.Imei(slotIndex); }
-        public string Imei { get { NeedsPrivilege("getImei"); return Sims.Imei(_slot); } }
-        public string GetImei(int slotIndex) { NeedsPrivilege("getImei"); return Sims.Imei(slotIndex); }
+        public string DeviceId => Identifier("getDeviceId", () => Sims.Imei(_slot));
+        public string GetDeviceId(int slotIndex) => Identifier("getDeviceId", () => Sims.Imei(slotIndex));
+        public string Imei => Identifier("getImei", () => Sims.Imei(_slot));
+        public string GetImei(int slotIndex) => Identifier("getImei", () => Sims.Imei(slotIndex));
         public string Line1Number => Sims.Number(_slot);
-        public string SubscriberId { get { NeedsPrivilege("getSubscriberId"); return Sims.Number(_slot) == null ? null : Sims.Imsi(_slot); } }
-        public string SimSerialNumber { get { NeedsPrivilege("getSimSerialNumber"); return Sims.Number(_slot) == null ? null : Sims.IccId(_slot); } }
+        public string SubscriberId => Identifier("getSubscriberId", () => Sims.Number(_slot) == null ? null : Sims.Imsi(_slot));
+        public string SimSerialNumber => Identifier("getSimSerialNumber", () => Sims.Number(_slot) == null ? null : Sims.IccId(_slot));
         public SimState SimState => GetSimState(_slot);
         public SimState GetSimState(int slotIndex) => Sims.Number(slotIndex) == null ? SimState.Absent : SimState.Ready;
         public int PhoneCount => 2;

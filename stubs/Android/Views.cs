@@ -62,6 +62,7 @@ namespace Android.Views
         public virtual void Draw(Canvas canvas) { }
         protected virtual void DispatchDraw(Canvas canvas) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
+        public Android.OS.IBinder WindowToken { get; } = new Android.OS.Binder();
         public void Invalidate() { }
         public bool RequestFocus() => true;
         public void ClearFocus() { }
@@ -97,9 +98,15 @@ namespace Android.Views.Animations
 
 namespace Android.Views.InputMethods
 {
-    /// <summary>The soft keyboard; there is none to hide.</summary>
+    [Flags] public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+
+    /// <summary>The soft keyboard: nothing is drawn, so hiding it always succeeds.</summary>
     [Register("android/view/inputmethod/InputMethodManager", DoNotGenerateAcw = true)]
-    public sealed class InputMethodManager : Java.Lang.Object { InputMethodManager() { } }
+    public sealed class InputMethodManager : Java.Lang.Object
+    {
+        internal InputMethodManager() { }
+        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
+    }
 }
 
 namespace Android.Text

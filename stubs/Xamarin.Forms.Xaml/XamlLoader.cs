@@ -22,7 +22,8 @@ namespace Xamarin.Forms.Xaml
         static Dictionary<string, string> Scan(Assembly asm)
         {
             var map = new Dictionary<string, string>();
-            foreach (var name in asm.GetManifestResourceNames().Where(n => n.EndsWith(".xaml", StringComparison.OrdinalIgnoreCase)).OrderBy(n => n, StringComparer.Ordinal))
+            // .xaml names first; other resources too, in case a build named them after the class
+            foreach (var name in asm.GetManifestResourceNames().Where(n => !n.EndsWith(".resources")).OrderBy(n => n.EndsWith(".xaml", StringComparison.OrdinalIgnoreCase) ? 0 : 1).ThenBy(n => n, StringComparer.Ordinal))
             {
                 string text;
                 using (var s = asm.GetManifestResourceStream(name)) using (var r = new StreamReader(s)) text = r.ReadToEnd();
@@ -107,6 +108,7 @@ namespace Xamarin.Forms.Xaml
         static bool IsX(string ns) => ns == X2009 || ns == X2006;
         static string XAttr(XElement e, string name) => (string)e.Attribute(XName.Get(name, X2009)) ?? (string)e.Attribute(XName.Get(name, X2006));
         static bool IsPropertyElement(XElement e) => e.Name.LocalName.Contains('.');
+        static string Pos(IXmlLineInfo li) => li != null && li.HasLineInfo() ? $"Position {li.LineNumber}:{li.LinePosition}. " : "";
         static XamlParseException Error(string message, IXmlLineInfo li, Exception inner = null) => new XamlParseException(message, li, inner);
 
         public static void Load(object root, string xaml, Assembly asm)
@@ -261,7 +263,12 @@ namespace Xamarin.Forms.Xaml
                 }
                 if (value is DynamicResourceReference dr && m.Bp != null && obj is Element de) { de.SetDynamicResource(m.Bp, dr.Key); return; }
                 value = Coerce(value, m.Type, m.ConverterSource, m.Name, obj.GetType(), sp);
-                if (m.Bp != null && !m.Bp.IsReadOnly && obj is BindableObject bo) bo.SetValue(m.Bp, value);
+                if (m.Bp != null && !m.Bp.IsReadOnly && obj is BindableObject bo)
+                {
+                    // like Xamarin.Forms' SetValue: a value of the wrong type (e.g. a Style given to TextColor) is logged and ignored
+                    if (!Headless.Values.TryConvert(value, m.Bp.ReturnType, out _)) { Console.Error.WriteLine($"XAML warning: {Pos(li)}can not convert {value} to type '{m.Bp.ReturnType}' for {m.Name}"); return; }
+                    bo.SetValue(m.Bp, value);
+                }
                 else if (m.Clr?.SetMethod != null) m.Clr.SetValue(obj, value);
                 else if (m.AttachedSet != null) m.AttachedSet.Invoke(null, new[] { obj, value });
                 else if (m.CanGet(obj) && value is IEnumerable items && IsCollection(m.Type)) { var c = m.Get(obj); foreach (var i in items) AddTo(c, i, null, sp); }

@@ -159,7 +159,7 @@ namespace Xamarin.Forms
             if (!Equals(old, now)) RaiseChanged(property, old, now);
         }
 
-        internal void SetValueCore(BindableProperty property, object value, Origin origin)
+        internal void SetValueCore(BindableProperty property, object value, Origin origin, bool keepBindings = false)
         {
             if (value == BindableProperty.UnsetValue) { ClearValueCore(property); return; }
             if (!Values.TryConvert(value, property.ReturnType, out var converted))
@@ -182,7 +182,7 @@ namespace Xamarin.Forms
                 return;
             }
             if (origin == Origin.Inherited && s.HasValue && s.Origin > Origin.Inherited) return;
-            if (origin == Origin.Local && s.Binding != null && !s.Binding.Applying)
+            if (origin == Origin.Local && !keepBindings && s.Binding != null && !s.Binding.Applying)
             {
                 var m = s.Binding.Mode;
                 if (m == BindingMode.OneWay || m == BindingMode.OneTime) RemoveBinding(property);

@@ -246,14 +246,13 @@ namespace Xamarin.Forms
         public event EventHandler Clicked, Pressed, Released;
 
         bool _commandCanExecute = true;
-        void CanExecuteChanged(object sender, EventArgs e) => _commandCanExecute = Command?.CanExecute(CommandParameter) ?? true;
-        /// <summary>False while the bound command cannot execute (the button then shows disabled).</summary>
-        public bool IsCommandEnabled => _commandCanExecute;
+        void CanExecuteChanged(object sender, EventArgs e) { _commandCanExecute = Command?.CanExecute(CommandParameter) ?? true; RefreshIsEnabled(); }
+        internal override bool IsEnabledCore => _commandCanExecute;
 
-        /// <summary>Phone seam: a tap. Does nothing (returns false) when the button is disabled, hidden or its command cannot execute.</summary>
+        /// <summary>Phone seam: a tap. Does nothing (returns false) when the button is disabled (incl. a command that cannot execute) or hidden.</summary>
         public bool SendClicked()
         {
-            if (!IsEnabled || !IsVisible || !_commandCanExecute) return false;
+            if (!IsEnabled || !IsVisible) return false;
             Pressed?.Invoke(this, EventArgs.Empty);
             Released?.Invoke(this, EventArgs.Empty);
             if (Command != null && Command.CanExecute(CommandParameter)) Command.Execute(CommandParameter);

@@ -129,6 +129,10 @@ namespace Xamarin.Forms
             base.OnBindingContextChanged();
         }
 
+        /// <summary>Phone seam: a value the user gave through the control (typing, picking, checking...). Unlike SetValue it
+        /// keeps OneWay bindings, and pushes TwoWay ones back to the source.</summary>
+        public void SetValueFromRenderer(BindableProperty property, object value) => SetValueCore(property, value, Origin.Local, keepBindings: true);
+
         /// <summary>Looks the name up in the nearest name scope up the tree (set by the XAML loader on each XAML root).</summary>
         public object FindByName(string name)
         {
@@ -235,10 +239,11 @@ namespace Xamarin.Forms
 
     public enum FlowDirection { MatchParent, LeftToRight, RightToLeft }
 
-    public class VisualElement : NavigableElement
+    public class VisualElement : NavigableElement, IAnimatable
     {
         public static readonly BindableProperty IsVisibleProperty = BindableProperty.Create(nameof(IsVisible), typeof(bool), typeof(VisualElement), true);
-        public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(VisualElement), true);
+        public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(VisualElement), true,
+            coerceValue: (b, v) => { var ve = (VisualElement)b; ve._isEnabledRequested = (bool)v; return (bool)v && ve.IsEnabledCore; });
         public static readonly BindableProperty OpacityProperty = BindableProperty.Create(nameof(Opacity), typeof(double), typeof(VisualElement), 1d,
             coerceValue: (b, v) => Math.Min(1, Math.Max(0, (double)v)));
         public static readonly BindableProperty BackgroundColorProperty = BindableProperty.Create(nameof(BackgroundColor), typeof(Color), typeof(VisualElement), Color.Default);
@@ -294,6 +299,11 @@ namespace Xamarin.Forms
         public int TabIndex { get => (int)GetValue(TabIndexProperty); set => SetValue(TabIndexProperty, value); }
         public bool IsTabStop { get => (bool)GetValue(IsTabStopProperty); set => SetValue(IsTabStopProperty, value); }
         public bool IsFocused => (bool)GetValue(IsFocusedProperty);
+
+        bool _isEnabledRequested = true;
+        /// <summary>False forces IsEnabled false (a Button whose command cannot execute); call RefreshIsEnabled when it changes.</summary>
+        internal virtual bool IsEnabledCore => true;
+        internal void RefreshIsEnabled() { if (IsEnabled != (_isEnabledRequested && IsEnabledCore)) SetValueCore(IsEnabledProperty, _isEnabledRequested, Origin.Local, keepBindings: true); }
         public double X => (double)GetValue(XProperty);
         public double Y => (double)GetValue(YProperty);
         public double Width => (double)GetValue(WidthProperty);

@@ -39,15 +39,16 @@ namespace Xamarin.Forms
         protected override void InsertItem(int index, T item)
         {
             if (item == null) throw new ArgumentNullException(nameof(item));
-            base.InsertItem(index, item); _owner.AddChild(item); Phone.RaiseChanged();
+            base.InsertItem(index, item); _owner.AddChild(item); Relayout(); Phone.RaiseChanged();
         }
+        void Relayout() { if (_owner is VisualElement ve && ve.Width >= 0) ve.LayoutChildrenHeadless(ve.Width, ve.Height); }
         protected override void RemoveItem(int index)
         {
             var item = this[index]; base.RemoveItem(index); _owner.RemoveChild(item); Phone.RaiseChanged();
         }
         protected override void SetItem(int index, T item)
         {
-            var old = this[index]; base.SetItem(index, item); _owner.RemoveChild(old); _owner.AddChild(item); Phone.RaiseChanged();
+            var old = this[index]; base.SetItem(index, item); _owner.RemoveChild(old); _owner.AddChild(item); Relayout(); Phone.RaiseChanged();
         }
         protected override void ClearItems()
         {
@@ -226,7 +227,7 @@ namespace Xamarin.Forms
     public class ContentView : TemplatedView
     {
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ContentView), null,
-            propertyChanged: (b, o, n) => { var p = (ContentView)b; if (o is View ov) p.RemoveChild(ov); if (n is View nv) p.AddChild(nv); Phone.RaiseChanged(); });
+            propertyChanged: (b, o, n) => { var p = (ContentView)b; if (o is View ov) p.RemoveChild(ov); if (n is View nv) p.AddChild(nv); if (p.Width >= 0) p.LayoutChildrenHeadless(p.Width, p.Height); Phone.RaiseChanged(); });
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         internal override IEnumerable<Element> ChildrenInternal => base.ChildrenInternal.Concat(new Element[] { Content });
     }
@@ -275,6 +276,7 @@ namespace Xamarin.Forms
                 if (_content != null) RemoveChild(_content);
                 _content = value;
                 if (value != null) AddChild(value);
+                if (value != null && Width >= 0) LayoutChildrenHeadless(Width, Height);
                 OnPropertyChanged();
                 Phone.RaiseChanged();
             }

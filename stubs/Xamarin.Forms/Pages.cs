@@ -157,7 +157,7 @@ namespace Xamarin.Forms
     public class ContentPage : TemplatedPage
     {
         public static readonly BindableProperty ContentProperty = BindableProperty.Create(nameof(Content), typeof(View), typeof(ContentPage), null,
-            propertyChanged: (b, o, n) => { var p = (ContentPage)b; if (o is View ov) p.RemoveChild(ov); if (n is View nv) p.AddChild(nv); Phone.RaiseChanged(); });
+            propertyChanged: (b, o, n) => { var p = (ContentPage)b; if (o is View ov) p.RemoveChild(ov); if (n is View nv) p.AddChild(nv); if (p.Width >= 0) p.LayoutChildrenHeadless(p.Width, p.Height); Phone.RaiseChanged(); });
         public View Content { get => (View)GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         internal override IEnumerable<Element> ChildrenInternal => base.ChildrenInternal.Concat(new Element[] { Content }).Concat(ToolbarItems);
     }

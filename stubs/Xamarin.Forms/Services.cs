@@ -104,17 +104,17 @@ namespace Xamarin.Forms
     {
         public T Default { get; set; }
         public T iOS { get; set; }
-        public T Android { get; set; }
+        T _android; bool _androidSet;
+        public T Android { get => _android; set { _android = value; _androidSet = true; } }
         public T WinPhone { get; set; }
         public IList<On> Platforms { get; } = new List<On>();
-        bool _androidSet;
 
         public static implicit operator T(OnPlatform<T> onPlatform)
         {
             foreach (var on in onPlatform.Platforms)
                 if (on.Platform != null && on.Platform.Contains(Device.RuntimePlatform))
                     return Values.TryConvert(on.Value, typeof(T), out var v) ? (T)v : onPlatform.Default;
-            return onPlatform._androidSet || !EqualityComparer<T>.Default.Equals(onPlatform.Android, default) ? onPlatform.Android : onPlatform.Default;
+            return onPlatform._androidSet ? onPlatform.Android : onPlatform.Default;
         }
     }
 

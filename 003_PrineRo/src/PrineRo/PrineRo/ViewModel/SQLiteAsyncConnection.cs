@@ -13,7 +13,7 @@ using Xamarin.Forms;
 
 namespace PrineRo.ViewModel
 {
-    public class SQLiteAsyncConnection : ISQLiteAsyncConnection
+    public class SQLiteAsyncConnection
     {
         SQLiteConnection _connection;
 

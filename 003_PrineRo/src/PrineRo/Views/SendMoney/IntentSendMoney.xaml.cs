@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PrineRo.ViewModel;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Plugin.SecureStorage;
 using PrineRo.Model.RequestModel;
 using PrineRo.DataService;

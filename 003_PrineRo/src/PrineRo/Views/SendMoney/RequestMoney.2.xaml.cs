@@ -18,6 +18,7 @@ namespace PrineRo.Views.SendMoney
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestMoney : ContentPage
     {
+#if false // same members, fuller, in PrineRo/Views/SendMoney/RequestMoney.xaml.cs
         public RequestMoney()
         {
             InitializeComponent();
@@ -83,6 +84,7 @@ namespace PrineRo.Views.SendMoney
                 return;
             }
         }
+#endif
 
         protected override void OnSizeAllocated(double width, double height)
         {
@@ -105,6 +107,7 @@ namespace PrineRo.Views.SendMoney
         }
 
 
+#if false // same members, fuller, in PrineRo/Views/SendMoney/RequestMoney.xaml.cs
         void OnCheckBoxCheckedChanged(object sender, CheckedChangedEventArgs e)
         {
             if (OtherACCheckBox.IsChecked == true)
@@ -141,6 +144,7 @@ namespace PrineRo.Views.SendMoney
 
 
         }
+#endif
 
         private Entry creditAcc;
         private AbsoluteLayout ErrorLine;

@@ -15,10 +15,12 @@ namespace PrineRo.Views.Mandate.RequestMandate
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestMandateDetails : ContentPage
     {
+#if false // same constructor, fuller, in Views/Mandate/RequestMandate/RequestMandateDetails.xaml.cs
         public RequestMandateDetails()
         {
             InitializeComponent();
         }
+#endif
 
         private void InitializeComponent()
         {
