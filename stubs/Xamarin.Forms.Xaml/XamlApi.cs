@@ -13,6 +13,13 @@ namespace Xamarin.Forms.Xaml
         public XamlCompilationOptions XamlCompilationOptions { get; set; }
     }
 
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class XamlFilePathAttribute : Attribute
+    {
+        public XamlFilePathAttribute([System.Runtime.CompilerServices.CallerFilePath] string filePath = "") { FilePath = filePath; }
+        public string FilePath { get; }
+    }
+
     public static class Extensions
     {
         /// <summary>Loads the XAML embedded for <paramref name="callingType"/> (matched by x:Class) into <paramref name="view"/>.</summary>

@@ -141,7 +141,7 @@ namespace Xamarin.Forms.Headless
             _thread.Start();
         }
 
-        public static UiThread Current
+        public static new UiThread Current
         {
             get
             {

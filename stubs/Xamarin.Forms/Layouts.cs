@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms (layouts): Layout, Layout<T>, ContentView, Frame, ScrollView, StackLayout, Grid, AbsoluteLayout, RelativeLayout.
+// Stand-in for Xamarin.Forms (layouts): Layout, Layout<T>, ContentView, Frame, ScrollView, StackLayout, Grid, AbsoluteLayout.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -527,7 +527,6 @@ namespace Xamarin.Forms
     [ContentProperty(nameof(Children))]
     public class CarouselPage : MultiPage<ContentPage> { }
 
-    [ContentProperty(nameof(MainPage))]
     public class Application : Element
     {
         static Application _current;

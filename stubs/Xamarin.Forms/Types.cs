@@ -104,46 +104,7 @@ namespace Xamarin.Forms
         public static readonly Color Purple = FromRgb(128, 0, 128);
         public static readonly Color Gray = FromRgb(128, 128, 128);
         public static readonly Color LightGray = FromRgb(211, 211, 211);
-        public static readonly Color DarkGray = FromRgb(169, 169, 169);
-        public static readonly Color Silver = FromRgb(192, 192, 192);
-        public static readonly Color Orange = FromRgb(255, 165, 0);
-        public static readonly Color Pink = FromRgb(255, 192, 203);
-        public static readonly Color Navy = FromRgb(0, 0, 128);
-        public static readonly Color Maroon = FromRgb(128, 0, 0);
-        public static readonly Color Lime = FromRgb(0, 255, 0);
-        public static readonly Color Aqua = FromRgb(0, 255, 255);
-        public static readonly Color Teal = FromRgb(0, 128, 128);
-        public static readonly Color Olive = FromRgb(128, 128, 0);
-        public static readonly Color Fuchsia = FromRgb(255, 0, 255);
-        public static readonly Color Brown = FromRgb(165, 42, 42);
-        public static readonly Color DarkBlue = FromRgb(0, 0, 139);
-        public static readonly Color DarkGreen = FromRgb(0, 100, 0);
-        public static readonly Color DarkRed = FromRgb(139, 0, 0);
-        public static readonly Color LightBlue = FromRgb(173, 216, 230);
-        public static readonly Color LightGreen = FromRgb(144, 238, 144);
-        public static readonly Color SkyBlue = FromRgb(135, 206, 235);
-        public static readonly Color WhiteSmoke = FromRgb(245, 245, 245);
-        public static readonly Color Gainsboro = FromRgb(220, 220, 220);
-        public static readonly Color DimGray = FromRgb(105, 105, 105);
-        public static readonly Color Gold = FromRgb(255, 215, 0);
-        public static readonly Color Cyan = FromRgb(0, 255, 255);
-        public static readonly Color Magenta = FromRgb(255, 0, 255);
-        public static readonly Color Violet = FromRgb(238, 130, 238);
-        public static readonly Color Indigo = FromRgb(75, 0, 130);
-        public static readonly Color SteelBlue = FromRgb(70, 130, 180);
-        public static readonly Color RoyalBlue = FromRgb(65, 105, 225);
-        public static readonly Color DodgerBlue = FromRgb(30, 144, 255);
-        public static readonly Color Crimson = FromRgb(220, 20, 60);
-        public static readonly Color OrangeRed = FromRgb(255, 69, 0);
-        public static readonly Color Tomato = FromRgb(255, 99, 71);
-        public static readonly Color Beige = FromRgb(245, 245, 220);
-        public static readonly Color Ivory = FromRgb(255, 255, 240);
-        public static readonly Color AliceBlue = FromRgb(240, 248, 255);
-        public static readonly Color GhostWhite = FromRgb(248, 248, 255);
-        public static readonly Color Snow = FromRgb(255, 250, 250);
-        public static readonly Color LightGrey = LightGray;
-        public static readonly Color DarkGrey = DarkGray;
-        public static readonly Color Grey = Gray;
+        public static readonly Color DeepSkyBlue = FromRgb(0, 191, 255);
     }
 
     public struct Thickness : IEquatable<Thickness>

@@ -91,7 +91,7 @@ namespace Acr.UserDialogs
         {
             var d = Show("alert", config.Title, config.Message, config.OkText);
             var onAction = config.OnAction;
-            if (onAction != null) d.Result.ContinueWith(_ => onAction(), TaskScheduler.Default);
+            if (onAction != null) d.Result.ContinueWith(_ => UiThread.Current.Post(__ => onAction(), null), TaskScheduler.Default);
             return new Disposer(() => { if (!d.Result.IsCompleted) d.Answer(null); });
         }
 

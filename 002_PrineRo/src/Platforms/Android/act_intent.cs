@@ -11,8 +11,6 @@ using Xamarin.Essentials;
 using Plugin.Iconize;
 using Plugin.Iconize.Fonts;
 using PrineRo;
-using PrineRo.Universal;
-using PellarenMelApiCall;
 using Android.Content;
 using Android.Views;
 using Android.Views.InputMethods;
@@ -26,7 +24,6 @@ using Android.Provider;
 using Java.IO;
 using System.Runtime.CompilerServices;
 using PCLCrypto;
-using UPIBindingLibrary;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using System.Net.Security;
@@ -37,10 +34,7 @@ using Rg.Plugins.Popup.Extensions;
 using System.Timers;
 using Acr.UserDialogs;
 using Android.Util;
-using PrineRo.OtherPopup;
-using PrineRo.SmsRead;
 using PrineRo.ObvaTro;
-using PrineRo.QrPay;
 
 namespace PrineRo.Droid
 {

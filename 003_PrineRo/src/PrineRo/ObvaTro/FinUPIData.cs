@@ -56,7 +56,7 @@ namespace PrineRo.ObvaTro
         public static string loginName, LastLoginTime, onAppearingchecker, flagchecktokill, FilterOption, virtualidForget, FORGOTPASS;
         public static string loginTime { get => LastLoginTime; set => LastLoginTime = value; }
         public static string PINONE, PINTWO, PINTHREE;
-        public static string MandateFlag, MandateListPage, MandatePopFlag;
+        public static string MandateFlag = "false", MandateListPage = "false", MandatePopFlag = "false";
         public static DateTime setOlderDate;
         public static bool IsAppRegister, IsDual, IsForgotPIN, isQrCodeFilter, smsDeliverd, firsttimelogin, gallerychecker;
     }

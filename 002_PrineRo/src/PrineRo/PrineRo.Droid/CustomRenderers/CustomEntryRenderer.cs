@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using View = Android.Views.View;
 
 [assembly: ExportRenderer(typeof(Entry), typeof(BlindEntryRenderer))]
 namespace PrineRo.Droid.CustomRenderer

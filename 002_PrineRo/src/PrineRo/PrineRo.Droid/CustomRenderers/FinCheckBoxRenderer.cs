@@ -7,6 +7,7 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using static Android.Views.View;
+using CheckBox = Android.Widget.CheckBox;
 
 [assembly: ExportRenderer(typeof(FinCheckBox), typeof(FinCheckBoxRenderer))]
 namespace PrineRo.Droid.CustomRenderer

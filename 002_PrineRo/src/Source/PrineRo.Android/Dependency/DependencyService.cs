@@ -21,7 +21,6 @@ using Java.Security.Spec;
 using Android.Telephony;
 using PrineRo.Views;
 using WifiManager = Android.Net.Wifi.WifiManager;
-using PrineRo.DataBaseHelper;
 using System.Text;
 
 namespace PrineRo.Droid.Dependency
