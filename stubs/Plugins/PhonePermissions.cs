@@ -1,4 +1,4 @@
-// Stand-in for Android runtime permissions behind Plugin.Permissions and Xamarin.Essentials.Permissions: Android runtime permissions asked of the phone's user, granted ones kept in <phone data>/permissions.json.
+// Stand-in for Android runtime permissions behind Plugin.Permissions and Xamarin.Essentials.Permissions: asked of the phone's user, granted ones kept in <phone data>/permissions.json.
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms.Headless;

@@ -192,7 +192,12 @@ namespace iText.Layout
             NewPage();
             foreach (var e in elements)
             {
-                if (e is Paragraph p) Paragraph(p, Margin, _pageW - 2 * Margin, null);
+                if (e is Paragraph p)
+                {
+                    var w = _pageW - 2 * Margin;
+                    Room(Paragraph(p, Margin, w, null, true));
+                    _y += Paragraph(p, Margin, w, null);
+                }
                 else if (e is Table t) Table(t);
                 else if (e is Image i) Image(i, Margin, _pageW - 2 * Margin, null);
             }
