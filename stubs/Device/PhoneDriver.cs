@@ -40,8 +40,10 @@ namespace PrineRoPhone
         public TimeSpan IdleTimeout { get; set; } = TimeSpan.FromSeconds(15);
         /// <summary>Exceptions the app threw (in handlers, posted work, async void methods), oldest first.</summary>
         public IReadOnlyList<Exception> Errors { get { lock (_errors) return _errors.ToList(); } }
-        /// <summary>Raised when the app kills its process (Process.KillProcess) or its last activity finishes.</summary>
+        /// <summary>Raised when the app's last activity finishes.</summary>
         public event Action AppClosed;
+        /// <summary>Raised when the app kills its own process (Process.KillProcess); the phone is stopped then (a test may end its process).</summary>
+        public event Action ProcessKilled;
         public bool AppRunning => _started && ActivityThread.Current != null;
 
         public Page CurrentPage => OnUi(() => Phone.CurrentPage);
@@ -86,7 +88,7 @@ namespace PrineRoPhone
 
         public void Dispose() => Stop();
 
-        void OnKilled() { _started = false; AppClosed?.Invoke(); }
+        void OnKilled() { _started = false; ProcessKilled?.Invoke(); }
         // a splash finishing before the activity it started is created is no close: check once the queued start has run
         void OnAllFinished() => UiThread.Current.Post(_ => { if (ActivityThread.Current == null) AppClosed?.Invoke(); }, null);
 
@@ -315,7 +317,7 @@ namespace PrineRoPhone
         internal static bool Enabled(Element e)
         {
             for (var x = e; x != null; x = x.Parent)
-                if (x is VisualElement v && !v.IsEnabled || x is Cell c && !c.IsEnabled || x is MenuItem m && !m.IsEnabled || x is Button b && !b.IsCommandEnabled) return false;
+                if (x is VisualElement v && !v.IsEnabled || x is Cell c && !c.IsEnabled || x is MenuItem m && !m.IsEnabled) return false;
             return true;
         }
 
@@ -371,7 +373,8 @@ namespace PrineRoPhone
             Element Pick(IEnumerable<Element> c) { var l = c.ToList(); return (prefer == null ? null : l.FirstOrDefault(prefer)) ?? l.FirstOrDefault(); }
             return Pick(all.Where(e => e.StyleId == name))
                 ?? Pick(all.Where(e => ScreenText.TextOf(e) == name))
-                ?? Pick(all.Where(e => Same(ScreenText.TextOf(e), name)));
+                ?? Pick(all.Where(e => Same(ScreenText.TextOf(e), name)))
+                ?? Pick(all.Where(e => ScreenText.ImageOf(e) is string f && (Same(f, name) || Same(Path.GetFileNameWithoutExtension(f), name))));
         }
     }
 }

@@ -20,13 +20,15 @@ namespace PrineRoPhone
             Console.OutputEncoding = Encoding.UTF8;
             var phone = new PhoneDriver();
             bool quitting = false;
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (!quitting) Console.WriteLine("(the app ended the process)"); Console.Out.Flush(); };
-            phone.AppClosed += () => Console.WriteLine("(the app closed)");
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (!quitting) { Console.WriteLine("(the app ended the process)"); Ready(); } Console.Out.Flush(); };
+            phone.AppClosed += () => { Console.WriteLine("(the app closed)"); Console.Out.Flush(); };
+            phone.ProcessKilled += () => { quitting = true; Console.WriteLine("(the app ended the process)"); Ready(); Environment.Exit(0); };
             Console.WriteLine($"PrineRo phone: data {PhoneSettings.DataFolder}, SIM {PhoneSettings.PhoneNumber}"
                 + (PhoneSettings.Sim2Number != null ? "/" + PhoneSettings.Sim2Number : "") + $", Android SDK {PhoneSettings.AndroidVersion}, server {PhoneSettings.ServerUrl}");
             try { phone.Start(); }
             catch (Exception e) { Console.WriteLine("! the phone could not start the app: " + e); }
             Show(phone);
+            Ready();
             string line;
             while ((line = Console.ReadLine()) != null)
             {
@@ -41,6 +43,7 @@ namespace PrineRoPhone
                 }
                 catch (PhoneException e) { Console.WriteLine("! " + e.Message); Show(phone); }
                 catch (Exception e) { Console.WriteLine("! " + e.GetType().Name + ": " + e.Message); }
+                Ready();
             }
             quitting = true;
             phone.Stop();
@@ -78,6 +81,15 @@ namespace PrineRoPhone
                 case "help": Console.WriteLine(Help); return false;
                 default: Console.WriteLine("! unknown command '" + cmd + "'\n" + Help); return false;
             }
+        }
+
+        static readonly bool Marker = Environment.GetEnvironmentVariable("PRINERO_PHONE_MARKER") == "1";
+
+        /// <summary>With PRINERO_PHONE_MARKER=1 a line "@@ready" ends the output of every command (for programs reading the phone).</summary>
+        static void Ready()
+        {
+            if (Marker) Console.WriteLine("@@ready");
+            Console.Out.Flush();
         }
 
         static void Show(PhoneDriver phone)

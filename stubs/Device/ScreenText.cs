@@ -129,6 +129,9 @@ namespace PrineRoPhone
             }
         }
 
+        /// <summary>The image file an ImageButton, image Button or Image shows ("num1.png"), else null.</summary>
+        public static string ImageOf(Element e) => ((e as ImageButton)?.Source ?? (e as Button)?.ImageSource ?? (e as Image)?.Source) is FileImageSource f ? f.File : null;
+
         /// <summary>The controls the screen lists under <paramref name="root"/>: inputs, buttons, texts, lists, named or tappable
         /// containers and components (their content indented below them).</summary>
         public static List<ShownControl> Controls(Element root, int depth)

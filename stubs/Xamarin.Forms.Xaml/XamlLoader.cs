@@ -360,7 +360,7 @@ namespace Xamarin.Forms.Xaml
                 }
                 if (args != null)
                 {
-                    var ci = type.GetConstructors().FirstOrDefault(c => Fits(c.GetParameters(), args)) ?? throw Error($"No constructor found for {type.Name} with matching x:Arguments", el);
+                    var ci = type.GetConstructors().FirstOrDefault(c => Fits(c.GetParameters(), args)) ?? throw Error($"No constructor found for {type.Name} taking x:Arguments ({string.Join(", ", args.Select(a => a?.GetType().Name ?? "null"))})", el);
                     return ci.Invoke(Args(ci.GetParameters(), args, sp));
                 }
                 // constructor whose parameters are all named by attributes (e.g. Style(Type targetType), ListView(ListViewCachingStrategy cachingStrategy))
@@ -405,7 +405,7 @@ namespace Xamarin.Forms.Xaml
             ctx.Stack.Add(obj);
             try
             {
-                var children = el.Elements().Where(c => !(IsX(c.Name.NamespaceName) && c.Name.LocalName == "Arguments") && !Ignorable(c, c.Name.NamespaceName)).ToList();
+                var children = el.Elements().Where(c => !(IsX(c.Name.NamespaceName) && c.Name.LocalName == "Arguments") && !Ignorable(c.Name.NamespaceName)).ToList();
                 foreach (var pe in children.Where(c => IsPropertyElement(c) && c.Name.LocalName.EndsWith(".Resources"))) ApplyPropertyElement(obj, type, pe, ctx);
                 foreach (var a in el.Attributes()) ApplyAttribute(obj, type, el, a, ctx, consumed);
                 foreach (var c in children)
@@ -425,7 +425,7 @@ namespace Xamarin.Forms.Xaml
             finally { ctx.Stack.RemoveAt(ctx.Stack.Count - 1); }
         }
 
-        static bool Ignorable(XObject node, string ns)
+        static bool Ignorable(string ns)
         {
             if (ns == "" || ns == FormsNs || IsX(ns) || ns.StartsWith("clr-namespace:") || ns.StartsWith("using:")) return false;
             return true; // mc:, d: (design time) and other non-type namespaces
@@ -434,7 +434,7 @@ namespace Xamarin.Forms.Xaml
         static void ApplyAttribute(object obj, Type type, XElement el, XAttribute a, LoadContext ctx, HashSet<string> consumed)
         {
             var ans = a.Name.NamespaceName; var name = a.Name.LocalName;
-            if (a.IsNamespaceDeclaration || IsX(ans) || (consumed != null && ans == "" && consumed.Contains(name)) || Ignorable(a, ans)) return;
+            if (a.IsNamespaceDeclaration || IsX(ans) || (consumed != null && ans == "" && consumed.Contains(name)) || Ignorable(ans)) return;
             var sp = new XamlServiceProvider(ctx, el, obj, null, a);
             Member m;
             int dot = name.IndexOf('.');
@@ -537,7 +537,7 @@ namespace Xamarin.Forms.Xaml
         // ---------- special elements ----------
         static object BuildTemplate(XElement el, Type type, LoadContext ctx)
         {
-            var content = el.Elements().Where(c => !IsPropertyElement(c) && !Ignorable(c, c.Name.NamespaceName)).ToList();
+            var content = el.Elements().Where(c => !IsPropertyElement(c) && !Ignorable(c.Name.NamespaceName)).ToList();
             if (content.Count > 1) throw Error("DataTemplate takes a single root element", el);
             var snapshot = ctx.Stack.ToList();
             Func<object> load = null;

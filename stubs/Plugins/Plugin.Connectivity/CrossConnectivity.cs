@@ -1,8 +1,7 @@
-// Stand-in for Plugin.Connectivity (CrossConnectivity.Current): the machine's real network state through System.Net.NetworkInformation.
+// Stand-in for Plugin.Connectivity (CrossConnectivity.Current): the phone is always on mobile data (Cellular); the bank server is reached by its URL.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.NetworkInformation;
 using Plugin.Connectivity.Abstractions;
 
 namespace Plugin.Connectivity.Abstractions
@@ -26,22 +25,8 @@ namespace Plugin.Connectivity
 
         sealed class NetConnectivity : IConnectivity
         {
-            static IEnumerable<NetworkInterface> Up() => NetworkInterface.GetAllNetworkInterfaces()
-                .Where(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback && n.NetworkInterfaceType != NetworkInterfaceType.Tunnel);
-
-            public bool IsConnected => Up().Any();
-
-            public IEnumerable<ConnectionType> ConnectionTypes => Up().Select(n =>
-            {
-                switch (n.NetworkInterfaceType)
-                {
-                    case NetworkInterfaceType.Wireless80211: return ConnectionType.WiFi;
-                    case NetworkInterfaceType.Wman: return ConnectionType.Wimax;
-                    case NetworkInterfaceType.Ppp: case NetworkInterfaceType.Wwanpp: case NetworkInterfaceType.Wwanpp2: return ConnectionType.Cellular;
-                    case NetworkInterfaceType.Ethernet: case NetworkInterfaceType.GigabitEthernet: case NetworkInterfaceType.FastEthernetT: case NetworkInterfaceType.Ethernet3Megabit: return ConnectionType.Desktop;
-                    default: return ConnectionType.Other;
-                }
-            }).Distinct().ToList();
+            public bool IsConnected => true;
+            public IEnumerable<ConnectionType> ConnectionTypes => new List<ConnectionType> { ConnectionType.Cellular };
         }
     }
 }

@@ -14,6 +14,8 @@ using iText.Kernel.Pdf;
 using iText.Layout;
 using iText.Layout.Borders;
 using iText.Layout.Element;
+using Image = iText.Layout.Element.Image;
+using Cell = iText.Layout.Element.Cell;
 using PrineRo.Interface;
 using PrineRo;
 using PrineRo.Model.PublicService.Response;

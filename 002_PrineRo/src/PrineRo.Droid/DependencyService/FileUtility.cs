@@ -33,10 +33,11 @@ namespace PrineRo.Droid.DependencyService
             Directory.Delete(QrFolder, true);
         }
 
-        // UPI signed QR: the link plus "&sign=" and a Base64 SHA-256 digest of it (no bank signing key on the phone).
+        // UPI signed QR: the link plus "&sign=" and a base64url SHA-256 digest of it (no bank signing key on the phone).
         public string GetSignaturewithKey(string qrData)
         {
-            return qrData + "&sign=" + Uri.EscapeDataString(Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(qrData))));
+            var digest = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(qrData)));
+            return qrData + "&sign=" + digest.TrimEnd('=').Replace('+', '-').Replace('/', '_');
         }
 
         internal static string WriteQrPng(string text, string folder)

@@ -7,7 +7,7 @@ namespace PrineRo.Components
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(BadgeView), "0",
             propertyChanged: (b, o, n) => ((BadgeView)b).label.Text = (string)n);
-        public static readonly BindableProperty BadgeColorProperty = BindableProperty.Create(nameof(BadgeColor), typeof(Color), typeof(BadgeView), Color.Red,
+        public static readonly BindableProperty BadgeColorProperty = BindableProperty.Create("BadgeColor", typeof(Color), typeof(BadgeView), Color.Red,
             propertyChanged: (b, o, n) => ((BadgeView)b).frame.BackgroundColor = (Color)n);
 
         readonly Label label = new Label { Text = "0", TextColor = Color.White, FontSize = 10, HorizontalTextAlignment = TextAlignment.Center };
@@ -20,6 +20,5 @@ namespace PrineRo.Components
         }
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public Color BadgeColor { get => (Color)GetValue(BadgeColorProperty); set => SetValue(BadgeColorProperty, value); }
     }
 }

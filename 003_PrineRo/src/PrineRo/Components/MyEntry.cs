@@ -6,6 +6,7 @@ namespace PrineRo.Components
     {
         public MyEntryOne()
         {
+            TextChanged += (s, e) => ObvaTro.FinUPIData.PINONE = e.NewTextValue;
             IsPassword = true;
         }
     }
@@ -14,6 +15,7 @@ namespace PrineRo.Components
     {
         public MyEntryThree()
         {
+            TextChanged += (s, e) => ObvaTro.FinUPIData.PINTHREE = e.NewTextValue;
            
         }
     }
@@ -22,6 +24,7 @@ namespace PrineRo.Components
     {
         public MyEntryTwo()
         {
+            TextChanged += (s, e) => ObvaTro.FinUPIData.PINTWO = e.NewTextValue;
           
         }
     }

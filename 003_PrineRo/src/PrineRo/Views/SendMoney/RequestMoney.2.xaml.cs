@@ -15,7 +15,6 @@ using static Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 
 namespace PrineRo.Views.SendMoney
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestMoney : ContentPage
     {
 #if false // same members, fuller, in PrineRo/Views/SendMoney/RequestMoney.xaml.cs

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrineRo.Views.Mandate.RequestMandate
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestMandateDetails : ContentPage
     {
         // Item layout of the credit account pick list.

@@ -14,6 +14,7 @@ using iText.Kernel.Pdf;
 using iText.Layout;
 using iText.Layout.Borders;
 using iText.Layout.Element;
+using Image = iText.Layout.Element.Image;
 using PrineRo.Interface;
 
 namespace PrineRo.Droid.DependencyService

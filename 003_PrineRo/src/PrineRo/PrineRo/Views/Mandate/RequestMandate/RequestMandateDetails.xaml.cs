@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PrineRo.Views.Mandate.RequestMandate
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestMandateDetails : ContentPage
     {
 #if false // same constructor, fuller, in Views/Mandate/RequestMandate/RequestMandateDetails.xaml.cs

@@ -1,0 +1,286 @@
+// Test helpers: the bank server (stubs/UpiServer) and the phone program (stubs/Device) as separate processes, driven as a user drives them.
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace PrineRo.Tests;
+
+static class Proc
+{
+    static string Built(string key) => typeof(Proc).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == key).Value;
+    public static string ServerDll => Built("ServerDll");
+    public static string PhoneDll => Built("PhoneDll");
+
+    public static Process Start(string dll, Dictionary<string, string> env)
+    {
+        var host = Path.GetFileNameWithoutExtension(Environment.ProcessPath ?? "") == "dotnet" ? Environment.ProcessPath : "dotnet";
+        var psi = new ProcessStartInfo(host) { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+            StandardOutputEncoding = Encoding.UTF8, StandardErrorEncoding = Encoding.UTF8, WorkingDirectory = Path.GetTempPath() };
+        psi.ArgumentList.Add(dll);
+        foreach (var k in psi.Environment.Keys.Where(k => k.StartsWith("PRINERO_")).ToList()) psi.Environment.Remove(k);
+        foreach (var (k, v) in env) if (v != null) psi.Environment[k] = v;
+        return Process.Start(psi);
+    }
+
+    public static void Stop(Process p)
+    {
+        try { if (!p.HasExited) { p.Kill(true); p.WaitForExit(5000); } } catch (Exception) { }
+        p.Dispose();
+    }
+
+    public static string TempDir(string what)
+    {
+        var d = Path.Combine(Path.GetTempPath(), "prinero-tests", what + "-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(d);
+        return d;
+    }
+
+    public static void Delete(string dir) { try { Directory.Delete(dir, true); } catch (Exception) { } }
+
+    public static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        try { return ((IPEndPoint)l.LocalEndpoint).Port; } finally { l.Stop(); }
+    }
+}
+
+/// <summary>The bank's server on a free port with its state in a temp file (fresh seed data).</summary>
+public sealed class Server : IDisposable
+{
+    readonly string _dir = Proc.TempDir("server");
+    readonly StringBuilder _log = new();
+    Process _p;
+    public int Port { get; private set; }
+    public string StatePath => Path.Combine(_dir, "state.json");
+    public string Url => $"http://127.0.0.1:{Port}/";
+    public string Log { get { lock (_log) return _log.ToString(); } }
+
+    public Server()
+    {
+        for (var attempt = 0; ; attempt++)
+        {
+            Port = Proc.FreePort();
+            var up = new ManualResetEventSlim();
+            _p = Proc.Start(Proc.ServerDll, new() { ["PRINERO_SERVER_PORT"] = Port.ToString(), ["PRINERO_SERVER_STATE"] = StatePath });
+            _p.OutputDataReceived += (_, e) => { if (e.Data == null) return; lock (_log) _log.AppendLine(e.Data); if (e.Data.Contains("listening")) up.Set(); };
+            _p.ErrorDataReceived += (_, e) => { if (e.Data != null) lock (_log) _log.AppendLine(e.Data); };
+            _p.BeginOutputReadLine();
+            _p.BeginErrorReadLine();
+            if (up.Wait(TimeSpan.FromSeconds(30))) return;
+            Proc.Stop(_p);
+            if (attempt == 2) throw new Exception("UpiServer did not start:\n" + Log);
+        }
+    }
+
+    /// <summary>What the server holds now (its state file).</summary>
+    public JsonNode State()
+    {
+        for (var i = 0; ; i++)
+            try { return JsonNode.Parse(File.ReadAllText(StatePath)); }
+            catch (IOException) when (i < 20) { Thread.Sleep(100); }
+    }
+
+    public JsonNode Customer(string mobile) => State()["Customers"]!.AsArray().FirstOrDefault(c => (string)c["Mobile"] == mobile);
+    public JsonNode BoundDevice(string mobile) => State()["Devices"]!.AsArray().LastOrDefault(d => (string)d["Mobile"] == mobile);
+
+    public void Dispose() { Proc.Stop(_p); Proc.Delete(_dir); }
+}
+
+/// <summary>The phone program with a fresh data folder, pointed at <see cref="Server"/>; commands are the phone's stdin commands.</summary>
+public sealed class Phone : IDisposable
+{
+    public const string NewUser = "919876543210", Registered = "919812345678", RegisteredPin = "135790";
+    const string Sentinel = "@@sync";
+    readonly Process _p;
+    readonly BlockingCollection<string> _lines = new();
+    readonly StringBuilder _transcript = new();
+    public string Data { get; }
+    /// <summary>What the phone printed for the last command (the screen after it).</summary>
+    public string Screen { get; private set; } = "";
+    public string Transcript { get { lock (_transcript) return _transcript.ToString(); } }
+
+    readonly Server _server;
+    readonly string _number, _sim2;
+    bool _ownsData = true;
+
+    public Phone(Server server, string number = NewUser, string sim2 = null, bool airplane = false, string data = null)
+    {
+        (_server, _number, _sim2) = (server, number, sim2);
+        Data = data ?? Proc.TempDir("phone");
+        _p = Proc.Start(Proc.PhoneDll, new()
+        {
+            ["PRINERO_PHONE_DATA"] = Data, ["PRINERO_SERVER_URL"] = server.Url, ["PRINERO_PHONE_NUMBER"] = number,
+            ["PRINERO_PHONE_SIM2"] = sim2, ["PRINERO_AIRPLANE"] = airplane ? "1" : null, ["PRINERO_PHONE_MARKER"] = "1"
+        });
+        new Thread(() =>
+        {
+            try { string l; while ((l = _p.StandardOutput.ReadLine()) != null) { lock (_transcript) _transcript.AppendLine(l); _lines.Add(l); } }
+            catch (Exception) { }
+            _lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+        _p.ErrorDataReceived += (_, e) => { if (e.Data != null) lock (_transcript) _transcript.AppendLine("stderr: " + e.Data); };
+        _p.BeginErrorReadLine();
+        Screen = Sync(90);
+    }
+
+    /// <summary>Runs one phone command ("tap Proceed", "answer OK"...) and returns the screen it printed.</summary>
+    public string Do(string command, int seconds = 60)
+    {
+        try { _p.StandardInput.WriteLine(command); } catch (IOException) { }
+        return Screen = Sync(seconds);
+    }
+
+    // the phone answers an unknown command with "! unknown command '@@sync'" and the help text, whose last line starts with "NAME:"
+    string Sync(int seconds)
+    {
+        try { _p.StandardInput.WriteLine(Sentinel); _p.StandardInput.Flush(); } catch (IOException) { }
+        var sb = new StringBuilder();
+        var until = DateTime.UtcNow.AddSeconds(seconds);
+        bool inSentinel = false;
+        while (true)
+        {
+            var left = until - DateTime.UtcNow;
+            if (left <= TimeSpan.Zero) throw new TimeoutException($"The phone did not answer within {seconds} s. Transcript:\n" + Transcript);
+            if (!_lines.TryTake(out var line, left)) { if (_lines.IsCompleted) return sb.ToString(); continue; }
+            if (line.Contains("unknown command '" + Sentinel + "'")) { inSentinel = true; continue; }
+            if (inSentinel) { if (line.StartsWith("NAME:")) return sb.ToString().TrimEnd(); continue; }
+            if (line != "@@ready") sb.AppendLine(line);
+        }
+    }
+
+    static string Q(string s) => s.Contains(' ') ? "\"" + s + "\"" : s;
+    public string Tap(string name) => Do("tap " + Q(name));
+    public string Type(string name, string text) => Do("type " + Q(name) + " \"" + text + "\"");
+    public string Pick(string name, string item) => Do("pick " + Q(name) + " \"" + item + "\"");
+    public string Check(string name) => Do("check " + Q(name));
+    public string Answer(string button) => Do("answer " + button);
+    public string Back() => Do("back");
+
+    /// <summary>Lets the phone run ("wait 1") until the screen satisfies <paramref name="done"/>; fails with the transcript after <paramref name="seconds"/>.</summary>
+    public string WaitFor(Func<string, bool> done, int seconds = 40, string what = null)
+    {
+        var until = DateTime.UtcNow.AddSeconds(seconds);
+        while (!done(Screen))
+        {
+            if (DateTime.UtcNow > until || _lines.IsCompleted) Assert.Fail($"Waited {seconds} s for {what ?? "the screen"}; last screen:\n{Screen}\n--- transcript:\n{Transcript}");
+            Do("wait 1");
+        }
+        return Screen;
+    }
+
+    public string WaitForPage(string page, int seconds = 40) => WaitFor(s => Page(s) == page, seconds, "page " + page);
+    public string WaitForDialog(string text, int seconds = 40) => WaitFor(s => Dialogs(s).Any(d => d.Contains(text)), seconds, "a dialog with '" + text + "'");
+
+    /// <summary>Answers the open dialog that shows <paramref name="text"/> with <paramref name="button"/>, waiting for it first.</summary>
+    public string Reply(string text, string button, int seconds = 40) { WaitForDialog(text, seconds); return Answer(button); }
+
+    /// <summary>The page shown ("== Name ..." line), null when none.</summary>
+    public static string Page(string screen) => screen.Split('\n').Where(l => l.StartsWith("== ")).Select(l => l[3..].Split(' ', 2)[0].Trim()).LastOrDefault();
+    public string Page() => Page(Screen);
+    /// <summary>Open dialogs ("-- alert "Title": message [OK]") of a screen.</summary>
+    public static List<string> Dialogs(string screen) => screen.Split('\n').Where(l => l.StartsWith("-- ") && !l.StartsWith("-- toast") && !l.StartsWith("-- loading")).ToList();
+    public static List<string> Toasts(string screen) => screen.Split('\n').Where(l => l.StartsWith("-- toast")).ToList();
+    public bool Closed => _lines.IsCompleted || Transcript.Contains("(the app closed)") || Transcript.Contains("(the app ended the process)");
+
+    /// <summary>The phone is switched off and on again: a new app process on the same data folder (this one gives the folder to it).</summary>
+    public Phone Relaunch()
+    {
+        _ownsData = false;
+        Dispose();
+        return new Phone(_server, _number, _sim2, false, Data);
+    }
+
+    public void Dispose()
+    {
+        try { _p.StandardInput.WriteLine("quit"); _p.StandardInput.Flush(); _p.WaitForExit(5000); } catch (Exception) { }
+        Proc.Stop(_p);
+        if (_ownsData) Proc.Delete(Data);
+    }
+}
+
+/// <summary>The steps every onboarding test goes through, as the user does them.</summary>
+public static class Steps
+{
+    public const string Question = "What is your favourite food?";
+
+    /// <summary>Answers "Allow" to each permission dialog the app asks for.</summary>
+    public static string AllowPermissions(this Phone p)
+    {
+        for (var i = 0; i < 12 && Phone.Dialogs(p.Screen).Any(d => d.StartsWith("-- permission")); i++) p.Answer("Allow");
+        return p.Screen;
+    }
+
+    /// <summary>First launch: Terms and Conditions accepted, permissions allowed; ends on DBSingleSim.</summary>
+    public static void AcceptTerms(this Phone p)
+    {
+        p.WaitForPage("Termandconditions");
+        p.Check("termsnCond");
+        p.Tap("proceedButton");
+        p.WaitFor(s => Phone.Page(s) == "DBSingleSim" || Phone.Dialogs(s).Any(d => d.StartsWith("-- permission")), 30, "permissions or DBSingleSim");
+        p.AllowPermissions();
+        p.WaitForPage("DBSingleSim");
+    }
+
+    /// <summary>Device binding by SMS from DBSingleSim (or DBDualSim when <paramref name="simButton"/> is given); ends when the app leaves the binding page.</summary>
+    public static string BindDevice(this Phone p, string simButton = null)
+    {
+        if (simButton == null) p.Tap("verifybutton");
+        else { p.Tap("verifybutton2"); p.WaitForPage("DBDualSim"); p.Tap(simButton); }
+        p.Reply("We need to send an SMS", "Send SMS");
+        p.Reply("Your Mobile No is", "OK", 60);
+        return p.WaitFor(s => Phone.Page(s) is not ("DBSingleSim" or "DBDualSim") && !s.Contains("-- loading"), 40, "the page after binding");
+    }
+
+    /// <summary>SetPassword filled with valid values and the given PIN; submits it and confirms.</summary>
+    public static void FillRegistration(this Phone p, string first = "Rahul", string pin = "246813")
+    {
+        p.WaitFor(s => s.Contains(Question), 30, "the security questions");
+        p.Type("fnameEntry", first);
+        p.Type("lnameEntry", "Verma");
+        p.Type("emailEntry", "rahul.verma@example.com");
+        p.Type("newpinEntry", pin);
+        p.Type("confirmpinEntry", pin);
+        p.Pick("pickSecurity", Question);
+        p.Type("ansEntry", "Dosa");
+        p.Tap("setpassButton");
+    }
+
+    /// <summary>The login PIN typed on NewLogin's keypad (it submits by itself after the sixth digit).</summary>
+    public static string EnterPin(this Phone p, string pin)
+    {
+        p.WaitForPage("NewLogin");
+        foreach (var d in pin) p.Tap($"num{d}.png");
+        return p.WaitFor(s => !s.Contains("-- loading"), 40, "the login to finish");
+    }
+
+    /// <summary>A registered customer's phone from first launch to the home screen (Terms, binding, AlreadyRegistered login).</summary>
+    public static void OnboardRegistered(this Phone p, string pin = Phone.RegisteredPin)
+    {
+        p.AcceptTerms();
+        Assert.Equal("AlreadyRegistered", Phone.Page(p.BindDevice()));
+        p.LoginAlreadyRegistered(pin);
+        p.WaitForPage("SYRIVIK_HomeMenu", 60);
+    }
+
+    public static void LoginAlreadyRegistered(this Phone p, string pin)
+    {
+        p.WaitFor(s => !s.Contains("-- loading"), 30, "AlreadyRegistered to load");
+        p.AllowPermissions();
+        p.Type("appPin", pin);
+        p.Tap("signButton");
+        p.AllowPermissions();
+    }
+
+    /// <summary>Opens the drawer and taps one of its items.</summary>
+    public static string Drawer(this Phone p, string item)
+    {
+        p.Tap("menu");
+        return p.Tap(item);
+    }
+}
