@@ -60,10 +60,12 @@ namespace PrineRoPhone
             if (_started) throw new PhoneException("The phone is already started");
             var data = PhoneSettings.DataFolder;
             var home = Path.Combine(data, "home");
-            Directory.CreateDirectory(home);
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));   // Personal/MyDocuments: "" on Linux unless it exists
+            Directory.CreateDirectory(Path.Combine(home, ".local", "share"));
             Environment.SetEnvironmentVariable("HOME", home);
             foreach (var v in new[] { "XDG_DATA_HOME", "XDG_CONFIG_HOME", "XDG_CACHE_HOME" }) Environment.SetEnvironmentVariable(v, null);
             UiThread.UnhandledException += Record;
+            Phone.Changed += OnChanged;
             ActivityThread.ProcessKilled += OnKilled;
             ActivityThread.AllFinished += OnAllFinished;
             _ = UiThread.Current;
@@ -82,6 +84,7 @@ namespace PrineRoPhone
             try { UiThread.Invoke(ActivityThread.FinishAll); WaitIdle(TimeSpan.FromSeconds(3)); } catch (Exception e) { Record(e); }
             Phone.Reset();
             UiThread.UnhandledException -= Record;
+            Phone.Changed -= OnChanged;
             ActivityThread.ProcessKilled -= OnKilled;
             _started = false;
         }
@@ -101,8 +104,25 @@ namespace PrineRoPhone
         /// <summary>Returns and clears the app's exceptions recorded so far.</summary>
         public IReadOnlyList<Exception> TakeErrors() { lock (_errors) { var l = _errors.ToList(); _errors.Clear(); return l; } }
 
-        /// <summary>Waits until the app is idle (or waits only on the phone's user); false when the timeout passed first.</summary>
-        public bool WaitIdle(TimeSpan? timeout = null) => UiThread.WaitIdle(timeout ?? IdleTimeout);
+        /// <summary>Waits until the app is idle (or waits only on the phone's user), then until the screen has stayed unchanged for
+        /// 200 ms (at most 2 s more: work started elsewhere, e.g. a second dialog, shows up); false when the timeout passed first.</summary>
+        public bool WaitIdle(TimeSpan? timeout = null)
+        {
+            var end = DateTime.UtcNow + (timeout ?? IdleTimeout);
+            var settleEnd = DateTime.MaxValue;
+            while (true)
+            {
+                var left = end - DateTime.UtcNow;
+                if (left <= TimeSpan.Zero || !UiThread.WaitIdle(left)) return false;
+                if (settleEnd == DateTime.MaxValue) settleEnd = DateTime.UtcNow.AddSeconds(2);
+                int before = Volatile.Read(ref _changes);
+                Thread.Sleep(200);
+                if (Volatile.Read(ref _changes) == before || DateTime.UtcNow >= settleEnd) return UiThread.WaitIdle(TimeSpan.FromMilliseconds(Math.Max(50, Math.Min(1000, (end - DateTime.UtcNow).TotalMilliseconds))));
+            }
+        }
+
+        int _changes;
+        void OnChanged() => Interlocked.Increment(ref _changes);
 
         /// <summary>Lets the phone run for a while (timers, server calls), then waits until idle.</summary>
         public void Wait(TimeSpan time) { Thread.Sleep(time); WaitIdle(); }
@@ -116,7 +136,7 @@ namespace PrineRoPhone
         public Element Find(string name) => OnUi(() => Resolve(name));
         /// <summary>True when a visible control with this name or text is on the screen.</summary>
         public bool Has(string name) => OnUi(() => { try { Resolve(name); return true; } catch (PhoneException) { return false; } });
-        /// <summary>The texts of the controls in a list row: Rows("lstPayee")[2].</summary>
+        /// <summary>The texts shown in row <paramref name="index"/> of a list (as the screen lists them).</summary>
         public IReadOnlyList<string> RowTexts(string listName, int index) => OnUi(() =>
         {
             var row = Resolve($"{listName}[{index}]");

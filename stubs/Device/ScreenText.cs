@@ -20,7 +20,7 @@ namespace PrineRoPhone
             var text = Name != null && Text != null ? " " + Quote(Text) : "";
             return (head + " " + Kind + text + State).Trim();
         }
-        internal static string Quote(string s) => "\"" + s.Replace("\n", "\\n").Replace("\r", "") + "\"";
+        internal static string Quote(string s) => "\"" + string.Concat((s ?? "").Replace("\r", "").Select(c => c == '\n' ? "\\n" : c >= '\uE000' && c <= '\uF8FF' ? $"\\u{(int)c:x4}" : c.ToString())) + "\"";
     }
 
     public static class ScreenText

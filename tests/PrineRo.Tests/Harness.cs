@@ -96,7 +96,7 @@ public sealed class Server : IDisposable
 public sealed class Phone : IDisposable
 {
     public const string NewUser = "919876543210", Registered = "919812345678", RegisteredPin = "135790";
-    const string Sentinel = "@@sync";
+    const string Marker = "@@ready";
     readonly Process _p;
     readonly BlockingCollection<string> _lines = new();
     readonly StringBuilder _transcript = new();
@@ -132,25 +132,22 @@ public sealed class Phone : IDisposable
     /// <summary>Runs one phone command ("tap Proceed", "answer OK"...) and returns the screen it printed.</summary>
     public string Do(string command, int seconds = 60)
     {
-        try { _p.StandardInput.WriteLine(command); } catch (IOException) { }
+        try { _p.StandardInput.WriteLine(command); _p.StandardInput.Flush(); } catch (IOException) { }
         return Screen = Sync(seconds);
     }
 
-    // the phone answers an unknown command with "! unknown command '@@sync'" and the help text, whose last line starts with "NAME:"
+    // with PRINERO_PHONE_MARKER=1 the phone ends the output of each command (and of its start) with a line "@@ready"
     string Sync(int seconds)
     {
-        try { _p.StandardInput.WriteLine(Sentinel); _p.StandardInput.Flush(); } catch (IOException) { }
         var sb = new StringBuilder();
         var until = DateTime.UtcNow.AddSeconds(seconds);
-        bool inSentinel = false;
         while (true)
         {
             var left = until - DateTime.UtcNow;
             if (left <= TimeSpan.Zero) throw new TimeoutException($"The phone did not answer within {seconds} s. Transcript:\n" + Transcript);
-            if (!_lines.TryTake(out var line, left)) { if (_lines.IsCompleted) return sb.ToString(); continue; }
-            if (line.Contains("unknown command '" + Sentinel + "'")) { inSentinel = true; continue; }
-            if (inSentinel) { if (line.StartsWith("NAME:")) return sb.ToString().TrimEnd(); continue; }
-            if (line != "@@ready") sb.AppendLine(line);
+            if (!_lines.TryTake(out var line, left)) { if (_lines.IsCompleted) return sb.ToString().TrimEnd(); continue; }
+            if (line == Marker) return sb.ToString().TrimEnd();
+            sb.AppendLine(line);
         }
     }
 
@@ -282,5 +279,15 @@ public static class Steps
     {
         p.Tap("menu");
         return p.Tap(item);
+    }
+}
+
+public static class Screens
+{
+    /// <summary>Fails with the whole screen unless it shows every one of <paramref name="texts"/>.</summary>
+    public static void Shows(this string screen, params string[] texts)
+    {
+        var missing = texts.Where(t => !screen.Contains(t)).ToList();
+        if (missing.Count > 0) Assert.Fail($"The screen does not show: {string.Join(" | ", missing)}\n{screen}");
     }
 }

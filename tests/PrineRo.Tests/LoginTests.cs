@@ -15,7 +15,7 @@ public class LoginTests
         Assert.Equal("AlreadyRegistered", Phone.Page(s));
         phone.LoginAlreadyRegistered(Phone.RegisteredPin);
         s = phone.WaitForPage("SYRIVIK_HomeMenu", 60);
-        Assert.Contains("MasterMainPage", s + phone.Transcript);
+        Assert.Contains("menu: closed", s);                            // MasterMainPage: drawer + home detail
         Assert.False(string.IsNullOrEmpty((string)server.BoundDevice(Phone.Registered)["Token"]));
     }
 
@@ -47,10 +47,7 @@ public class LoginTests
         Assert.DoesNotContain("•", phone.Screen);                  // the pad was cleared
         var s = phone.EnterPin(Phone.RegisteredPin);
         s = phone.WaitForPage("SYRIVIK_HomeMenu", 60);
-        Assert.Contains("Hi Priya", s);
-        Assert.Contains("9812345678@examplebank", s);
-        Assert.Contains("Login Time", s);
-        foreach (var tile in new[] { "Send Money", "Collect Money", "Scan & Pay", "Add Banks", "Mandate" }) Assert.Contains(tile, s);
+        s.Shows("Hi Priya", "9812345678@examplebank", "Login Time", "Send Money", "Collect Money", "Scan & Pay", "Add Banks", "Mandate");
         Assert.Equal(0, (int)server.Customer(Phone.Registered)["LoginTries"]);
     }
 

@@ -11,7 +11,7 @@ public class FirstLaunchTests
         using var server = new Server();
         using var phone = new Phone(server);
         var s = phone.WaitForPage("Termandconditions");
-        Assert.Contains("proceedButton \"Proceed\"", s);
+        Assert.Contains("proceedButton Button \"Proceed\"", s);
         Assert.Contains("[disabled]", s.Split('\n').First(l => l.Contains("proceedButton")));
         phone.Check("termsnCond");
         Assert.DoesNotContain("[disabled]", phone.Screen.Split('\n').First(l => l.Contains("proceedButton")));
@@ -41,7 +41,7 @@ public class FirstLaunchTests
         phone.WaitForPage("Termandconditions");
         phone.Check("termsnCond");
         phone.Tap("proceedButton");
-        phone.WaitForDialog("-- permission");
+        phone.WaitForDialog("permission \"Phone\"");
         phone.Answer("Deny");
         phone.Reply("In Order to use the app you need to Accept the permission !!!", "OK");
         phone.WaitFor(_ => phone.Closed, 20, "the app to close");

@@ -1,4 +1,4 @@
-// Stand-in for Plugin.Connectivity (CrossConnectivity.Current): the phone is always on mobile data (Cellular); the bank server is reached by its URL.
+// Stand-in for Plugin.Connectivity (CrossConnectivity.Current): connected while the machine has a network interface up (the bank server is on it); the phone's link is its SIM's mobile data (Cellular).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,8 +25,8 @@ namespace Plugin.Connectivity
 
         sealed class NetConnectivity : IConnectivity
         {
-            public bool IsConnected => true;
-            public IEnumerable<ConnectionType> ConnectionTypes => new List<ConnectionType> { ConnectionType.Cellular };
+            public bool IsConnected => System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus != System.Net.NetworkInformation.OperationalStatus.Down);
+            public IEnumerable<ConnectionType> ConnectionTypes => IsConnected ? new List<ConnectionType> { ConnectionType.Cellular } : new List<ConnectionType>();
         }
     }
 }
