@@ -256,7 +256,7 @@ namespace Xamarin.Forms.Xaml
             var li = sp.LineInfo;
             try
             {
-                if (value is BindingBase b && !m.Type.IsAssignableFrom(typeof(BindingBase)))
+                if (value is BindingBase b && (m.Bp != null || !m.Type.IsAssignableFrom(typeof(BindingBase))))
                 {
                     if (m.Bp == null || !(obj is BindableObject bb)) throw Error($"Cannot bind {m.Name}: no bindable property {m.Name}Property on {obj.GetType().Name}", li);
                     bb.SetBinding(m.Bp, b); return;

@@ -142,7 +142,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(ItemsView<>), null,
             propertyChanged: (b, o, n) => ((ItemsView<TVisual>)b).OnItemsSourceChanged((IEnumerable)o, (IEnumerable)n));
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(ItemsView<>), null,
-            propertyChanged: (b, o, n) => ((ItemsView<TVisual>)b).ItemsChanged());
+            propertyChanged: (b, o, n) => ((ItemsView<TVisual>)b).ItemsReset());
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
@@ -151,11 +151,13 @@ namespace Xamarin.Forms
         {
             if (oldValue is INotifyCollectionChanged o) o.CollectionChanged -= OnCollectionChanged;
             if (newValue is INotifyCollectionChanged n) n.CollectionChanged += OnCollectionChanged;
-            ItemsChanged();
+            ItemsReset();
         }
 
-        void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => ItemsChanged();
+        void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) { if (e.Action == NotifyCollectionChangedAction.Reset) ItemsReset(); else ItemsChanged(); }
         internal virtual void ItemsChanged() => Phone.RaiseChanged();
+        // a new source, template or a reset: every row gets a new cell (as the platform list does)
+        internal virtual void ItemsReset() => ItemsChanged();
         protected abstract TVisual CreateDefault(object item);
     }
 
@@ -264,6 +266,7 @@ namespace Xamarin.Forms
         }
 
         internal override void ItemsChanged() { _rows = null; base.ItemsChanged(); }
+        internal override void ItemsReset() { foreach (var c in _cells.Values) c.Parent = null; _cells.Clear(); ItemsChanged(); }
 
         protected override Cell CreateDefault(object item)
             => new TextCell { Text = item?.ToString() };

@@ -109,14 +109,18 @@ public sealed class Phone : IDisposable
     readonly string _number, _sim2;
     bool _ownsData = true;
 
-    public Phone(Server server, string number = NewUser, string sim2 = null, bool airplane = false, string data = null)
+    readonly int _sessionSeconds;
+
+    public Phone(Server server, string number = NewUser, string sim2 = null, bool airplane = false, string data = null, int sessionSeconds = 0)
     {
+        _sessionSeconds = sessionSeconds;
         (_server, _number, _sim2) = (server, number, sim2);
         Data = data ?? Proc.TempDir("phone");
         _p = Proc.Start(Proc.PhoneDll, new()
         {
             ["PRINERO_PHONE_DATA"] = Data, ["PRINERO_SERVER_URL"] = server.Url, ["PRINERO_PHONE_NUMBER"] = number,
-            ["PRINERO_PHONE_SIM2"] = sim2, ["PRINERO_AIRPLANE"] = airplane ? "1" : null, ["PRINERO_PHONE_MARKER"] = "1"
+            ["PRINERO_PHONE_SIM2"] = sim2, ["PRINERO_AIRPLANE"] = airplane ? "1" : null, ["PRINERO_PHONE_MARKER"] = "1",
+            ["PRINERO_SESSION_SECONDS"] = sessionSeconds > 0 ? sessionSeconds.ToString() : null
         });
         new Thread(() =>
         {
@@ -165,7 +169,7 @@ public sealed class Phone : IDisposable
         var until = DateTime.UtcNow.AddSeconds(seconds);
         while (!done(Screen))
         {
-            if (DateTime.UtcNow > until || _lines.IsCompleted) Assert.Fail($"Waited {seconds} s for {what ?? "the screen"}; last screen:\n{Screen}\n--- transcript:\n{Transcript}");
+            if (DateTime.UtcNow > until || _lines.IsCompleted) Assert.Fail($"Waited {seconds} s for {what ?? "the screen"}; last screen:\n{Screen}\n--- transcript:\n{Transcript}\n--- server:\n{_server.Log}");
             Do("wait 1");
         }
         return Screen;
@@ -190,7 +194,7 @@ public sealed class Phone : IDisposable
     {
         _ownsData = false;
         Dispose();
-        return new Phone(_server, _number, _sim2, false, Data);
+        return new Phone(_server, _number, _sim2, false, Data, _sessionSeconds);
     }
 
     public void Dispose()
@@ -213,10 +217,24 @@ public static class Steps
         return p.Screen;
     }
 
+    /// <summary>The launcher asks for SMS and, once the UPI library is bound, Phone (that grant gives the app its device id):
+    /// the user answers these first, as on a phone where they cover the terms page.</summary>
+    public static void AllowStartupPermissions(this Phone p)
+    {
+        p.WaitFor(s =>
+        {
+            if (Phone.Dialogs(s).Any(d => d.StartsWith("-- permission \"Phone\""))) return true;
+            if (Phone.Dialogs(s).Any(d => d.StartsWith("-- permission"))) p.Answer("Allow");
+            return false;
+        }, 30, "the launcher's Phone permission request");
+        p.AllowPermissions();
+    }
+
     /// <summary>First launch: Terms and Conditions accepted, permissions allowed; ends on DBSingleSim.</summary>
     public static void AcceptTerms(this Phone p)
     {
         p.WaitForPage("Termandconditions");
+        p.AllowStartupPermissions();
         p.Check("termsnCond");
         p.Tap("proceedButton");
         p.WaitFor(s => Phone.Page(s) == "DBSingleSim" || Phone.Dialogs(s).Any(d => d.StartsWith("-- permission")), 30, "permissions or DBSingleSim");

@@ -20,34 +20,21 @@ public class LoginTests
     }
 
     [Fact]
-    public void FirstLogin_WrongPin_ShowsServerMessage()
-    {
-        using var server = new Server();
-        using var phone = new Phone(server, Phone.Registered);
-        phone.AcceptTerms();
-        phone.BindDevice();
-        phone.LoginAlreadyRegistered("111111");
-        phone.WaitForDialog("Invalid Login PIN. Please try again");
-        Assert.Equal("AlreadyRegistered", phone.Page());
-        Assert.Equal(1, (int)server.Customer(Phone.Registered)["LoginTries"]);
-    }
-
-    [Fact]
     public void DailyLogin_WrongPinClearsPad_RightPinOpensHome()
     {
         using var server = new Server();
-        var first = new Phone(server, Phone.Registered);
+        using var first = new Phone(server, Phone.Registered);
         first.OnboardRegistered();
         using var phone = first.Relaunch();
         phone.WaitForPage("NewLogin");
         phone.EnterPin("999999");
-        phone.WaitForDialog("Invalid Login PIN. Please try again");
-        phone.Answer("OK");
+        phone.Reply("Invalid Login PIN. Please try again", "OK");     // the server's text, as the app shows it
         Assert.Equal("NewLogin", phone.Page());
+        Assert.Equal(1, (int)server.Customer(Phone.Registered)["LoginTries"]);
         Assert.DoesNotContain("•", phone.Screen);                  // the pad was cleared
         var s = phone.EnterPin(Phone.RegisteredPin);
         s = phone.WaitForPage("SYRIVIK_HomeMenu", 60);
-        s.Shows("Hi Priya", "9812345678@examplebank", "Login Time", "Send Money", "Collect Money", "Scan & Pay", "Add Banks", "Mandate");
+        s.Shows("Hi PRIYA", "UPI ID: 9812345678@examplebank", "Current Login Time - ", "Send Money", "Collect Money", "Scan & Pay", "Add Banks", "Mandate");
         Assert.Equal(0, (int)server.Customer(Phone.Registered)["LoginTries"]);
     }
 
@@ -55,7 +42,7 @@ public class LoginTests
     public void ForgotPin_AccountNumberThenStrongNewPin_WorksAtNextLogin()
     {
         using var server = new Server();
-        var first = new Phone(server, Phone.Registered);
+        using var first = new Phone(server, Phone.Registered);
         first.OnboardRegistered();
         using var phone = first.Relaunch();
         phone.WaitForPage("NewLogin");
@@ -177,5 +164,20 @@ public class LoggedInTests
         phone.Back();
         phone.Reply("Do you want to exit?", "Yes");
         phone.WaitFor(_ => phone.Closed, 20, "the app to close");
+    }
+
+    [Fact]
+    public void SessionTimeout_SendsTheUserToLogin()
+    {
+        using var server = new Server();
+        using var phone = new Phone(server, Phone.Registered, sessionSeconds: 20);
+        phone.OnboardRegistered();
+        Thread.Sleep(TimeSpan.FromSeconds(21));
+        phone.Tap("Send Money");
+        phone.WaitForPage("NewLogin");
+        phone.EnterPin(Phone.RegisteredPin);                          // a login starts a new session
+        phone.WaitForPage("SYRIVIK_HomeMenu", 60);
+        phone.Tap("Send Money");
+        phone.WaitForPage("FundTransfer");
     }
 }

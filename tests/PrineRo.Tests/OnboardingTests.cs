@@ -11,11 +11,12 @@ public class FirstLaunchTests
         using var server = new Server();
         using var phone = new Phone(server);
         var s = phone.WaitForPage("Termandconditions");
-        Assert.Contains("proceedButton Button \"Proceed\"", s);
-        Assert.Contains("[disabled]", s.Split('\n').First(l => l.Contains("proceedButton")));
+        Assert.Contains("proceedButton Button \"Proceed\" [disabled]", s);
+        phone.AllowStartupPermissions();
         phone.Check("termsnCond");
-        Assert.DoesNotContain("[disabled]", phone.Screen.Split('\n').First(l => l.Contains("proceedButton")));
+        Assert.Contains("proceedButton Button \"Proceed\"\n", phone.Screen + "\n");
         phone.Tap("proceedButton");
+        phone.WaitFor(x => Phone.Page(x) == "DBSingleSim" || Phone.Dialogs(x).Any(d => d.StartsWith("-- permission")), 30, "the permission requests");
         phone.AllowPermissions();
         s = phone.WaitForPage("DBSingleSim");
         Assert.Contains("Verify my device with default SIM", s);
@@ -39,9 +40,10 @@ public class FirstLaunchTests
         using var server = new Server();
         using var phone = new Phone(server);
         phone.WaitForPage("Termandconditions");
+        phone.AllowStartupPermissions();
         phone.Check("termsnCond");
         phone.Tap("proceedButton");
-        phone.WaitForDialog("permission \"Phone\"");
+        phone.WaitForDialog("send and view SMS messages");              // the terms page's own request
         phone.Answer("Deny");
         phone.Reply("In Order to use the app you need to Accept the permission !!!", "OK");
         phone.WaitFor(_ => phone.Closed, 20, "the app to close");
