@@ -168,7 +168,9 @@ namespace ClLibrary
             var txnId = (string)(saltJ["txnId"] as JArray)?.FirstOrDefault() ?? (string)saltJ["txnId"] ?? "";
             bool resend = (string)config["resendOTPFeature"] == "true" && fields.Any(f => f.SubType == "SMS" || f.Type == "OTP");
             int limit = int.TryParse((string)config["issuerResendOTPLimit"], out var l) ? l : 3;
-            Task.Run(() => Ask(title, message, fields, resend, limit, txnId, ki, key, receiver));
+            // the PIN screen is the library's own activity: the app's activity stops under it and restarts when it closes
+            Android.App.ActivityThread.MoveToBackground();
+            Task.Run(async () => { try { await Ask(title, message, fields, resend, limit, txnId, ki, key, receiver); } finally { Android.App.ActivityThread.BringToForeground(); } });
         }
 
         static string Describe(string payInfo)

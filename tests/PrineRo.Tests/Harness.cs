@@ -100,21 +100,18 @@ public sealed class Phone : IDisposable
     readonly Process _p;
     readonly BlockingCollection<string> _lines = new();
     readonly StringBuilder _transcript = new();
+    readonly Server _server;
+    readonly string _number, _sim2;
+    readonly int _sessionSeconds;
+    bool _ownsData = true;
     public string Data { get; }
     /// <summary>What the phone printed for the last command (the screen after it).</summary>
     public string Screen { get; private set; } = "";
     public string Transcript { get { lock (_transcript) return _transcript.ToString(); } }
 
-    readonly Server _server;
-    readonly string _number, _sim2;
-    bool _ownsData = true;
-
-    readonly int _sessionSeconds;
-
     public Phone(Server server, string number = NewUser, string sim2 = null, bool airplane = false, string data = null, int sessionSeconds = 0)
     {
-        _sessionSeconds = sessionSeconds;
-        (_server, _number, _sim2) = (server, number, sim2);
+        (_server, _number, _sim2, _sessionSeconds) = (server, number, sim2, sessionSeconds);
         Data = data ?? Proc.TempDir("phone");
         _p = Proc.Start(Proc.PhoneDll, new()
         {
@@ -130,7 +127,7 @@ public sealed class Phone : IDisposable
         }) { IsBackground = true }.Start();
         _p.ErrorDataReceived += (_, e) => { if (e.Data != null) lock (_transcript) _transcript.AppendLine("stderr: " + e.Data); };
         _p.BeginErrorReadLine();
-        Screen = Sync(90);
+        try { Screen = Sync(90); } catch (Exception) { Dispose(); throw; }
     }
 
     /// <summary>Runs one phone command ("tap Proceed", "answer OK"...) and returns the screen it printed.</summary>
