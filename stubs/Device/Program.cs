@@ -20,6 +20,9 @@ namespace PrineRoPhone
             Console.OutputEncoding = Encoding.UTF8;
             var phone = new PhoneDriver();
             bool quitting = false;
+            if (Environment.GetEnvironmentVariable("PRINERO_PHONE_TRACE") == "1")   // network errors the app swallows, to stderr
+                AppDomain.CurrentDomain.FirstChanceException += (s, e) =>
+                { if (e.Exception is System.Net.Http.HttpRequestException || e.Exception is System.Threading.Tasks.TaskCanceledException || e.Exception is System.Net.Sockets.SocketException) Console.Error.WriteLine("trace: " + e.Exception.GetType().Name + ": " + e.Exception.Message); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (!quitting) { Console.WriteLine("(the app ended the process)"); Ready(); } Console.Out.Flush(); };
             phone.AppClosed += () => { Console.WriteLine("(the app closed)"); Console.Out.Flush(); };
             phone.ProcessKilled += () => { quitting = true; Console.WriteLine("(the app ended the process)"); Ready(); Environment.Exit(0); };

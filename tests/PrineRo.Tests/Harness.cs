@@ -116,7 +116,7 @@ public sealed class Phone : IDisposable
         _p = Proc.Start(Proc.PhoneDll, new()
         {
             ["PRINERO_PHONE_DATA"] = Data, ["PRINERO_SERVER_URL"] = server.Url, ["PRINERO_PHONE_NUMBER"] = number,
-            ["PRINERO_PHONE_SIM2"] = sim2, ["PRINERO_AIRPLANE"] = airplane ? "1" : null, ["PRINERO_PHONE_MARKER"] = "1",
+            ["PRINERO_PHONE_SIM2"] = sim2, ["PRINERO_AIRPLANE"] = airplane ? "1" : null, ["PRINERO_PHONE_MARKER"] = "1", ["PRINERO_PHONE_TRACE"] = "1",
             ["PRINERO_SESSION_SECONDS"] = sessionSeconds > 0 ? sessionSeconds.ToString() : null
         });
         new Thread(() =>
