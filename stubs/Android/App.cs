@@ -339,7 +339,7 @@ namespace Android.App
 
         static Newtonsoft.Json.Linq.JObject Grants() { lock (_lock) return File.Exists(GrantsFile) ? Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(GrantsFile)) : new Newtonsoft.Json.Linq.JObject(); }
 
-        static void Grant(string permission, bool granted)
+        public static void Grant(string permission, bool granted)
         {
             lock (_lock) { var g = Grants(); g[permission] = granted ? "granted" : "denied"; File.WriteAllText(GrantsFile, g.ToString()); }
         }

@@ -1,4 +1,4 @@
-// Stand-in for the persistence behind Plugin.SecureStorage, Plugin.Settings and permissions: small key/value stores kept as JSON files in the phone's data folder.
+// Stand-in for the persistence behind Plugin.SecureStorage and Plugin.Settings: small key/value stores kept as JSON files in the phone's data folder.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,18 +1,17 @@
-// Stand-in for Android runtime permissions behind Plugin.Permissions and Xamarin.Essentials.Permissions: asked of the phone's user, granted ones kept in <phone data>/permissions.json.
+// Stand-in for Android runtime permissions behind Plugin.Permissions and Xamarin.Essentials.Permissions: asked of the phone's user, granted ones kept where the Android stand-in keeps them (ActivityThread, <phone data>/permissions.json).
 using System.Linq;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Content.PM;
 using Xamarin.Forms.Headless;
 
 namespace Plugins.Headless
 {
     public static class PhonePermissions
     {
-        /// <summary>File shared with the Android stand-in: { "android.permission.X": "granted" }.</summary>
-        public static PhoneStore Store => PhoneStore.Open("permissions.json");
+        public static bool IsGranted(params string[] androidPermissions) => androidPermissions.All(p => ActivityThread.CheckPermission(p) == Permission.Granted);
 
-        public static bool IsGranted(params string[] androidPermissions) => androidPermissions.All(p => Store.Get(p) == "granted");
-
-        public static void Grant(params string[] androidPermissions) { foreach (var p in androidPermissions) Store.Set(p, "granted"); }
+        public static void Grant(params string[] androidPermissions) { foreach (var p in androidPermissions) ActivityThread.Grant(p, true); }
 
         /// <summary>Shows the system dialog ("permission", group, question, [Allow, Deny]) unless already granted; true when granted.</summary>
         public static async Task<bool> RequestAsync(string group, string question, params string[] androidPermissions)

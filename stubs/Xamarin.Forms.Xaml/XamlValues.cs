@@ -132,8 +132,8 @@ namespace Xamarin.Forms.Xaml
             if (t == typeof(DateTime)) return DateTime.Parse(v, Inv);
             if (t == typeof(Uri)) return new Uri(v, UriKind.RelativeOrAbsolute);
             if (t == typeof(Color)) return v.StartsWith("#") ? Color.FromHex(v) : Static(t, v) ?? throw new FormatException("unknown color");
-            if (t == typeof(Thickness)) { var n = Numbers(v, 1, 2, 4); return n.Length == 1 ? new Thickness(n[0]) : n.Length == 2 ? new Thickness(n[0], n[1]) : new Thickness(n[0], n[1], n[2], n[3]); }
-            if (t == typeof(GridLength)) return Grid(v);
+            if (t == typeof(Thickness)) return Thickness.Parse(v);
+            if (t == typeof(GridLength)) return GridLength.Parse(v);
             if (t == typeof(Rectangle)) { var n = Numbers(v, 4); return new Rectangle(n[0], n[1], n[2], n[3]); }
             if (t == typeof(Point)) { var n = Numbers(v, 2); return new Point(n[0], n[1]); }
             if (t == typeof(Size)) { var n = Numbers(v, 2); return new Size(n[0], n[1]); }
@@ -160,7 +160,7 @@ namespace Xamarin.Forms.Xaml
                 foreach (var part in v.Split(','))
                 {
                     var d = Activator.CreateInstance(def);
-                    def.GetProperty(t.Name.StartsWith("Row") ? "Height" : "Width").SetValue(d, Grid(part.Trim()));
+                    def.GetProperty(t.Name.StartsWith("Row") ? "Height" : "Width").SetValue(d, GridLength.Parse(part));
                     t.GetMethod("Add", new[] { def }).Invoke(coll, new[] { d });
                 }
                 return coll;
@@ -175,13 +175,6 @@ namespace Xamarin.Forms.Xaml
             var ci = t.GetConstructor(new[] { typeof(string) });
             if (ci != null) return ci.Invoke(new object[] { s });
             throw new FormatException("no conversion");
-        }
-
-        static GridLength Grid(string v)
-        {
-            if (v.Equals("Auto", StringComparison.OrdinalIgnoreCase)) return GridLength.Auto;
-            if (v.EndsWith("*")) { var n = v.Substring(0, v.Length - 1).Trim(); return new GridLength(n.Length == 0 ? 1 : double.Parse(n, NumberStyles.Float, Inv), GridUnitType.Star); }
-            return new GridLength(double.Parse(v, NumberStyles.Float, Inv), GridUnitType.Absolute);
         }
 
         /// <summary>A public static field/property of the type with that name (Color.White, LayoutOptions.Center, Keyboard.Numeric, Easing.BounceIn ...).</summary>

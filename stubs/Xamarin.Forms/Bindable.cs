@@ -526,7 +526,7 @@ namespace Xamarin.Forms
 
 namespace Xamarin.Forms.Headless
 {
-    /// <summary>Value conversion used by bindings, SetValue and the XAML loader.</summary>
+    /// <summary>Value conversion used by bindings and SetValue.</summary>
     public static class Values
     {
         public static bool TryConvert(object value, Type type, out object result)
@@ -560,68 +560,6 @@ namespace Xamarin.Forms.Headless
             catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException) { }
             result = value;
             return false;
-        }
-
-        /// <summary>XAML-style text to a value: Color names/hex, Thickness, LayoutOptions, GridLength, Rectangle, Keyboard, Easing,
-        /// Font, NamedSize names for doubles, ImageSource file names, enums, numbers, bool. Throws FormatException when it can't.</summary>
-        public static object FromString(string text, Type type)
-        {
-            var t = Nullable.GetUnderlyingType(type) ?? type;
-            var s = text?.Trim();
-            if (t == typeof(string) || t == typeof(object)) return text;
-            if (s == null) return null;
-            double D(string x) => double.Parse(x.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture);
-            if (t == typeof(Color))
-            {
-                if (s.StartsWith("#")) return Color.FromHex(s);
-                var f = typeof(Color).GetField(s, BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
-                if (f != null) return f.GetValue(null);
-                if (s.Equals("Default", StringComparison.OrdinalIgnoreCase)) return Color.Default;
-                var named = System.Drawing.Color.FromName(s);
-                if (named.A != 0 || s.Equals("transparent", StringComparison.OrdinalIgnoreCase)) return Color.FromRgba((int)named.R, named.G, named.B, named.A);
-                throw new FormatException($"Cannot convert \"{s}\" into Color");
-            }
-            if (t == typeof(Thickness)) return Thickness.Parse(s);
-            if (t == typeof(GridLength)) return GridLength.Parse(s);
-            if (t == typeof(Rectangle)) { var p = s.Split(',').Select(D).ToArray(); return new Rectangle(p[0], p[1], p[2], p[3]); }
-            if (t == typeof(Point)) { var p = s.Split(',').Select(D).ToArray(); return new Point(p[0], p[1]); }
-            if (t == typeof(Size)) { var p = s.Split(',').Select(D).ToArray(); return new Size(p[0], p[1]); }
-            if (t == typeof(CornerRadius)) { var p = s.Split(',').Select(D).ToArray(); return p.Length == 1 ? new CornerRadius(p[0]) : new CornerRadius(p[0], p[1], p[2], p[3]); }
-            if (t == typeof(LayoutOptions) || t == typeof(Keyboard) || t == typeof(Easing))
-            {
-                var name = s.Contains(".") ? s.Substring(s.LastIndexOf('.') + 1) : s;
-                var m = (MemberInfo)t.GetField(name, BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase) ?? t.GetProperty(name, BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase);
-                if (m is FieldInfo fi) return fi.GetValue(null);
-                if (m is PropertyInfo pi) return pi.GetValue(null);
-                throw new FormatException($"Cannot convert \"{s}\" into {t.Name}");
-            }
-            if (t == typeof(Font))
-            {
-                var font = Font.Default; var attrs = FontAttributes.None;
-                foreach (var part in s.Split(',').Select(x => x.Trim()))
-                {
-                    if (Enum.TryParse<FontAttributes>(part, true, out var a)) attrs |= a;
-                    else if (Enum.TryParse<NamedSize>(part, true, out var ns)) font = Font.SystemFontOfSize(ns);
-                    else if (double.TryParse(part, NumberStyles.Float, CultureInfo.InvariantCulture, out var sz)) font = Font.SystemFontOfSize(sz);
-                }
-                return font.WithAttributes(attrs);
-            }
-            if (t == typeof(double) && !double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _) && Enum.TryParse<NamedSize>(s, true, out var named2))
-                return Device.GetNamedSize(named2, typeof(Label));
-            if (t == typeof(ImageSource) || t == typeof(FileImageSource)) return t == typeof(FileImageSource) ? (FileImageSource)s : (ImageSource)s;
-            if (t == typeof(Uri)) return new Uri(s, UriKind.RelativeOrAbsolute);
-            if (t == typeof(Type)) return Type.GetType(s, true);
-            if (t.IsEnum)
-            {
-                if (t.GetCustomAttributes(typeof(FlagsAttribute), false).Any()) return Enum.Parse(t, s.Replace('|', ','), true);
-                return Enum.Parse(t, s, true);
-            }
-            if (t == typeof(bool)) return bool.Parse(s);
-            if (t == typeof(TimeSpan)) return TimeSpan.Parse(s, CultureInfo.InvariantCulture);
-            if (t == typeof(DateTime)) return DateTime.Parse(s, CultureInfo.InvariantCulture);
-            if (t.IsPrimitive || t == typeof(decimal)) return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
-            if (TryConvert(text, type, out var r)) return r;
-            throw new FormatException($"Cannot convert \"{s}\" into {t}");
         }
 
         static MethodInfo FindImplicit(Type on, Type from, Type to)

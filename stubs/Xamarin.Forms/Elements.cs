@@ -519,9 +519,7 @@ namespace Xamarin.Forms
             if (TargetName != null && target is Element e) t = e.FindByName(TargetName) as BindableObject ?? target;
             if (Value is BindingBase b) { t.SetBinding(Property, b); return; }
             if (Value is DynamicResourceReference dr && t is Element el) { el.SetDynamicResource(Property, dr.Key); return; }
-            var v = Value;
-            if (v is string s && Property.ReturnType != typeof(string) && Property.ReturnType != typeof(object)) v = Values.FromString(s, Property.ReturnType);
-            t.SetValueCore(Property, v, fromStyle ? BindableObject.Origin.Style : BindableObject.Origin.Local);
+            t.SetValueCore(Property, Value, fromStyle ? BindableObject.Origin.Style : BindableObject.Origin.Local);
         }
 
         internal void Unapply(BindableObject target, bool fromStyle)

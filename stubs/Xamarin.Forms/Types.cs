@@ -128,7 +128,8 @@ namespace Xamarin.Forms
         public static bool operator !=(Thickness a, Thickness b) => !a.Equals(b);
         public static Thickness Parse(string s)
         {
-            var p = s.Split(',').Select(x => double.Parse(x.Trim(), CultureInfo.InvariantCulture)).ToArray();
+            var p = s.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => double.Parse(x, NumberStyles.Float, CultureInfo.InvariantCulture)).ToArray();
+            if (p.Length != 1 && p.Length != 2 && p.Length != 4) throw new FormatException("expected 1, 2 or 4 numbers");
             return p.Length == 1 ? new Thickness(p[0]) : p.Length == 2 ? new Thickness(p[0], p[1]) : new Thickness(p[0], p[1], p[2], p[3]);
         }
         public override string ToString() => $"{Left},{Top},{Right},{Bottom}";
@@ -213,8 +214,8 @@ namespace Xamarin.Forms
         {
             s = s.Trim();
             if (s.Equals("auto", StringComparison.OrdinalIgnoreCase)) return Auto;
-            if (s.EndsWith("*")) { var n = s.TrimEnd('*'); return new GridLength(n.Length == 0 ? 1 : double.Parse(n, CultureInfo.InvariantCulture), GridUnitType.Star); }
-            return new GridLength(double.Parse(s, CultureInfo.InvariantCulture));
+            if (s.EndsWith("*")) { var n = s.TrimEnd('*'); return new GridLength(n.Trim().Length == 0 ? 1 : double.Parse(n, NumberStyles.Float, CultureInfo.InvariantCulture), GridUnitType.Star); }
+            return new GridLength(double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture), GridUnitType.Absolute);
         }
         public override string ToString() => IsAuto ? "Auto" : IsStar ? Value + "*" : Value.ToString(CultureInfo.InvariantCulture);
     }
