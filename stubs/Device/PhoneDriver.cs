@@ -329,7 +329,7 @@ namespace PrineRoPhone
 
         static bool Tappable(Element e)
         {
-            if (e is Button || e is ImageButton || e is CheckBox || e is MenuItem || e is Cell || e is Page) return true;
+            if (e is Button || e is ImageButton || e is CheckBox || e is MenuItem || e is Cell || e is Page || e is InputView || e is Picker || e is DatePicker) return true;
             for (var x = e; x != null && !(x is Page); x = x.Parent) if (HasTapGesture(x) || x is Cell) return true;
             return false;
         }
@@ -356,7 +356,9 @@ namespace PrineRoPhone
         static T Descendant<T>(Element e) where T : class => e == null ? null : ScreenText.Walk(e).OfType<T>().FirstOrDefault();
 
         /// <summary>Finds a visible control on the current screen: "name", "list[2]", "a/b" (b inside a), else by visible text
-        /// (exact, then ignoring case and spacing); among several, the first that <paramref name="prefer"/> accepts.</summary>
+        /// (exact, then ignoring case and spacing), else by kind ("CheckBox"); among several, the first that <paramref name="prefer"/> accepts,
+        /// else the control beside a label with that text (an unnamed check box or input); "name[2]" that is no list: the third control
+        /// the screen shows under that name, text or kind.</summary>
         Element Resolve(string name, Func<Element, bool> prefer = null)
         {
             var page = Phone.CurrentPage ?? throw new PhoneException("No page is shown" + (ActivityThread.Current == null ? " (the app is not running)" : ""));
@@ -384,17 +386,49 @@ namespace PrineRoPhone
             {
                 var lv = Lookup(root, m.Groups[1].Value, e => e is ListView);
                 lv = lv as ListView ?? Descendant<ListView>(lv);
-                if (lv == null) return null;
-                var rows = ((ListView)lv).Rows;
                 int i = int.Parse(m.Groups[2].Value);
+                if (lv == null)
+                {
+                    var shown = ScreenText.Controls(root, 0).Select(c => c.Element).Where(e => Named(e, m.Groups[1].Value)).ToList();
+                    return shown.Count == 0 ? null : i < shown.Count ? shown[i] : throw new PhoneException($"The screen shows {shown.Count} '{m.Groups[1].Value}', no [{i}]");
+                }
+                var rows = ((ListView)lv).Rows;
                 return i < rows.Count ? rows[i].Cell : throw new PhoneException($"'{m.Groups[1].Value}' has {rows.Count} rows, no row {i}");
             }
             var all = ScreenText.Walk(root).ToList();
-            Element Pick(IEnumerable<Element> c) { var l = c.ToList(); return (prefer == null ? null : l.FirstOrDefault(prefer)) ?? l.FirstOrDefault(); }
+            Element Pick(IEnumerable<Element> c)
+            {
+                var l = c.ToList();
+                return (prefer == null ? null : l.FirstOrDefault(prefer) ?? l.Select(e => Beside(e, prefer)).FirstOrDefault(e => e != null)) ?? l.FirstOrDefault();
+            }
             return Pick(all.Where(e => e.StyleId == name))
                 ?? Pick(all.Where(e => ScreenText.TextOf(e) == name))
                 ?? Pick(all.Where(e => Same(ScreenText.TextOf(e), name)))
-                ?? Pick(all.Where(e => ScreenText.ImageOf(e) is string f && (Same(f, name) || Same(Path.GetFileNameWithoutExtension(f), name))));
+                ?? Pick(all.Where(e => ScreenText.ImageOf(e) is string f && (Same(f, name) || Same(Path.GetFileNameWithoutExtension(f), name))))
+                ?? Pick(all.Where(e => OfKind(e, name)));
+        }
+
+        static bool Named(Element e, string name) => e.StyleId == name || Same(ScreenText.TextOf(e), name) || OfKind(e, name);
+
+        // the kind the screen prints: the control's type or the Forms type it builds on ("FinPicker(Picker)")
+        static bool OfKind(Element e, string name)
+        {
+            for (var t = e.GetType(); t != null; t = t.BaseType)
+            {
+                if (Same(t.Name, name)) return true;
+                if (t.Assembly == typeof(Element).Assembly) return false;
+            }
+            return false;
+        }
+
+        // the control a label stands beside in its layout (nearest first, the one before it on a tie), as a check box and its text
+        static Element Beside(Element label, Func<Element, bool> prefer)
+        {
+            if (!(label is Label) || label.Parent == null) return null;
+            var kids = ScreenText.Walk(label.Parent).Where(e => e.Parent == label.Parent).ToList();
+            var at = kids.IndexOf(label);
+            return kids.Select((e, k) => (e, far: Math.Abs(k - at) * 2 + (k < at ? 0 : 1))).Where(x => x.e != label).OrderBy(x => x.far)
+                .Select(x => prefer(x.e) ? x.e : ScreenText.Walk(x.e).FirstOrDefault(prefer)).FirstOrDefault(e => e != null);
         }
     }
 }

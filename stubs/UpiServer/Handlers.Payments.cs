@@ -289,9 +289,11 @@ public static partial class Handlers
     public static JObject GetComplaintList(JObject b)
     {
         var mobile = State.Mobile(F(b).MobileNumber);
+        // none: not 000 (the app then says "No Complaint Found."); each complaint's status goes where the app's list shows it (ResponseCode)
+        if (!S.Complaints.Any(c => c.Mobile == mobile)) return Fail("No Complaint Found.");
         return Ok("Success").With("Complaints", S.Complaints.Where(c => c.Mobile == mobile).OrderByDescending(c => c.CreatedAt).Select(c => new
         {
-            ComplaintDate = State.Stamp(c.CreatedAt), VirtualId = c.Vpa, c.Name, ResponseCode = c.ReasonCode, c.Remark, TransactionId = c.TxnId,
+            ComplaintDate = State.Stamp(c.CreatedAt), VirtualId = c.Vpa, c.Name, ResponseCode = c.Status, c.Remark, TransactionId = c.TxnId,
             ReferenceNumber = c.Rrn, c.Amount, ComplaintStatus = c.Status, OrgTxnId = c.TxnId, OrgTxnMessageId = c.MessageId, OrgTxnDate = c.TxnDate
         }).ToList());
     }

@@ -353,8 +353,10 @@ namespace Xamarin.Forms
 
         protected override bool OnBackButtonPressed()
         {
+            // as Forms does: a stack above its root takes the key even when the page popped itself and answered false
+            var depth = StackDepth;
             if (CurrentPage != null && CurrentPage.SendBackButtonPressed()) return true;
-            return false;
+            return depth > 1;
         }
 
         sealed class NavigationProxyFor : INavigation
