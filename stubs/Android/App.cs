@@ -176,6 +176,8 @@ namespace Android.App
         public static Activity Current { get { lock (_lock) return _stack.LastOrDefault(); } }
         /// <summary>Intents no activity of the app handles (PDF viewer, SMS app, share sheet...), as another app on the phone would receive them.</summary>
         public static IList<Intent> ExternalIntents { get; } = new List<Intent>();
+        /// <summary>Results of activities that no activity of the app started (the app that opened a link gets them), newest last.</summary>
+        public static IList<(Result Code, Intent Data)> ExternalResults { get; } = new List<(Result, Intent)>();
         /// <summary>Raised when the app kills its own process (Process.KillProcess); when nobody handles it the phone program exits.</summary>
         public static event Action ProcessKilled;
         /// <summary>Raised when the last activity has finished.</summary>
@@ -206,6 +208,18 @@ namespace Android.App
 
         /// <summary>Opens a URI (e.g. a upi://pay deep link) as ACTION_VIEW, as another app or a scanned link would.</summary>
         public static Activity OpenUri(string uri) => Run(() => StartOnUi(new Intent(Intent.ActionView, Android.Net.Uri.Parse(uri)).SetFlags(ActivityFlags.NewTask), null, -1));
+
+        /// <summary>What another app on the phone makes of an intent the app handed out: `opened "URI" (type)` for VIEW/DIAL/SENDTO,
+        /// `shared "subject": text, file PATH` for SEND (also inside a chooser).</summary>
+        public static string Describe(Intent i)
+        {
+            if (i.Action == "android.intent.action.CHOOSER" && i.Inner != null) i = i.Inner;
+            var file = i.GetParcelableExtra(Intent.ExtraStream) is Android.Net.Uri u ? AndroidX.Core.Content.FileProvider.PathOf(u) ?? u.ToString() : null;
+            if (i.Action == Intent.ActionSend)
+                return $"shared \"{i.GetStringExtra(Intent.ExtraSubject)}\": {i.GetStringExtra(Intent.ExtraText)}" + (file != null ? ", file " + file : "");
+            var data = i.Data == null ? null : i.Data.Scheme == "content" ? AndroidX.Core.Content.FileProvider.PathOf(i.Data) ?? i.DataString : i.DataString;
+            return $"opened \"{data}\"" + (i.Type != null ? " (" + i.Type + ")" : "") + (i.Action == Intent.ActionView ? "" : " " + i.Action);
+        }
 
         /// <summary>The hardware back key: OnBackPressed of the top activity.</summary>
         public static void Back() => UiThread.Invoke(() => Current?.OnBackPressed());
@@ -303,6 +317,7 @@ namespace Android.App
             a.Pause();
             var next = Current;
             if (a.RequestCode >= 0 && a.Caller != null && Activities.Contains(a.Caller)) a.Caller.ActivityResult(a.RequestCode, a.ResultCodeValue, a.ResultDataValue);
+            else if (a.ResultDataValue != null) lock (ExternalResults) ExternalResults.Add((a.ResultCodeValue, a.ResultDataValue));
             if (wasTop && resumeNext && next != null) { if (!next.Started) next.Start(true); if (!next.Resumed) next.Resume(); }
             a.Stop();
             a.Destroy();

@@ -166,7 +166,8 @@ namespace Android.Content
         public Intent SetPackage(string packageName) { Package = packageName; return this; }
         public string Package { get; private set; }
         public static Intent CreateChooser(Intent target, string title) => new Intent("android.intent.action.CHOOSER").PutExtra("android.intent.extra.TITLE", title).Also(i => i.Inner = target);
-        internal Intent Inner { get; private set; }
+        /// <summary>The chooser's target intent (EXTRA_INTENT).</summary>
+        public Intent Inner { get; private set; }
         Intent Also(Action<Intent> a) { a(this); return this; }
 
         public override string ToString() => "Intent { " + string.Join(" ", new[] { Action == null ? null : "act=" + Action, Data == null ? null : "dat=" + Data, Type == null ? null : "typ=" + Type, Component == null ? null : "cmp=" + Component.FlattenToString(), Extras == null ? null : "(has extras)" }.Where(s => s != null)) + " }";

@@ -267,6 +267,16 @@ namespace PrineRoPhone
             Phone.RaiseChanged();
         }
 
+        /// <summary>Another app opens a link (ACTION_VIEW, e.g. upi://pay?...): the activity whose intent filter takes it starts.</summary>
+        public void Open(string uri)
+        {
+            if (!_started) throw new PhoneException("The phone is not started");
+            if (string.IsNullOrWhiteSpace(uri)) throw new PhoneException("open wants a URI");
+            _sleeping = false;
+            try { ActivityThread.OpenUri(uri); } catch (Exception e) { Record(e); }
+            WaitIdle();
+        }
+
         /// <summary>Home key: the activity pauses and stops (App.OnSleep).</summary>
         public void Sleep() { ActivityThread.MoveToBackground(); _sleeping = true; WaitIdle(); }
         /// <summary>Back to the app: the activity restarts and resumes (App.OnResume).</summary>

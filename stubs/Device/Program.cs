@@ -12,7 +12,7 @@ namespace PrineRoPhone
     public static class Program
     {
         const string Help = "commands: show | tap NAME | type NAME TEXT | pick NAME ITEM | check NAME | uncheck NAME | date NAME yyyy-MM-dd | back\n"
-            + "          answer BUTTON | fill FIELD VALUE | sms | sleep | resume | wait SECONDS | help | quit\n"
+            + "          answer BUTTON | fill FIELD VALUE | open URI | sms | sleep | resume | wait SECONDS | help | quit\n"
             + "NAME: x:Name, visible text, list[2], component/child; quote names or fields with spaces (\"Sign In\").";
 
         public static int Main(string[] args)
@@ -72,6 +72,7 @@ namespace PrineRoPhone
                 case "back": phone.Back(); return true;
                 case "answer": phone.Answer(Unquote(rest)); return true;
                 case "fill": { var (n, v) = Split(rest); phone.Fill(n, Unquote(v)); return true; }
+                case "open": phone.Open(Unquote(rest)); return true;
                 case "sms": case "inbox":
                     var inbox = phone.Inbox();
                     Console.WriteLine(inbox.Count == 0 ? "(no SMS)" : string.Join("\n", inbox.Select(m => "sms " + m)));

@@ -42,8 +42,15 @@ namespace PrineRoPhone
             var loading = Phone.Loading;
             if (loading != null) sb.Append("-- loading ").AppendLine(ShownControl.Quote(loading));
             foreach (var t in phone.Toasts.Skip(Math.Max(0, phone.Toasts.Count - MaxToasts))) sb.Append("-- toast ").AppendLine(ShownControl.Quote(t ?? ""));
+            foreach (var u in Last(Phone.OpenedUris)) sb.Append("-- opened ").AppendLine(ShownControl.Quote(u ?? ""));
+            foreach (var i in Last(ActivityThread.ExternalIntents)) sb.Append("-- ").AppendLine(ActivityThread.Describe(i));
+            foreach (var (code, data) in Last(ActivityThread.ExternalResults))
+                sb.Append("-- result to caller: ").Append(code).AppendLine(string.Concat((data.Extras?.KeySet() ?? new string[0]).Select(k => ", " + k + "=" + data.Extras.GetString(k))));
             return sb.ToString().TrimEnd('\n', '\r');
         }
+
+        /// <summary>The newest few entries of a list the app adds to (what it handed to other apps).</summary>
+        static List<T> Last<T>(IList<T> list) { lock (list) return list.Skip(Math.Max(0, list.Count - MaxToasts)).ToList(); }
 
         static void RenderPage(StringBuilder sb, PhoneDriver phone)
         {

@@ -8,9 +8,8 @@ public class BalanceTests
     [Fact]
     public void BalanceEnquiry_RightUpiPinShowsServerBalance_WrongPinShowsServerError()
     {
-        using var server = new Server();
-        using var phone = new Phone(server, Phone.Registered);
-        phone.OnboardRegistered();
+        using var w = World.Start();
+        var (server, phone) = (w.Server, w.Phone);
         phone.Tap("Balance Enquiry");
         phone.WaitFor(s => s.Contains("XXXXXXXXXX6666") && !s.Contains("-- loading"), 30, "the linked account");
 

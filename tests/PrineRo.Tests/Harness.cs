@@ -42,6 +42,12 @@ static class Proc
 
     public static void Delete(string dir) { try { Directory.Delete(dir, true); } catch (Exception) { } }
 
+    public static void Copy(string from, string to)
+    {
+        foreach (var d in Directory.GetDirectories(from, "*", SearchOption.AllDirectories)) Directory.CreateDirectory(to + d[from.Length..]);
+        foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) File.Copy(f, to + f[from.Length..], true);
+    }
+
     public static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
@@ -61,8 +67,10 @@ public sealed class Server : IDisposable
     public string Url => $"http://127.0.0.1:{Port}/";
     public string Log { get { lock (_log) return _log.ToString(); } }
 
-    public Server()
+    /// <param name="state">a state file to start from (copied), e.g. the onboarded snapshot; none: fresh seed data</param>
+    public Server(string state = null)
     {
+        if (state != null) File.Copy(state, StatePath);
         for (var attempt = 0; ; attempt++)
         {
             Port = Proc.FreePort();
@@ -159,6 +167,8 @@ public sealed class Phone : IDisposable
     public string Check(string name) => Do("check " + Q(name));
     public string Answer(string button) => Do("answer " + button);
     public string Back() => Do("back");
+    /// <summary>Another app opens <paramref name="uri"/> (the phone's "open" command).</summary>
+    public string Open(string uri) => Do("open " + uri);
 
     /// <summary>Lets the phone run ("wait 1") until the screen satisfies <paramref name="done"/>; fails with the transcript after <paramref name="seconds"/>.</summary>
     public string WaitFor(Func<string, bool> done, int seconds = 40, string what = null)
@@ -289,6 +299,10 @@ public static class Steps
         p.AllowPermissions();
     }
 
+    /// <summary>The newest OTP the bank sent to this phone by SMS.</summary>
+    public static string Otp(this Phone p) =>
+        System.Text.RegularExpressions.Regex.Matches(p.Do("sms"), @"\b\d{6}\b").LastOrDefault()?.Value ?? throw new Exception("No OTP in the SMS inbox:\n" + p.Screen);
+
     /// <summary>Opens the drawer and taps one of its items.</summary>
     public static string Drawer(this Phone p, string item)
     {
@@ -304,5 +318,100 @@ public static class Screens
     {
         var missing = texts.Where(t => !screen.Contains(t)).ToList();
         if (missing.Count > 0) Assert.Fail($"The screen does not show: {string.Join(" | ", missing)}\n{screen}");
+    }
+}
+
+/// <summary>A test's start: a server on a copy of the state onboarded once per run (Priya registered as in the seed, Rahul registered
+/// through the app with login PIN <see cref="RahulPin"/>, VPA <see cref="RahulVpa"/>, account 50100012345671 linked with UPI PIN
+/// <see cref="RahulUpiPin"/>), Priya's phone (a copy of its onboarded data folder) logged in on the home page and, when asked, Rahul's.</summary>
+public sealed class World : IDisposable
+{
+    public const string RahulPin = "246813", RahulVpa = "9876543210@examplebank", RahulUpiPin = "112233", PriyaVpa = "9812345678@examplebank", PriyaUpiPin = "654321";
+    static readonly Lazy<(string state, string priya, string rahul)> Snapshot = new(Onboard, LazyThreadSafetyMode.ExecutionAndPublication);
+    public Server Server { get; }
+    public Phone Phone { get; }
+    public Phone Rahul { get; }
+
+    World(bool rahul)
+    {
+        var (state, priya, rahulData) = Snapshot.Value;
+        Server = new Server(state);
+        try
+        {
+            Phone = Login(Server, Phone.Registered, priya, Phone.RegisteredPin);
+            if (rahul) Rahul = Login(Server, Phone.NewUser, rahulData, RahulPin);
+        }
+        catch (Exception) { Dispose(); throw; }
+    }
+
+    public static World Start(bool rahul = false) => new(rahul);
+
+    static Phone Login(Server server, string number, string snapshot, string pin)
+    {
+        var data = Proc.TempDir("phone");
+        Proc.Copy(snapshot, data);
+        var p = new Phone(server, number, data: data);
+        p.EnterPin(pin);
+        p.WaitForPage("SYRIVIK_HomeMenu", 60);
+        return p;
+    }
+
+    /// <summary>Once per run: both customers onboarded through the app; the server's state file and the phones' data folders are kept.</summary>
+    static (string, string, string) Onboard()
+    {
+        var dir = Proc.TempDir("snapshot");
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => Proc.Delete(dir);
+        using var server = new Server();
+        using (var priya = new Phone(server, Phone.Registered))
+        {
+            priya.OnboardRegistered();
+            priya.Do("quit");
+            Proc.Copy(priya.Data, Path.Combine(dir, "priya"));
+        }
+        using (var rahul = new Phone(server))
+        {
+            rahul.OnboardNew();
+            rahul.Do("quit");
+            Proc.Copy(rahul.Data, Path.Combine(dir, "rahul"));
+        }
+        File.Copy(server.StatePath, Path.Combine(dir, "state.json"));
+        return (Path.Combine(dir, "state.json"), Path.Combine(dir, "priya"), Path.Combine(dir, "rahul"));
+    }
+
+    public void Dispose() { Rahul?.Dispose(); Phone?.Dispose(); Server.Dispose(); }
+}
+
+public static class NewCustomer
+{
+    /// <summary>A new customer (Rahul) from first launch through registration, login, Add Bank (Example Bank, 50100012345671) and the UPI PIN.</summary>
+    public static void OnboardNew(this Phone p)
+    {
+        p.AcceptTerms();
+        p.BindDevice();
+        p.FillRegistration(pin: World.RahulPin);
+        p.Reply("Do you want to proceed ?", "OK");
+        p.Reply("Your new Virtual ID is", "OK");
+        p.EnterPin(World.RahulPin);
+        p.WaitForPage("SelectBank", 60);
+        p.WaitFor(s => s.Contains("Example Bank"), 30, "the bank list");
+        p.Pick("bank_list", "Example Bank");
+        p.WaitForPage("RegisterAccount");
+        p.Pick("AccPick", "XXXXXXXXXX5671");
+        p.Type("RegDebit", "123456");
+        p.Type("RegExpDate", "1229");
+        p.Tap("addAcc");
+        p.WaitFor(s => s.Contains("-- pin") && s.Contains("SMS="), 40, "the CL screen asking for the OTP");
+        p.Do("fill SMS " + p.Otp());
+        p.Do("fill MPIN " + World.RahulUpiPin);
+        p.Answer("Submit");
+        p.Reply("UPI PIN set successfully", "OK");
+        p.WaitForPage("SelectBankAccount");
+        p.Pick("accountpicker", "XXXXXXXXXX5671");
+        p.Pick("pickVirtualID", "Default ID");
+        p.Tap("selBankAcc");
+        p.WaitFor(s => s.Contains("nextBtn"), 30, "the account details");
+        p.Tap("nextBtn");
+        p.Tap("backbtn");
+        p.WaitForPage("SYRIVIK_HomeMenu", 60);
     }
 }

@@ -103,9 +103,8 @@ public class LoggedInTests
     [Fact]
     public void ChangeLoginPin_FromDrawer_NewPinIsKept()
     {
-        using var server = new Server();
-        using var phone = new Phone(server, Phone.Registered);
-        phone.OnboardRegistered();
+        using var w = World.Start();
+        var (server, phone) = (w.Server, w.Phone);
         phone.Drawer("Change Login PIN");
         phone.WaitForPage("ChangeMPIN");
         phone.Type("current", "111111");
@@ -127,9 +126,8 @@ public class LoggedInTests
     [Fact]
     public void SecurityQuestion_UpdatedFromDrawer()
     {
-        using var server = new Server();
-        using var phone = new Phone(server, Phone.Registered);
-        phone.OnboardRegistered();
+        using var w = World.Start();
+        var (server, phone) = (w.Server, w.Phone);
         phone.Drawer("Security Question");
         phone.WaitForPage("UpdateSequrityQuestion");
         phone.WaitFor(s => s.Contains(Steps.Question), 20, "the question list");
@@ -148,9 +146,8 @@ public class LoggedInTests
     [Fact]
     public void Logout_Resume_And_Exit()
     {
-        using var server = new Server();
-        using var phone = new Phone(server, Phone.Registered);
-        phone.OnboardRegistered();
+        using var w = World.Start();
+        var (server, phone) = (w.Server, w.Phone);
         phone.Drawer("Logout");
         phone.Reply("Do you want to logout?", "Yes");
         phone.WaitForPage("NewLogin");
