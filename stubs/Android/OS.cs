@@ -164,12 +164,16 @@ namespace Android.Provider
         public sealed class Secure
         {
             public const string AndroidId = "android_id";
-            /// <summary>ANDROID_ID: 16 hex digits, stable for one phone (its data folder and IMEI).</summary>
+            /// <summary>ANDROID_ID: 16 hex digits, random at the phone's first boot and kept in its data folder (android_id).</summary>
             public static string GetString(ContentResolver resolver, string name)
             {
                 if (name != AndroidId) return null;
-                using (var sha = SHA256.Create())
-                    return string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(PhoneSettings.DataFolder + "|" + PhoneSettings.Imei)).Take(8).Select(b => b.ToString("x2")));
+                var file = System.IO.Path.Combine(PhoneSettings.DataFolder, "android_id");
+                lock (typeof(Secure))
+                {
+                    if (!System.IO.File.Exists(file)) System.IO.File.WriteAllText(file, Guid.NewGuid().ToString("N").Substring(0, 16));
+                    return System.IO.File.ReadAllText(file).Trim();
+                }
             }
         }
 
