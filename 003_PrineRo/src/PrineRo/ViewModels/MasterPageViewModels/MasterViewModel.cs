@@ -24,9 +24,12 @@ namespace PrineRo.ViewModels.MasterPageViewModels
             new MasterPageItem { Title = "Change Login PIN", IconSource = "fa-key", TargetType = typeof(ChangeMPIN) },
             new MasterPageItem { Title = "Generate MPIN", IconSource = "fa-lock", TargetType = typeof(GeneratePIN) },
             new MasterPageItem { Title = "Change MPIN", IconSource = "fa-unlock-alt", TargetType = typeof(ChangeUPIPIN) },
-            new MasterPageItem { Title = "Generate QR Code", IconSource = "fa-qrcode", TargetType = typeof(GenerateQRCode) },
+            new MasterPageItem { Title = "Generate QR Code", IconSource = "fa-qrcode", TargetType = typeof(QRCodeGeneration) },
             new MasterPageItem { Title = "Security Question", IconSource = "fa-question-circle", TargetType = typeof(UpdateSequrityQuestion) },
             new MasterPageItem { Title = "Unblock Virtual ID", IconSource = "fa-ban", TargetType = typeof(UnblockVirtualID) },
+            new MasterPageItem { Title = "UPI ID", IconSource = "fa-at", TargetType = typeof(UpiidPage) },
+            new MasterPageItem { Title = "Favourite Transactions", IconSource = "fa-star", TargetType = typeof(FavouriteTransactions) },
+            new MasterPageItem { Title = "About Us", IconSource = "fa-info", TargetType = typeof(AboutUs) },
             new MasterPageItem { Title = "Help", IconSource = "fa-info-circle" },
             new MasterPageItem { Title = "Logout", IconSource = "fa-sign-out" },
         };

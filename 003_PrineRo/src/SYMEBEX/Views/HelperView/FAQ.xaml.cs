@@ -40,7 +40,7 @@ namespace PrineRo.Views.HelperView
             else
             {
                 await DisplayAlert(FinUPIData.BankName, "No Faqs to Display", "OK");
-                App.current.MainPage = new NewLogin();
+                App.current.MainPage = new NavigationPage(new NewLogin());
             }
             UserDialogs.Instance.HideLoading();
         }

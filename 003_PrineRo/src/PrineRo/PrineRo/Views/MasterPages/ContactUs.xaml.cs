@@ -16,7 +16,7 @@ namespace PrineRo.Views.MasterPages
 
         protected override bool OnBackButtonPressed()
         {
-            Application.Current.MainPage = new NewLogin();
+            Application.Current.MainPage = new NavigationPage(new NewLogin());
             return true;
         }
 
