@@ -6,7 +6,7 @@ namespace PrineRo.Tests;
 
 public class ProfileTests
 {
-    const string Vpa = "9812345678@examplebank";
+    const string Vpa = World.PriyaVpa;
 
     static string Error(string screen) => string.Join(" | ", screen.Split('\n').Where(l => l.Contains("ErrorMessg Label")).Select(l => l.Trim()));
 
@@ -104,14 +104,15 @@ public class ProfileTests
         phone.Reply("Please open the PDF", "Open");
         var s = phone.WaitFor(x => x.Contains("-- toast \"PDF downloaded in internal storage\""), 20, "the PDF saved");
         var pdf = Directory.GetFiles(phone.Data, "*.pdf", SearchOption.AllDirectories).Single();
-        Assert.StartsWith("%PDF", File.ReadAllText(pdf)[..8]);
-        Assert.Contains("-- opened \"", s);                          // the PDF handed to a viewer
-        Assert.Contains(".pdf", s.Split('\n').First(l => l.StartsWith("-- opened")));
+        Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+        s.Shows($"-- opened \"{pdf}\" (application/pdf)");             // handed to a PDF viewer
 
         phone.Tap("Share");
-        s = phone.Answer("Image");
+        phone.Answer("Image");
         s = phone.WaitFor(x => x.Contains("-- shared"), 20, "the share sheet");
-        Assert.Contains(Path.GetFileName(QrImages(phone).Last()), s.Split('\n').First(l => l.StartsWith("-- shared")));
+        var shared = QrImages(phone).Last();
+        s.Shows("-- shared \"QR code\": Example Bank UPI, file " + shared);
+        Assert.Equal(text, ScanQr(shared));
     }
 
     [Fact]
@@ -140,7 +141,8 @@ public class ProfileTests
         using var w = World.Start();
         var first = w.Phone;
         first.Screen.Shows("Hi PRIYA", "UPI ID: " + Vpa, "Login Time - ");
-        w.Server.Post("admin/collect", new JsonObject { ["From"] = "9876543210@examplebank", ["To"] = Vpa, ["Amount"] = "75", ["Note"] = "Lunch" });
+        using (var http = new HttpClient())                            // Rahul asks Priya for money
+            http.PostAsync(w.Server.Url + "admin/collect", new StringContent(new JsonObject { ["From"] = World.RahulVpa, ["To"] = Vpa, ["Amount"] = "75", ["Note"] = "Lunch" }.ToJsonString())).Result.EnsureSuccessStatusCode();
         first.Drawer("Home");
         var s = first.WaitFor(x => Phone.Page(x) == "SYRIVIK_HomeMenu" && !x.Contains("-- loading"), 20, "home again");
         Assert.Matches("\"Approve Pay\" Label\\s+\"1\" Label", s);      // the pending-approval badge
