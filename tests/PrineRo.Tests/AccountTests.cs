@@ -2,7 +2,6 @@
 // the UPI PIN, My Accounts - driven on the phone against the bank server; then the pages' own rules.
 using System.Text;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace PrineRo.Tests;
@@ -105,7 +104,7 @@ public class AccountTests
         phone.Tap("vpaPayees_[0]");
         phone.Tap("changebutton");
         phone.WaitFor(s => s.Contains("-- pin") && s.Contains("NMPIN="), 30, "the CL PIN screen");
-        phone.Do("fill MPIN 654321");
+        phone.Do("fill MPIN " + World.PriyaUpiPin);
         phone.Do("fill NMPIN 135246");
         phone.Answer("Submit");
         phone.Reply("UPI PIN changed successfully", "OK");
@@ -122,7 +121,7 @@ public class AccountTests
         var phone = w.Phone;
         phone.Tap("My Accounts");
         phone.WaitFor(s => s.Contains("manageAccountList ListView 2 rows") && !s.Contains("-- loading"), 30, "both accounts");
-        phone.Screen.Shows("9812345678@examplebank is your default UPI ID", "XXXXXXXXXX8888", "Sample State Bank");
+        phone.Screen.Shows(World.PriyaVpa + " is your default UPI ID", "XXXXXXXXXX8888", "Sample State Bank");
 
         Act(phone, "XXXXXXXXXX8888", "SET DEFAULT", "Default account set successfully!");
         phone.WaitFor(s => s.Contains("priyassbi@examplebank is your default UPI ID"), 20, "the new default");
@@ -179,7 +178,7 @@ public class AccountTests
         EnterOtpAndPins(phone, "246802");
         phone.Reply("Invalid debit card details", "OK");
         phone.WaitForPage("SYRIVIK_HomeMenu");
-        Assert.Equal("654321", (string)Account(w.Server, PriyaAccount)["UpiPin"]);
+        Assert.Equal(World.PriyaUpiPin, (string)Account(w.Server, PriyaAccount)["UpiPin"]);
 
         phone.Tap("Add Banks");
         phone.WaitFor(s => s.Contains("Sample State Bank") && !s.Contains("-- loading"), 30, "the bank list");
@@ -222,7 +221,7 @@ public class AccountTests
         Assert.Equal("Y", (string)Link(w.Server, PriyaAccount)["IsDefault"]);
         Assert.Equal("N", (string)Link(w.Server, PriyaSsbiAccount)["IsDefault"]);
         Assert.Equal("0", (string)Link(w.Server, PriyaSsbiAccount)["Status"]);
-        Assert.Null(state["Vpas"]!.AsArray().First(v => (string)v["Address"] == "9812345678@examplebank")["DeregisteredAt"]);
+        Assert.Null(state["Vpas"]!.AsArray().First(v => (string)v["Address"] == World.PriyaVpa)["DeregisteredAt"]);
     }
 
     // the account card showing this masked number tapped, the action chosen, the answer acknowledged
@@ -237,8 +236,7 @@ public class AccountTests
     static void EnterOtpAndPins(Phone phone, string upiPin, string atmPin = null)
     {
         phone.WaitFor(s => s.Contains("-- pin") && s.Contains("SMS="), 30, "the CL PIN screen");
-        var otp = Regex.Matches(phone.Do("sms"), @"(\d{6}) is your OTP").Last().Groups[1].Value;
-        phone.Do("fill SMS " + otp);
+        phone.Do("fill SMS " + phone.Otp());
         if (atmPin != null) phone.Do("fill ATMPIN " + atmPin);
         phone.Do("fill MPIN " + upiPin);
         phone.Answer("Submit");
