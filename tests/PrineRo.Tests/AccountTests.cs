@@ -59,7 +59,7 @@ public class AccountTests
         phone.WaitForPage("RegisterAccount");
         phone.Pick("AccPick", "XXXXXXXXXX2222");
         phone.Type("RegDebit", "345678");
-        phone.Type("RegExpDate", "0327");
+        phone.Type("RegExpDate", "0329");
         phone.Tap("addAcc");
         var s = phone.WaitFor(x => x.Contains("-- pin"), 30, "the CL PIN screen");
         s.Shows("Alberix Co-operative Bank - Set UPI PIN", "SMS=", "ATMPIN=", "MPIN=");
