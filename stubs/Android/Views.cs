@@ -1,7 +1,6 @@
 // Stand-in for Android.Views, Android.Widget, Android.Text, Android.InputMethodServices, Android.Manifest/Resource ids and the namespaces the app only imports: plain data holders, nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
@@ -29,16 +28,6 @@ namespace Android.Views
         public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
         public void SetSoftInputMode(SoftInput mode) { }
         public void SetStatusBarColor(Color color) { }
-        /// <summary>The window's root view; clearing its focus takes the focus from the control that has it on the page shown.</summary>
-        public View DecorView { get; } = new Decor();
-
-        sealed class Decor : View
-        {
-            public override void ClearFocus()
-            {
-                Phone.CurrentPage?.Descendants().OfType<Xamarin.Forms.VisualElement>().FirstOrDefault(v => v.IsFocused)?.Unfocus();
-            }
-        }
     }
 
     [Register("android/view/View", DoNotGenerateAcw = true)]
@@ -76,7 +65,7 @@ namespace Android.Views
         public Android.OS.IBinder WindowToken { get; } = new Android.OS.Binder();
         public void Invalidate() { }
         public bool RequestFocus() => true;
-        public virtual void ClearFocus() { }
+        public void ClearFocus() { }
     }
 
     [Register("android/view/ViewGroup", DoNotGenerateAcw = true)]

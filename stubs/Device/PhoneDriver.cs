@@ -339,7 +339,7 @@ namespace PrineRoPhone
 
         static bool Tappable(Element e)
         {
-            if (e is Button || e is ImageButton || e is CheckBox || e is MenuItem || e is Cell || e is Page || e is InputView || e is Picker || e is DatePicker) return true;
+            if (e is Button || e is ImageButton || e is CheckBox || e is MenuItem || e is Cell || e is Page) return true;
             for (var x = e; x != null && !(x is Page); x = x.Parent) if (HasTapGesture(x) || x is Cell) return true;
             return false;
         }

@@ -226,11 +226,10 @@ public static class CollectSteps
         p.WaitFor(s => !s.Contains("-- loading") && s.Contains("\"XXXXXXXXXX6666\" Entry"), 30, "the chosen account");
     }
 
-    /// <summary>An entry that opens its pick list when it gives up the focus: the first tap focuses it (and hides the keyboard), the second opens the list.</summary>
+    /// <summary>An entry that opens its pick list when it gives up the focus: focused and left (typing nothing), then the row tapped.</summary>
     public static void PickFromList(this Phone p, string entry, string row)
     {
-        p.Tap(entry);
-        p.Tap(entry);
+        p.Type(entry, "");
         p.WaitFor(s => s.Contains("] \"" + row + "\""), 20, "the pick list");
         p.Tap(row);
     }

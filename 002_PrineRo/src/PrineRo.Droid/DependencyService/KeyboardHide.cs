@@ -5,7 +5,7 @@ using Plugin.CurrentActivity;
 
 namespace PrineRo.Droid.DependencyService
 {
-    // Hides the soft keyboard of the focused view and takes its focus (the pages' pick-list entries open their list when unfocused).
+    // Hides the soft keyboard of the focused view.
     public class KeyboardHide : IKeyboardHide
     {
         public void HideKeyboard()
@@ -14,7 +14,6 @@ namespace PrineRo.Droid.DependencyService
             var token = activity?.CurrentFocus?.WindowToken;
             if (token != null)
                 ((InputMethodManager)activity.GetSystemService(Context.InputMethodService)).HideSoftInputFromWindow(token, HideSoftInputFlags.None);
-            activity?.Window.DecorView.ClearFocus();
         }
     }
 }
