@@ -170,7 +170,8 @@ namespace PrineRoPhone
         });
 
         /// <summary>Types into an Entry/Editor (or the first one inside the named component) as a user does: focus, one TextChanged per
-        /// character (keys go to whichever input has focus, so auto-advancing PIN boxes work), then Unfocused and Completed.</summary>
+        /// character (the keys go to that input; when the app moves the focus to another input, to that one, so auto-advancing PIN boxes
+        /// work), then Unfocused and Completed.</summary>
         public void Type(string name, string text) => Command(() =>
         {
             var input = Resolve(name, e => e is InputView) as InputView ?? Descendant<InputView>(Resolve(name)) ?? throw new PhoneException($"'{name}' is no text input");
@@ -180,10 +181,9 @@ namespace PrineRoPhone
             var target = input;
             foreach (var ch in text ?? "")
             {
-                target = FocusedInput() ?? target;
                 target.Text = (target.Text ?? "") + ch;
+                if (!target.IsFocused) target = FocusedInput() ?? target;
             }
-            target = FocusedInput() ?? target;
             target.Unfocus();
             if (target is Entry en) en.SendCompleted(); else if (target is Editor ed) ed.SendCompleted();
         });

@@ -334,12 +334,13 @@ namespace Xamarin.Forms
         public event EventHandler<FocusEventArgs> Focused, Unfocused;
         public event EventHandler SizeChanged, ChildrenReordered, MeasureInvalidated;
 
-        /// <summary>Gives focus (the phone's "type" does this before typing). Returns false when hidden or disabled.</summary>
+        /// <summary>Gives focus (the phone's "type" does this before typing). Returns false when hidden, disabled or not on a shown page
+        /// (as on a phone: a view not yet on the screen, e.g. of a page still being built, does not take the focus).</summary>
         public bool Focus()
         {
             if (IsFocused) return true;
-            if (!IsEnabled || !IsVisible) return false;
             var page = this.FindPage();
+            if (!IsEnabled || !IsVisible || page == null || !page.HasAppeared) return false;
             if (page != null && page.FocusedElement != null && page.FocusedElement != this) page.FocusedElement.Unfocus();
             if (page != null) page.FocusedElement = this;
             SetValue(IsFocusedPropertyKey, true);

@@ -88,6 +88,7 @@ BindableProperty.Create("IsValidationLabelVisibleTwo",
         private void InputEntry_TextChanged(object sender, TextChangedEventArgs e)
         {
             TextInputResult = InputEntry.Text;
+            CloseButton.IsEnabled = true;
         }
     }
 }
