@@ -304,6 +304,8 @@ namespace Android.App
         {
             if (a.IsFinishing) return;
             a.IsFinishing = true;
+            // the activity manager takes the result for another app at finish(): it reaches that app even when the process dies right after
+            if (!(a.RequestCode >= 0 && a.Caller != null) && a.ResultDataValue != null) lock (ExternalResults) ExternalResults.Add((a.ResultCodeValue, a.ResultDataValue));
             bool creating; lock (_lock) creating = _stack.Contains(a) && !a.Started && !a.Destroyed && a == _stack.LastOrDefault();
             if (!creating) Post(() => Remove(a, true));
         }
@@ -317,7 +319,6 @@ namespace Android.App
             a.Pause();
             var next = Current;
             if (a.RequestCode >= 0 && a.Caller != null && Activities.Contains(a.Caller)) a.Caller.ActivityResult(a.RequestCode, a.ResultCodeValue, a.ResultDataValue);
-            else if (a.ResultDataValue != null) lock (ExternalResults) ExternalResults.Add((a.ResultCodeValue, a.ResultDataValue));
             if (wasTop && resumeNext && next != null) { if (!next.Started) next.Start(true); if (!next.Resumed) next.Resume(); }
             a.Stop();
             a.Destroy();

@@ -25,7 +25,7 @@ namespace PrineRoPhone
                 { if (e.Exception is System.Net.Http.HttpRequestException || e.Exception is System.Threading.Tasks.TaskCanceledException || e.Exception is System.Net.Sockets.SocketException) Console.Error.WriteLine("trace: " + e.Exception.GetType().Name + ": " + e.Exception.Message); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (!quitting) { Console.WriteLine("(the app ended the process)"); Ready(); } Console.Out.Flush(); };
             phone.AppClosed += () => { Console.WriteLine("(the app closed)"); Console.Out.Flush(); };
-            phone.ProcessKilled += () => { quitting = true; Console.WriteLine("(the app ended the process)"); Ready(); Environment.Exit(0); };
+            phone.ProcessKilled += () => { quitting = true; Show(phone); Console.WriteLine("(the app ended the process)"); Ready(); Environment.Exit(0); };
             Console.WriteLine($"PrineRo phone: data {PhoneSettings.DataFolder}, SIM {PhoneSettings.PhoneNumber}"
                 + (PhoneSettings.Sim2Number != null ? "/" + PhoneSettings.Sim2Number : "") + $", Android SDK {PhoneSettings.AndroidVersion}, server {PhoneSettings.ServerUrl}");
             try { phone.Start(); }

@@ -258,6 +258,10 @@ namespace PrineRo.Droid.Dependency
                         {
                             dictreg.Add("setTid", "");
                         }
+                        if (!dictreg.ContainsKey("setUrl"))
+                        {
+                            dictreg.Add("setUrl", "");
+                        }
                         if (dictreg["setAm"]=="")
                         {
                             dictreg["setAm"] = "null";
