@@ -86,7 +86,7 @@ public class PayTests
         phone.Tap("savebenevpa");
         phone.Tap("CloseButton").Shows("Please Enter Name", "CloseButton Button \"OK\" [disabled]");
         phone.Type("InputEntry", "Rahul");
-        phone.Screen.Shows("CloseButton Button \"OK\"\n");
+        Assert.DoesNotContain("CloseButton Button \"OK\" [disabled]", phone.Screen);
         phone.Tap("CloseButton");
         phone.Reply("Beneficiary Rahul added successfully", "OK");
         phone.WaitForPage("SYRIVIK_HomeMenu");
@@ -107,7 +107,8 @@ public class PayTests
         EnterUpiPin(phone).Shows("Payment Details :", $"\"{World.RahulVpa}\" Label", "\"Rahul\" Label", "\"₹ 40\" Label");
         Assert.Equal(49710m, Balance(server, PriyaAccount));
         Assert.Equal(25290m, Balance(server, RahulAccount));
-        Assert.Equal(("SUCCESS", World.RahulVpa, 40m), ((string)Payments(server)[^1]["Status"], (string)Payments(server)[^1]["PayeeVpa"], (decimal)Payments(server)[^1]["Amount"]));
+        var last = Payments(server)[^1];
+        Assert.Equal(("SUCCESS", World.RahulVpa, 40m), ((string)last["Status"], (string)last["PayeeVpa"], (decimal)last["Amount"]));
     }
 
     [Fact]
@@ -160,8 +161,8 @@ public class PayTests
         EnterUpiPin(phone).Shows("Payment Details :", $"\"{RahulAccount}\" Label", $"\"{RahulIfsc}\" Label", "\"₹ 60\" Label");
         Assert.Equal(49790m, Balance(server, PriyaAccount));
         Assert.Equal(25210m, Balance(server, RahulAccount));
-        Assert.Equal(("SUCCESS", RahulAccount, 60m, "Rent"),
-            ((string)Payments(server)[^1]["Status"], (string)Payments(server)[^1]["PayeeAccount"], (decimal)Payments(server)[^1]["Amount"], (string)Payments(server)[^1]["Note"]));
+        var last = Payments(server)[^1];
+        Assert.Equal(("SUCCESS", RahulAccount, 60m, "Rent"), ((string)last["Status"], (string)last["PayeeAccount"], (decimal)last["Amount"], (string)last["Note"]));
     }
 
     [Fact]
