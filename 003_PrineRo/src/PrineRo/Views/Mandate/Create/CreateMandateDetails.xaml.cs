@@ -94,7 +94,8 @@ namespace PrineRo.Views.Mandate.Create
                         deviceId = FinUPIData.deviceId,
                         mobileNumber = FinUPIData.mobileNo,
                         txnAmount = paydata.amount,
-                        txnId = _ObjectTxnId
+                        txnId = _ObjectTxnId,
+                        credType = new[] { "mandate" }
                     };
 
                     if (MainUtility.IsReadyToOpenLib() == true)

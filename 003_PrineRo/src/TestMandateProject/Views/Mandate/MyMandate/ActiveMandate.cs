@@ -367,7 +367,8 @@ namespace PrineRo.Views.Mandate.MyMandate
                         deviceId = FinUPIData.deviceId,
                         mobileNumber = FinUPIData.mobileNo,
                         txnAmount = paydata.amount,
-                        txnId = _txnId
+                        txnId = _txnId,
+                        credType = new[] { "mandate" }
                     };
                     bool _libReadToOpen = MainUtility.IsReadyToOpenLib();
                     if (_libReadToOpen)
