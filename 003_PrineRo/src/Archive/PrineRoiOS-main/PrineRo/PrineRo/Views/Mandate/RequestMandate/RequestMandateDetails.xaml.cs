@@ -649,12 +649,12 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                     try
                                     {
                                         var FromDate = fromdate.Date;
-                                        var fromDate1 = FromDate.ToString().Split(' ')[0];
+                                        var fromDate1 = FromDate.ToString("dd/MM/yyyy");
                                         var Time = todate.Date;
-                                        var toDate1 = Time.ToString().Split(' ')[0];
+                                        var toDate1 = Time.ToString("dd/MM/yyyy");
 
 
-                                        TimeSpan Result = Convert.ToDateTime(toDate1) - Convert.ToDateTime(fromDate1);
+                                        TimeSpan Result = Time - FromDate;
                                         var Costtt = Result.ToString().Split('.')[0];
                                         if (fromDate1.Contains("-"))
                                         {
