@@ -284,9 +284,10 @@ public class MandateTests
         var state = w.Server.State();
         state["Accounts"]!.AsArray().First(a => (string)a["AccountNumber"] == "30300077778888")!["AccountType"] = "UOD";
         state["Links"]!.AsArray().Add(new JsonObject { ["Id"] = 999, ["Vpa"] = World.PriyaVpa, ["AccountNumber"] = "30300077778888", ["Mobile"] = Phone.Registered, ["IsDefault"] = "N", ["Status"] = "1" });
-        var stateFile = Path.Combine(Proc.TempDir("state"), "state.json");
-        File.WriteAllText(stateFile, state.ToJsonString());
-        using var server = new Server(stateFile);
+        var stateDir = Proc.TempDir("state");
+        File.WriteAllText(Path.Combine(stateDir, "state.json"), state.ToJsonString());
+        using var server = new Server(Path.Combine(stateDir, "state.json"));
+        Proc.Delete(stateDir);
         w.Phone.Do("quit");
         var data = Proc.TempDir("phone");
         Proc.Copy(w.Phone.Data, data);
