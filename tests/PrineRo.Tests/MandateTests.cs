@@ -1,6 +1,5 @@
 // Mandate jobs E1-E9 (issue 15, jobs.md Area E): one-time mandates created, listed, updated, revoked, executed, requested, approved, from a QR
 // picture, complained about; Priya (payer) and Rahul (payee) as World gives them, other customers through the server's side channels.
-using System.IO.Compression;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
@@ -51,7 +50,9 @@ public class MandateTests
         p.Tap("Download");
         p.Answer("Image");
         p.WaitFor(s => Phone.Toasts(s).Any(t => t.Contains("Image saved in the gallery")), 20, "the image toast");
-        Assert.Single(Directory.GetFiles(qrFolder, "*.png"));
+        var qr = ReadQr(Directory.GetFiles(qrFolder, "*.png").Single());
+        Assert.StartsWith("upi://collect?pa=" + World.RahulVpa, qr);
+        Assert.Contains("&am=500.00&umn=" + umn, qr);
         p.Tap("Download");
         p.Answer("PDF");
         p.Reply("PDF Saved Succssessfully Do You want to Open It ?", "Yes");
@@ -437,48 +438,36 @@ public class MandateTests
         return JsonNode.Parse(answer.Content.ReadAsStringAsync().Result);
     }
 
-    // ---- a QR picture (ZXing.Net) in the phone's gallery ----
+    // ---- QR pictures (ZXing.Net) ----
 
     /// <summary>Writes a PNG of the QR code of <paramref name="text"/> into the phone's Pictures folder; the path the gallery answers with.</summary>
     static string Qr(Phone p, string name, string text)
     {
         var m = new QRCodeWriter().encode(text, BarcodeFormat.QR_CODE, 400, 400);
-        var raw = new MemoryStream();
+        var png = BigGustave.PngBuilder.Create(m.Width, m.Height, false);
         for (var y = 0; y < m.Height; y++)
-        {
-            raw.WriteByte(0);                                         // no filter
-            for (var x = 0; x < m.Width; x++) raw.WriteByte(m[x, y] ? (byte)0 : (byte)255);
-        }
-        var z = new MemoryStream();
-        using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) raw.WriteTo(zs);
-        var png = new MemoryStream();
-        png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-        void Chunk(string type, byte[] data)
-        {
-            var body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-            png.Write(BigEndian(data.Length));
-            png.Write(body);
-            png.Write(BigEndian((int)Crc32(body)));
-        }
-        Chunk("IHDR", BigEndian(m.Width).Concat(BigEndian(m.Height)).Concat(new byte[] { 8, 0, 0, 0, 0 }).ToArray());   // 8-bit grayscale
-        Chunk("IDAT", z.ToArray());
-        Chunk("IEND", Array.Empty<byte>());
+            for (var x = 0; x < m.Width; x++)
+            {
+                var v = m[x, y] ? (byte)0 : (byte)255;
+                png.SetPixel(v, v, v, x, y);
+            }
         var path = Path.Combine("Pictures", name);
         Directory.CreateDirectory(Path.Combine(p.Data, "Pictures"));
-        File.WriteAllBytes(Path.Combine(p.Data, path), png.ToArray());
+        using (var f = File.Create(Path.Combine(p.Data, path))) png.Save(f);
         return path;
     }
 
-    static byte[] BigEndian(int v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
-
-    static uint Crc32(byte[] bytes)
+    /// <summary>The text a QR scanner reads from a PNG image the app saved.</summary>
+    static string ReadQr(string path)
     {
-        var c = 0xFFFFFFFFu;
-        foreach (var b in bytes)
-        {
-            c ^= b;
-            for (var k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-        }
-        return ~c;
+        var png = BigGustave.Png.Open(File.ReadAllBytes(path));
+        var rgb = new byte[png.Width * png.Height * 3];
+        for (int y = 0, i = 0; y < png.Height; y++)
+            for (var x = 0; x < png.Width; x++)
+            {
+                var px = png.GetPixel(x, y);
+                (rgb[i++], rgb[i++], rgb[i++]) = (px.R, px.G, px.B);
+            }
+        return new BarcodeReaderGeneric().Decode(new RGBLuminanceSource(rgb, png.Width, png.Height, RGBLuminanceSource.BitmapFormat.RGB24))?.Text;
     }
 }
