@@ -125,7 +125,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E5_PayeeAcceptsPendingMandate_MoneyMovesOnce()
+    public void E5_PayeeAcceptsPendingMandate_MoneyMoves_MandateExecuted()
     {
         using var w = World.Start(rahul: true);
         CreateMandate(w.Phone, World.RahulVpa, "500", "Gym fee", 10);
