@@ -87,7 +87,7 @@ public class CollectTests
         p.Screen.Shows("9876543210@examplebank\" | \"Rahul Verma\" | \"250.00\"", "shop.owner@otherbank\" | \"Shop Owner\" | \"99.50\"",
             DateTime.Parse(expiry).ToString("yyyy-MM-dd HH:mm"));
         p.Tap("Shop Owner");
-        p.WaitForPage("PendingApprovalDetails").Shows("lbl_payeename Label \"Shop Owner\"", "lbl_amt Label \"99.50\"",
+        p.WaitForPage("PendingApprovalDetails").Shows("lbl_payeename Label \"Shop Owner\"", "lbl_amt Label \"99.50\"", "lbl_remark Label \"Groceries\"",
             "lbl_payeradress Label \"9812345678@examplebank\"", "lbl_custrefno Label \"" + (string)w.Server.Txn((string)w.Server.Collects()[1]["TxnRef"])["Rrn"]);
         p.Back();
         p.Back();

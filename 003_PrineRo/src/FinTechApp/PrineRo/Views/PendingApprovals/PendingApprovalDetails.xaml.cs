@@ -225,6 +225,7 @@ namespace PrineRo.Views.PendingApprovals
                 lbl_payeename.Text = pendinValue.PayeeName;
                 lbl_payeeadress.Text = pendinValue.PayeeAddress;
                 lbl_amt.Text = pendinValue.Amount;
+                lbl_remark.Text = pendinValue.Note;
                 lbl_payeradress.Text = pendinValue.PayerAddress;
                 lbl_transid.Text = pendinValue.TransactionId;
                 lbl_reqdate.Text = pendinValue.ExpireOn;
