@@ -266,16 +266,7 @@ public static class CollectSteps
         p.WaitForPage("SYRIVIK_HomeMenu");
     }
 
-    /// <summary>A side channel of the server (admin/collect, admin/pay...): another customer acts on the user.</summary>
-    public static JsonNode SideChannel(this Server s, string what, object body)
-    {
-        using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
-        var r = http.PostAsync(s.Url + "admin/" + what, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json")).Result;
-        return JsonNode.Parse(r.Content.ReadAsStringAsync().Result);
-    }
-
     public static JsonArray Collects(this Server s) => s.State()["Collects"]!.AsArray();
     public static List<JsonNode> Favorites(this Server s) => s.State()["Favorites"]!.AsArray().Where(f => (string)f["MobileNumber"] == Phone.Registered).ToList();
     public static JsonNode Txn(this Server s, string id) => s.State()["Txns"]!.AsArray().Single(t => (string)t["Id"] == id);
-    public static decimal Balance(this Server s, string account) => (decimal)s.State()["Accounts"]!.AsArray().Single(a => (string)a["AccountNumber"] == account)["Balance"];
 }

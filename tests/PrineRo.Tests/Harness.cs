@@ -94,6 +94,16 @@ public sealed class Server : IDisposable
             catch (IOException) when (i < 20) { Thread.Sleep(100); }
     }
 
+    public decimal Balance(string account) => (decimal)State()["Accounts"]!.AsArray().Single(a => (string)a["AccountNumber"] == account)["Balance"];
+
+    /// <summary>A side channel of the server (admin/collect, admin/pay, admin/mandate...): another customer acts on the user.</summary>
+    public JsonNode SideChannel(string what, object body)
+    {
+        using var http = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        var r = http.PostAsync(Url + "admin/" + what, new StringContent(System.Text.Json.JsonSerializer.Serialize(body), Encoding.UTF8, "application/json")).Result;
+        return JsonNode.Parse(r.Content.ReadAsStringAsync().Result);
+    }
+
     public JsonNode Customer(string mobile) => State()["Customers"]!.AsArray().FirstOrDefault(c => (string)c["Mobile"] == mobile);
     public JsonNode BoundDevice(string mobile) => State()["Devices"]!.AsArray().LastOrDefault(d => (string)d["Mobile"] == mobile);
 
@@ -413,5 +423,40 @@ public static class NewCustomer
         p.Tap("nextBtn");
         p.Tap("backbtn");
         p.WaitForPage("SYRIVIK_HomeMenu", 60);
+    }
+}
+
+/// <summary>QR pictures as a camera or gallery has them (ZXing.Net draws and reads them; PNG through BigGustave).</summary>
+public static class Qr
+{
+    /// <summary>Writes a PNG of the QR code of <paramref name="text"/> into the phone's Pictures folder; the path the gallery answers with.</summary>
+    public static string Picture(Phone p, string name, string text)
+    {
+        var m = new ZXing.QrCode.QRCodeWriter().encode(text, ZXing.BarcodeFormat.QR_CODE, 400, 400);
+        var png = BigGustave.PngBuilder.Create(m.Width, m.Height, false);
+        for (var y = 0; y < m.Height; y++)
+            for (var x = 0; x < m.Width; x++)
+            {
+                var v = m[x, y] ? (byte)0 : (byte)255;
+                png.SetPixel(v, v, v, x, y);
+            }
+        var path = Path.Combine("Pictures", name);
+        Directory.CreateDirectory(Path.Combine(p.Data, "Pictures"));
+        using (var f = File.Create(Path.Combine(p.Data, path))) png.Save(f);
+        return path;
+    }
+
+    /// <summary>The text a QR scanner reads from a PNG image.</summary>
+    public static string Read(string path)
+    {
+        var png = BigGustave.Png.Open(File.ReadAllBytes(path));
+        var rgb = new byte[png.Width * png.Height * 3];
+        for (int y = 0, i = 0; y < png.Height; y++)
+            for (var x = 0; x < png.Width; x++)
+            {
+                var px = png.GetPixel(x, y);
+                (rgb[i++], rgb[i++], rgb[i++]) = (px.R, px.G, px.B);
+            }
+        return new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(rgb, png.Width, png.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGB24))?.Text;
     }
 }

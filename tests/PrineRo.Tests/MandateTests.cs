@@ -5,8 +5,6 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
-using ZXing;
-using ZXing.QrCode;
 
 namespace PrineRo.Tests;
 
@@ -25,7 +23,7 @@ public class MandateTests
         Assert.Equal(("1", 500m, PriyaAccount, World.RahulVpa, "PAYER", "Y"),
             ((string)m["Status"], (decimal)m["Amount"], (string)m["PayerAccount"], (string)m["PayeeVpa"], (string)m["InitiatedBy"], (string)m["ShareToPayee"]));
         Assert.Equal(DateTime.Today.AddDays(10).ToString("ddMMyyyy"), (string)m["EndDate"]);
-        Assert.Equal(50000m, Balance(w.Server, PriyaAccount));     // a mandate moves no money by itself
+        Assert.Equal(50000m, w.Server.Balance(PriyaAccount));     // a mandate moves no money by itself
     }
 
     [Fact]
@@ -50,7 +48,7 @@ public class MandateTests
         p.Tap("Download");
         p.Answer("Image");
         p.WaitFor(s => Phone.Toasts(s).Any(t => t.Contains("Image saved in the gallery")), 20, "the image toast");
-        var qr = ReadQr(Directory.GetFiles(qrFolder, "*.png").Single());
+        var qr = Qr.Read(Directory.GetFiles(qrFolder, "*.png").Single());
         Assert.StartsWith("upi://collect?pa=" + World.RahulVpa, qr);
         Assert.Contains("&am=500.00&umn=" + umn, qr);
         p.Tap("Download");
@@ -140,7 +138,7 @@ public class MandateTests
         r.WaitForPage("MandateList");
         Assert.Contains("activeListId ListView 0 rows", r.Screen);
         Assert.Equal("4", (string)Mandate(w.Server, umn)["Status"]);
-        Assert.Equal((49500m, 25500m), (Balance(w.Server, PriyaAccount), Balance(w.Server, RahulAccount)));
+        Assert.Equal((49500m, 25500m), (w.Server.Balance(PriyaAccount), w.Server.Balance(RahulAccount)));
         Assert.Contains(w.Server.State()["Txns"]!.AsArray(), t => (string)t["Umn"] == umn && (string)t["Status"] == "SUCCESS" && (decimal)t["Amount"] == 500m);
     }
 
@@ -150,7 +148,7 @@ public class MandateTests
         using var w = World.Start();
         var p = w.Phone;
         foreach (var (amount, note) in new[] { ("111", "Approve me"), ("122", "Decline me"), ("133", "Block me") })
-            Assert.Equal("000", (string)Admin(w.Server, "mandate", new { From = World.RahulVpa, To = World.PriyaVpa, Amount = amount, Note = note })["ResponseCode"]);
+            Assert.Equal("000", (string)w.Server.SideChannel("mandate", new { From = World.RahulVpa, To = World.PriyaVpa, Amount = amount, Note = note })["ResponseCode"]);
 
         OpenRequests(p).Shows("Rahul Verma", "111.00", "122.00", "133.00");
         p.Pick("PayeeView", "111.00");
@@ -184,9 +182,9 @@ public class MandateTests
         p.Reply("Do you want to Block " + World.RahulVpa, "Yes");
         p.Reply(World.RahulVpa + " has been blocked successfully", "OK");
         Assert.Contains(w.Server.State()["Blocks"]!.AsArray(), b => (string)b["BlockedVpa"] == World.RahulVpa && (string)b["Scope"] == "MANDATE" && (string)b["Mobile"] == Phone.Registered);
-        var again = Admin(w.Server, "mandate", new { From = World.RahulVpa, To = World.PriyaVpa, Amount = "144" });
+        var again = w.Server.SideChannel("mandate", new { From = World.RahulVpa, To = World.PriyaVpa, Amount = "144" });
         Assert.Equal("The payer does not accept mandate requests from you", (string)again["Response"]);
-        Assert.Equal(50000m, Balance(w.Server, PriyaAccount));
+        Assert.Equal(50000m, w.Server.Balance(PriyaAccount));
     }
 
     [Fact]
@@ -221,7 +219,7 @@ public class MandateTests
     {
         using var w = World.Start(rahul: true);
         var p = w.Phone;
-        var create = Qr(p, "create.png", $"upi://collect?pa={World.RahulVpa}&pn=Rahul&mc=0000&am=300.00&tn=Tuition&cu=INR");
+        var create = Qr.Picture(p, "create.png", $"upi://collect?pa={World.RahulVpa}&pn=Rahul&mc=0000&am=300.00&tn=Tuition&cu=INR");
         ScanPicture(p, create);
         p.WaitForPage("CreateMandateAmountviaScan").Shows("Rahul Verma", "₹ 300.00", "Tuition");
         p.Type("vpaPayeeEntry", "");
@@ -241,17 +239,17 @@ public class MandateTests
         p.WaitForPage("CreateMandateSuccessDetails").Shows((string)m["Umn"], "₹300.00");
 
         var r = w.Rahul;                                              // the payee scans the mandate's QR (as ActiveMandate draws it)
-        var umn = Qr(r, "mandate.png", $"upi://collect?pa={m["PayeeVpa"]}&pn=Rahul Verma&mc=000&tid={m["TransactionId"]}&am=300.00&umn={m["Umn"]}"
+        var umn = Qr.Picture(r, "mandate.png", $"upi://collect?pa={m["PayeeVpa"]}&pn=Rahul Verma&mc=000&tid={m["TransactionId"]}&am=300.00&umn={m["Umn"]}"
             + $"&validitystart={m["StartDate"]}&validityend={m["EndDate"]}&recur=ONETIME&amrule=EXACT&mode=00&purpose=00&tn=Tuition&orgid=189999&sign={m["Creds"]}");
         ScanPicture(r, umn);
         r.WaitForPage("ScanActiveMandateDataExecute").Shows("₹300.00", (string)m["Umn"], "Tuition", "acceptBtn");
         r.Tap("acceptBtn");
         r.Reply("Mandate executed successfully. Rs. 300.00 received from " + World.PriyaVpa, "OK");
         Assert.Equal("4", (string)Mandate(w.Server, (string)m["Umn"])["Status"]);
-        Assert.Equal((49700m, 25300m), (Balance(w.Server, PriyaAccount), Balance(w.Server, RahulAccount)));
+        Assert.Equal((49700m, 25300m), (w.Server.Balance(PriyaAccount), w.Server.Balance(RahulAccount)));
 
         r.WaitForPage("ScanAndPayTwoMenu");
-        ScanPicture(r, Qr(r, "pay.png", $"upi://pay?pa={World.PriyaVpa}&pn=Priya&am=10.00&cu=INR"), open: false);
+        ScanPicture(r, Qr.Picture(r, "pay.png", $"upi://pay?pa={World.PriyaVpa}&pn=Priya&am=10.00&cu=INR"), open: false);
         r.WaitFor(s => Phone.Page(s) is not ("ScanAndPayTwoMenu" or null) && !s.Contains("-- loading"), 30, "the pay page");
         Assert.Equal("BarCodeScannerSendMoney", r.Page());
     }
@@ -428,46 +426,5 @@ public class MandateTests
     static JsonNode LastMandate(Server s) => s.State()["Mandates"]!.AsArray().OrderBy(m => (long)m["Seq"]).Last();
     static JsonNode Mandate(Server s, string umn) => s.State()["Mandates"]!.AsArray().Single(m => (string)m["Umn"] == umn);
     static JsonNode MandateOf(Server s, decimal amount) => s.State()["Mandates"]!.AsArray().Single(m => (decimal)m["Amount"] == amount);
-    static decimal Balance(Server s, string account) => (decimal)s.State()["Accounts"]!.AsArray().Single(a => (string)a["AccountNumber"] == account)["Balance"];
 
-    /// <summary>Another customer acting on the user: the server's side channel /admin/<paramref name="channel"/>.</summary>
-    static JsonNode Admin(Server s, string channel, object body)
-    {
-        using var http = new HttpClient();
-        var answer = http.PostAsync(s.Url + "admin/" + channel, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json")).Result;
-        return JsonNode.Parse(answer.Content.ReadAsStringAsync().Result);
-    }
-
-    // ---- QR pictures (ZXing.Net) ----
-
-    /// <summary>Writes a PNG of the QR code of <paramref name="text"/> into the phone's Pictures folder; the path the gallery answers with.</summary>
-    static string Qr(Phone p, string name, string text)
-    {
-        var m = new QRCodeWriter().encode(text, BarcodeFormat.QR_CODE, 400, 400);
-        var png = BigGustave.PngBuilder.Create(m.Width, m.Height, false);
-        for (var y = 0; y < m.Height; y++)
-            for (var x = 0; x < m.Width; x++)
-            {
-                var v = m[x, y] ? (byte)0 : (byte)255;
-                png.SetPixel(v, v, v, x, y);
-            }
-        var path = Path.Combine("Pictures", name);
-        Directory.CreateDirectory(Path.Combine(p.Data, "Pictures"));
-        using (var f = File.Create(Path.Combine(p.Data, path))) png.Save(f);
-        return path;
-    }
-
-    /// <summary>The text a QR scanner reads from a PNG image the app saved.</summary>
-    static string ReadQr(string path)
-    {
-        var png = BigGustave.Png.Open(File.ReadAllBytes(path));
-        var rgb = new byte[png.Width * png.Height * 3];
-        for (int y = 0, i = 0; y < png.Height; y++)
-            for (var x = 0; x < png.Width; x++)
-            {
-                var px = png.GetPixel(x, y);
-                (rgb[i++], rgb[i++], rgb[i++]) = (px.R, px.G, px.B);
-            }
-        return new BarcodeReaderGeneric().Decode(new RGBLuminanceSource(rgb, png.Width, png.Height, RGBLuminanceSource.BitmapFormat.RGB24))?.Text;
-    }
 }

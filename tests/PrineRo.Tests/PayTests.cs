@@ -1,10 +1,7 @@
 // Pay jobs (issue 14): Priya pays Rahul by VPA, by account number + IFSC, saves him as a beneficiary and pays the saved beneficiary,
 // scans a QR picture, and pays for another app that opened a upi://pay link; then the checks the pay pages make.
 using System.Text.Json.Nodes;
-using BigGustave;
 using Xunit;
-using ZXing;
-using ZXing.Common;
 
 namespace PrineRo.Tests;
 
@@ -13,9 +10,6 @@ public class PayTests
     const string PriyaAccount = "50100055556666", PriyaMasked = "XXXXXXXXXX6666", RahulAccount = "50100012345671", RahulIfsc = "EXBK0000101";
 
     static bool Settled(string s) => !s.Contains("-- loading");
-
-    static decimal Balance(Server server, string account) =>
-        (decimal)server.State()["Accounts"]!.AsArray().First(a => (string)a["AccountNumber"] == account)["Balance"];
 
     static List<JsonNode> Payments(Server server) => server.State()["Txns"]!.AsArray().Where(t => (string)t["Type"] == "PAY").ToList();
 
@@ -44,22 +38,6 @@ public class PayTests
         phone.Answer("Yes");
     }
 
-    /// <summary>A QR picture of <paramref name="text"/> (made with ZXing.Net) in the phone's gallery; returns its path as the gallery answers it.</summary>
-    static string QrPicture(Phone phone, string text)
-    {
-        var pixels = new BarcodeWriterPixelData { Format = BarcodeFormat.QR_CODE, Options = new EncodingOptions { Width = 300, Height = 300, Margin = 2 } }.Write(text);
-        var png = PngBuilder.Create(pixels.Width, pixels.Height, false);
-        for (var y = 0; y < pixels.Height; y++)
-            for (var x = 0; x < pixels.Width; x++)
-            {
-                var i = (y * pixels.Width + x) * 4;   // BGRA
-                png.SetPixel(pixels.Pixels[i + 2], pixels.Pixels[i + 1], pixels.Pixels[i], x, y);
-            }
-        Directory.CreateDirectory(Path.Combine(phone.Data, "Pictures"));
-        File.WriteAllBytes(Path.Combine(phone.Data, "Pictures", "qr.png"), png.Save());
-        return "Pictures/qr.png";
-    }
-
     [Fact]
     public void PayToVpa_SaveThePayee_PayTheSavedBeneficiary()
     {
@@ -76,8 +54,8 @@ public class PayTests
         phone.Tap("nextBtn");
         DebitPriyaAndConfirm(phone, $"Name : Rahul Verma Virtual ID : {World.RahulVpa} Amount : ₹ 250");
         EnterUpiPin(phone).Shows("Payment Details :", $"benevirtualID Label \"{World.RahulVpa}\"", "benename Label \"Rahul Verma\"", "beneamount Label \"250.00\"");
-        Assert.Equal(49750m, Balance(server, PriyaAccount));
-        Assert.Equal(25250m, Balance(server, RahulAccount));
+        Assert.Equal(49750m, server.Balance(PriyaAccount));
+        Assert.Equal(25250m, server.Balance(RahulAccount));
         var paid = Assert.Single(Payments(server));
         Assert.Equal(("SUCCESS", World.PriyaVpa, World.RahulVpa, 250m, "Dinner"),
             ((string)paid["Status"], (string)paid["PayerVpa"], (string)paid["PayeeVpa"], (decimal)paid["Amount"], (string)paid["Note"]));
@@ -105,8 +83,8 @@ public class PayTests
         phone.Tap("Next").Shows($"Virtual ID : {World.RahulVpa} Name : Rahul Amount : 40.00");
         phone.Answer("Yes");
         EnterUpiPin(phone).Shows("Payment Details :", $"\"{World.RahulVpa}\" Label", "\"Rahul\" Label", "\"₹ 40\" Label");
-        Assert.Equal(49710m, Balance(server, PriyaAccount));
-        Assert.Equal(25290m, Balance(server, RahulAccount));
+        Assert.Equal(49710m, server.Balance(PriyaAccount));
+        Assert.Equal(25290m, server.Balance(RahulAccount));
         var last = Payments(server)[^1];
         Assert.Equal(("SUCCESS", World.RahulVpa, 40m), ((string)last["Status"], (string)last["PayeeVpa"], (decimal)last["Amount"]));
     }
@@ -128,8 +106,8 @@ public class PayTests
         phone.Tap("nextBtn");
         DebitPriyaAndConfirm(phone, $"Account No : {RahulAccount} IFSC : {RahulIfsc} Amount : ₹ 150");
         EnterUpiPin(phone).Shows("Payment Details :", $"beneAccNo Label \"{RahulAccount}\"", $"beneifsccode Label \"{RahulIfsc}\"", "beneifscamount Label \"150\"");
-        Assert.Equal(49850m, Balance(server, PriyaAccount));
-        Assert.Equal(25150m, Balance(server, RahulAccount));
+        Assert.Equal(49850m, server.Balance(PriyaAccount));
+        Assert.Equal(25150m, server.Balance(RahulAccount));
         var paid = Assert.Single(Payments(server));
         Assert.Equal(("SUCCESS", $"{RahulAccount}@{RahulIfsc}.ifsc.alberix", RahulAccount, 150m),
             ((string)paid["Status"], (string)paid["PayeeVpa"], (string)paid["PayeeAccount"], (decimal)paid["Amount"]));
@@ -159,8 +137,8 @@ public class PayTests
         phone.Tap("Next").Shows($"Account No : {RahulAccount} IFSC : {RahulIfsc} Amount : 60.00");
         phone.Answer("Yes");
         EnterUpiPin(phone).Shows("Payment Details :", $"\"{RahulAccount}\" Label", $"\"{RahulIfsc}\" Label", "\"₹ 60\" Label");
-        Assert.Equal(49790m, Balance(server, PriyaAccount));
-        Assert.Equal(25210m, Balance(server, RahulAccount));
+        Assert.Equal(49790m, server.Balance(PriyaAccount));
+        Assert.Equal(25210m, server.Balance(RahulAccount));
         var last = Payments(server)[^1];
         Assert.Equal(("SUCCESS", RahulAccount, 60m, "Rent"), ((string)last["Status"], (string)last["PayeeAccount"], (decimal)last["Amount"], (string)last["Note"]));
     }
@@ -170,7 +148,7 @@ public class PayTests
     {
         using var w = World.Start();
         var (server, phone) = (w.Server, w.Phone);
-        var picture = QrPicture(phone, $"upi://pay?pa={World.RahulVpa}&pn=Rahul%20Verma&mc=0000&tr=ORDER12345&tn=Books&am=120.50&cu=INR");
+        var picture = Qr.Picture(phone, "qr.png", $"upi://pay?pa={World.RahulVpa}&pn=Rahul%20Verma&mc=0000&tr=ORDER12345&tn=Books&am=120.50&cu=INR");
 
         phone.Tap("Scan & Pay");
         phone.Tap("Scan & Pay (UPI QR)");
@@ -183,8 +161,8 @@ public class PayTests
         phone.Tap("sendButton");
         EnterUpiPin(phone).Shows("Payment Details :", $"benevirtualID Label \"{World.RahulVpa}\"", "benename Label \"Rahul Verma\"", "beneamount Label \"₹ 120.50\"");
 
-        Assert.Equal(49879.50m, Balance(server, PriyaAccount));
-        Assert.Equal(25120.50m, Balance(server, RahulAccount));
+        Assert.Equal(49879.50m, server.Balance(PriyaAccount));
+        Assert.Equal(25120.50m, server.Balance(RahulAccount));
         var paid = Assert.Single(Payments(server));
         Assert.Equal(("SUCCESS", World.RahulVpa, 120.50m, "Books", "ORDER12345"),
             ((string)paid["Status"], (string)paid["PayeeVpa"], (decimal)paid["Amount"], (string)paid["Note"], (string)paid["RefId"]));
@@ -211,8 +189,8 @@ public class PayTests
             ((string)paid["Status"], (string)paid["PayeeVpa"], (decimal)paid["Amount"], (string)paid["RefId"], (string)paid["RefUrl"]));
         phone.Screen.Shows($"-- result to caller: Ok, response=txnId={paid["TransactionId"]}&responseCode=00&ApprovalRefNo={paid["ApprovalNumber"]}&Status=SUCCESS&txnRef={paid["Rrn"]}");
         Assert.True(phone.Closed);
-        Assert.Equal(49901m, Balance(server, PriyaAccount));
-        Assert.Equal(25099m, Balance(server, RahulAccount));
+        Assert.Equal(49901m, server.Balance(PriyaAccount));
+        Assert.Equal(25099m, server.Balance(RahulAccount));
     }
 
     [Fact]
@@ -256,6 +234,6 @@ public class PayTests
         phone.WaitFor(Settled, 30, "the accounts");
         phone.Tap("sendBtn").Shows("ErrorMessg Label \"Please Select Account Number\"");
         Assert.Empty(Payments(server));
-        Assert.Equal(50000m, Balance(server, PriyaAccount));
+        Assert.Equal(50000m, server.Balance(PriyaAccount));
     }
 }

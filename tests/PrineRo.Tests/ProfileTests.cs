@@ -17,21 +17,6 @@ public class ProfileTests
     static List<string> QrImages(Phone phone) =>
         Directory.GetFiles(phone.Data, "*.png", SearchOption.AllDirectories).Where(f => f.Contains("QRCodes")).OrderBy(f => f).ToList();
 
-    /// <summary>The text a QR scanner reads from the PNG image.</summary>
-    static string ScanQr(string path)
-    {
-        var png = BigGustave.Png.Open(File.ReadAllBytes(path));
-        var rgb = new byte[png.Width * png.Height * 3];
-        for (int y = 0, i = 0; y < png.Height; y++)
-            for (var x = 0; x < png.Width; x++)
-            {
-                var p = png.GetPixel(x, y);
-                (rgb[i++], rgb[i++], rgb[i++]) = (p.R, p.G, p.B);
-            }
-        var source = new ZXing.RGBLuminanceSource(rgb, png.Width, png.Height, ZXing.RGBLuminanceSource.BitmapFormat.RGB24);
-        return new ZXing.BarcodeReaderGeneric().Decode(source)?.Text;
-    }
-
     [Fact]
     public void Profile_EditedFromDrawer_IsKeptOnServerAndGreetsTheUser()
     {
@@ -95,7 +80,7 @@ public class ProfileTests
         phone.Tap("Download");
         phone.Answer("Image");
         phone.WaitFor(x => x.Contains("-- toast \"Image saved in the gallery\""), 20, "the image saved");
-        var text = ScanQr(QrImages(phone).Last());
+        var text = Qr.Read(QrImages(phone).Last());
         Assert.StartsWith($"upi://pay?pa={Vpa}&pn=Priya Sharma&mc=0000&tn=&am=&cu=INR&refUrl=", text);
         Assert.Contains("&sign=", text);
 
@@ -112,7 +97,7 @@ public class ProfileTests
         s = phone.WaitFor(x => x.Contains("-- shared"), 20, "the share sheet");
         var shared = QrImages(phone).Last();
         s.Shows("-- shared \"QR code\": Example Bank UPI, file " + shared);
-        Assert.Equal(text, ScanQr(shared));
+        Assert.Equal(text, Qr.Read(shared));
     }
 
     [Fact]
@@ -130,7 +115,7 @@ public class ProfileTests
         phone.Tap("Download");
         phone.Answer("Image");
         phone.WaitFor(x => x.Contains("-- toast \"Image saved in the gallery\""), 20, "the image saved");
-        var text = ScanQr(QrImages(phone).Single());
+        var text = Qr.Read(QrImages(phone).Single());
         Assert.StartsWith($"upi://pay?pa={Vpa}&pn=Priya Sharma&mc=0000&tn=Tea stall&am=150.50&cu=INR&refUrl=", text);
         Assert.Contains("&sign=", text);
     }
@@ -141,8 +126,7 @@ public class ProfileTests
         using var w = World.Start();
         var first = w.Phone;
         first.Screen.Shows("Hi PRIYA", "UPI ID: " + Vpa, "Login Time - ");
-        using (var http = new HttpClient())                            // Rahul asks Priya for money
-            http.PostAsync(w.Server.Url + "admin/collect", new StringContent(new JsonObject { ["From"] = World.RahulVpa, ["To"] = Vpa, ["Amount"] = "75", ["Note"] = "Lunch" }.ToJsonString())).Result.EnsureSuccessStatusCode();
+        Assert.Equal("000", (string)w.Server.SideChannel("collect", new { From = World.RahulVpa, To = Vpa, Amount = "75", Note = "Lunch" })["ResponseCode"]);   // Rahul asks Priya for money
         first.Drawer("Home");
         var s = first.WaitFor(x => Phone.Page(x) == "SYRIVIK_HomeMenu" && !x.Contains("-- loading"), 20, "home again");
         Assert.Matches("\"Approve Pay\" Label\\s+\"1\" Label", s);      // the pending-approval badge
