@@ -41,7 +41,7 @@ namespace PrineRoPhone
             }
             var loading = Phone.Loading;
             if (loading != null) sb.Append("-- loading ").AppendLine(ShownControl.Quote(loading));
-            foreach (var t in phone.Toasts.Skip(Math.Max(0, phone.Toasts.Count - MaxToasts))) sb.Append("-- toast ").AppendLine(ShownControl.Quote(t ?? ""));
+            foreach (var t in Last(Phone.Toasts)) sb.Append("-- toast ").AppendLine(ShownControl.Quote(t ?? ""));
             foreach (var u in Last(Phone.OpenedUris)) sb.Append("-- opened ").AppendLine(ShownControl.Quote(u ?? ""));
             foreach (var i in Last(ActivityThread.ExternalIntents)) sb.Append("-- ").AppendLine(ActivityThread.Describe(i));
             foreach (var (code, data) in Last(ActivityThread.ExternalResults))

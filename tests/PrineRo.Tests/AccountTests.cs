@@ -23,7 +23,7 @@ public class AccountTests
         phone.Type("RegDebit", "567890");
         phone.Type("RegExpDate", "0930");
         phone.Tap("addAcc");
-        EnterOtpAndPins(phone, "778899");
+        phone.EnterOtpAndPins("778899");
         phone.Reply("UPI PIN set successfully", "OK");
         phone.WaitForPage("SelectBankAccount");
         phone.Pick("accountpicker", "XXXXXXXXXX8888");
@@ -63,7 +63,7 @@ public class AccountTests
         phone.Tap("addAcc");
         var s = phone.WaitFor(x => x.Contains("-- pin"), 30, "the CL PIN screen");
         s.Shows("Alberix Co-operative Bank - Set UPI PIN", "SMS=", "ATMPIN=", "MPIN=");
-        EnterOtpAndPins(phone, "445566", atmPin: "1111");
+        phone.EnterOtpAndPins("445566", atmPin: "1111");
         phone.Reply("UPI PIN set successfully", "OK");
         phone.WaitForPage("SelectBankAccount").Shows("XXXXXXXXXX2222", "Add Account");
 
@@ -84,7 +84,7 @@ public class AccountTests
         Assert.Contains("vpaPayeeEntry Entry \"XXXXXXXXXX6666\"", phone.Screen);
         phone.Type("expDateid", "1130");
         phone.Tap("sendButton");
-        EnterOtpAndPins(phone, "246802");
+        phone.EnterOtpAndPins("246802");
         phone.Reply("UPI PIN set successfully", "OK");
         phone.WaitForPage("SYRIVIK_HomeMenu");
 
@@ -175,7 +175,7 @@ public class AccountTests
         Assert.DoesNotContain("-- pin", phone.Screen);
         phone.Type("expDateid", "1130");
         phone.Tap("sendButton");
-        EnterOtpAndPins(phone, "246802");
+        phone.EnterOtpAndPins("246802");
         phone.Reply("Invalid debit card details", "OK");
         phone.WaitForPage("SYRIVIK_HomeMenu");
         Assert.Equal(World.PriyaUpiPin, (string)Account(w.Server, PriyaAccount)["UpiPin"]);
@@ -233,15 +233,6 @@ public class AccountTests
     }
 
     // the CL PIN screen of a UPI PIN set: the OTP from the phone's SMS inbox, the ATM PIN (FORMAT2 banks) and the new UPI PIN
-    static void EnterOtpAndPins(Phone phone, string upiPin, string atmPin = null)
-    {
-        phone.WaitFor(s => s.Contains("-- pin") && s.Contains("SMS="), 30, "the CL PIN screen");
-        phone.Do("fill SMS " + phone.Otp());
-        if (atmPin != null) phone.Do("fill ATMPIN " + atmPin);
-        phone.Do("fill MPIN " + upiPin);
-        phone.Answer("Submit");
-    }
-
     // a second account Priya linked before this test (the app's own RegisterAccount request)
     static void LinkedEarlier(Server server, string account, string virtualId)
     {

@@ -1,7 +1,4 @@
 // Collect (issue 16, C1-C7): requesting money, pending requests and the home badge, approving, declining, blocking and unblocking requesters.
-using System.Net.Http;
-using System.Text;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
 

@@ -313,6 +313,16 @@ public static class Steps
     public static string Otp(this Phone p) =>
         System.Text.RegularExpressions.Regex.Matches(p.Do("sms"), @"\b\d{6}\b").LastOrDefault()?.Value ?? throw new Exception("No OTP in the SMS inbox:\n" + p.Screen);
 
+    /// <summary>On the CL PIN screen of a UPI PIN set: the OTP from the SMS inbox, the ATM PIN where asked, the new UPI PIN; then Submit.</summary>
+    public static void EnterOtpAndPins(this Phone phone, string upiPin, string atmPin = null)
+    {
+        phone.WaitFor(s => s.Contains("-- pin") && s.Contains("SMS="), 40, "the CL PIN screen asking for the OTP");
+        phone.Do("fill SMS " + phone.Otp());
+        if (atmPin != null) phone.Do("fill ATMPIN " + atmPin);
+        phone.Do("fill MPIN " + upiPin);
+        phone.Answer("Submit");
+    }
+
     /// <summary>Opens the drawer and taps one of its items.</summary>
     public static string Drawer(this Phone p, string item)
     {
@@ -410,10 +420,7 @@ public static class NewCustomer
         p.Type("RegDebit", "123456");
         p.Type("RegExpDate", "1229");
         p.Tap("addAcc");
-        p.WaitFor(s => s.Contains("-- pin") && s.Contains("SMS="), 40, "the CL screen asking for the OTP");
-        p.Do("fill SMS " + p.Otp());
-        p.Do("fill MPIN " + World.RahulUpiPin);
-        p.Answer("Submit");
+        p.EnterOtpAndPins(World.RahulUpiPin);
         p.Reply("UPI PIN set successfully", "OK");
         p.WaitForPage("SelectBankAccount");
         p.Pick("accountpicker", "XXXXXXXXXX5671");

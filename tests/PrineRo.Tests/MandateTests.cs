@@ -1,8 +1,5 @@
 // Mandate jobs E1-E9 (issue 15, jobs.md Area E): one-time mandates created, listed, updated, revoked, executed, requested, approved, from a QR
 // picture, complained about; Priya (payer) and Rahul (payee) as World gives them, other customers through the server's side channels.
-using System.Net.Http;
-using System.Text;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
 
