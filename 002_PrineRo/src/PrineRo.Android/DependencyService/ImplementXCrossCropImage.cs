@@ -33,9 +33,10 @@ namespace PrineRo.Droid.DependencyService
             int requestId = GetRequestId();
 
             var ntcs = new TaskCompletionSource<byte[]>(requestId);
-            if (Interlocked.CompareExchange(ref _completionSource, ntcs, null) != null)
+            var previous = Interlocked.Exchange(ref _completionSource, ntcs);
+            if (previous != null)
             {
-                return null;
+                previous.TrySetCanceled();
             }
 
             var intent = new Intent(CrossCurrentActivity.Current.Activity, typeof(CropImage));
@@ -49,14 +50,14 @@ namespace PrineRo.Droid.DependencyService
                 var tcs = Interlocked.Exchange(ref _completionSource, null);
 
                 CropImage.MediaCroped -= handler;
-                tcs.SetResult((e.CastObject as Bitmap)?.BitmapToBytes());
+                tcs?.TrySetResult((e.CastObject as Bitmap)?.BitmapToBytes());
 
             };
 
             CropImage.MediaCroped += handler;
             CrossCurrentActivity.Current.Activity.StartActivity(intent);
 
-            return _completionSource.Task;
+            return ntcs.Task;
         }
     }
 }
