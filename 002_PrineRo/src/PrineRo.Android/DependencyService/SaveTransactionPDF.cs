@@ -110,6 +110,7 @@ namespace PrineRo.Droid.DependencyService
             catch (Exception e)
             {
                 e.ToString();
+                return null;
             }
             return Pdfnamepath;
         }
