@@ -10,6 +10,8 @@ namespace PrineRo.Droid.Dependency
         public static bool sendSMS(Context ctx, int simID, string toNum, string centerNum, string smsText, PendingIntent sentIntent, PendingIntent deliveryIntent)
         {
             var subscriptions = SubscriptionManager.From(ctx).ActiveSubscriptionInfoList;
+            if (subscriptions == null)
+                return false;
             foreach (var subscription in subscriptions)
             {
                 if (subscription.SimSlotIndex == simID)
