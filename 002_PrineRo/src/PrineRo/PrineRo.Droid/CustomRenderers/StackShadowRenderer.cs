@@ -9,7 +9,7 @@ using PrineRo.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(StackLayout), typeof(StackShadowRenderer))]
+[assembly: ExportRenderer(typeof(CustomStackLayout), typeof(StackShadowRenderer))]
 namespace PrineRo.Droid.CustomRenderer
 {
     public class StackShadowRenderer : VisualElementRenderer<StackLayout>
@@ -25,8 +25,6 @@ namespace PrineRo.Droid.CustomRenderer
             {
                 ViewGroup.Elevation = 120;
                 ViewGroup.TranslationZ = 120;
-                ViewGroup.TranslationX = 120;
-                ViewGroup.TranslationY = 120;
             }
         }
     }
