@@ -31,7 +31,7 @@ namespace PrineRo.Droid.Dependency
 
                 IList<SubscriptionInfo> subscription;
                 SubscriptionManager localSubscriptionManager = SubscriptionManager.From(Xamarin.Forms.Forms.Context);
-                subscription = localSubscriptionManager.ActiveSubscriptionInfoList;
+                subscription = localSubscriptionManager.ActiveSubscriptionInfoList ?? new List<SubscriptionInfo>();
                 SimCardCount = subscription.Count;
 
                 if (subscription.Count > 0)
@@ -54,6 +54,7 @@ namespace PrineRo.Droid.Dependency
             {
                 TelephonyInfo telpHonyInfo = TelephonyInfo.getInstance(Xamarin.Forms.Forms.Context);
                 TelephonyManager telephonyManager = (TelephonyManager)Xamarin.Forms.Forms.Context.GetSystemService(Context.TelephonyService);
+                SimCardCount = 0;
 
 
                 if (TelephonyInfo.checkisSIM1Ready() && TelephonyInfo.checkisSIM2Ready())
@@ -139,6 +140,7 @@ namespace PrineRo.Droid.Dependency
                             break;
                         }
                     }
+                    SMSSendtaskCompletionSource.TrySetResult(false);
                 }
                 else
                 {
@@ -149,6 +151,7 @@ namespace PrineRo.Droid.Dependency
                         PendingIntent sentIntent = PendingIntent.GetBroadcast(Xamarin.Forms.Forms.Context, 0, new Intent("SMS_SENT"), PendingIntentFlags.Mutable);
                         PendingIntent deliveryIntent = PendingIntent.GetBroadcast(Xamarin.Forms.Forms.Context, 0, new Intent("SMS_DELIVERED"), PendingIntentFlags.Mutable);
                         SimUtil.sendSMS(Xamarin.Forms.Forms.Context, simSlot, phoneNumber, null, text, sentIntent, deliveryIntent);
+                        check = false;
                         SMSSendtaskCompletionSource.SetResult(true);
                     }
                 }
