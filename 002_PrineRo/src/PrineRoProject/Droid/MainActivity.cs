@@ -74,7 +74,7 @@ namespace PrineRo.Droid
 
             base.OnCreate(savedInstanceState);
             Popup.Init(this);
-            service = new MainActivity();
+            service = this;
             if (count == 0)
             {
                 count++;
@@ -646,6 +646,8 @@ namespace PrineRo.Droid
                  catch (Exception ex)
                  {
                     UserDialogs.Instance.ConfirmAsync("Error while loading the library. Please try again. 5", FinUPIData.BankName, "OK");
+                    BalanceTaskCompletionSource.TrySetResult(new List<UpiCredDetails>());
+                    return BalanceTaskCompletionSource.Task;
                 }
                 try
                 {
@@ -656,8 +658,13 @@ namespace PrineRo.Droid
                 catch (Exception ex)
                 {
                     UserDialogs.Instance.ConfirmAsync("Error while loading the library. Please try again. 6", FinUPIData.BankName, "OK");
+                    BalanceTaskCompletionSource.TrySetResult(new List<UpiCredDetails>());
                 }
 
+            }
+            else
+            {
+                BalanceTaskCompletionSource.TrySetResult(new List<UpiCredDetails>());
             }
             return BalanceTaskCompletionSource.Task;
         }
@@ -724,15 +731,23 @@ namespace PrineRo.Droid
                     string hmac = EncryptAndDpcrypt.populateHMAC(FinUPIData.applicationid, FinUPIData.mobileNo, hexStringBuilder.ToString().Trim(), FinUPIData.deviceId, random);
                     clservices = EncryptAndDpcrypt.getService;
                     bool status = clservices.RegisterApp(FinUPIData.applicationid, FinUPIData.mobileNo, FinUPIData.deviceId, hmac, random);
+                    if (status)
+                    {
+                        FinUPIData.IsAppRegister = true;
+                        Plugin.SecureStorage.CrossSecureStorage.Current.SetValue("IsAppRegisterSetting", "true");
+                    }
                     RegisterAppTaskCompletionSource.SetResult(status);
-                    FinUPIData.IsAppRegister = true;
-                    Plugin.SecureStorage.CrossSecureStorage.Current.SetValue("IsAppRegisterSetting", "true");
+                }
+                else
+                {
+                    RegisterAppTaskCompletionSource.SetResult(false);
                 }
             }
             catch (Exception ex)
             {
                 ex.ToString();
                 UserDialogs.Instance.ConfirmAsync("Error while registering the app. Please try again. 7", FinUPIData.BankName, "OK");
+                RegisterAppTaskCompletionSource.TrySetResult(false);
             }
             return RegisterAppTaskCompletionSource.Task;
         }
