@@ -95,6 +95,7 @@ namespace PrineRo.Droid.DependencyService
             catch (Exception e)
             {
                 e.ToString();
+                Pdfnamepath = "";
             }
             return Pdfnamepath;
         }
@@ -102,6 +103,8 @@ namespace PrineRo.Droid.DependencyService
         public string GeneratePDF(string Data, string str, string str1)
         {
             UserDialogs.Instance.ShowLoading("Loading Please Wait...");
+            try
+            {
 
             String pdfname = "DNSBQRCODE" + DateTime.Now.ToString();
             pdfname = pdfname.Replace("/", " ");
@@ -165,9 +168,14 @@ namespace PrineRo.Droid.DependencyService
 
             doc.Close();
             string Path = stream.Name;
-            UserDialogs.Instance.HideLoading();
 
             return Path;
+            }
+            finally
+            {
+                stream?.Dispose();
+                UserDialogs.Instance.HideLoading();
+            }
         }
 
         public void OpenPdf(string Pdfnamepath)
