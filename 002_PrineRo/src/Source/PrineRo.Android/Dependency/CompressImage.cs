@@ -53,6 +53,7 @@ namespace PrineRo.Droid.Dependency
                         matrix = null;
                         break;
                     case "0":
+                    case null:
                         matrix.PreRotate(0);
                         bitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, false);
                         bitmap = Bitmap.CreateScaledBitmap(bitmap, width, height, false);
@@ -60,6 +61,13 @@ namespace PrineRo.Droid.Dependency
                         matrix = null;
                         break;
                     case "1":
+                        break;
+                    case "3":
+                        matrix.PreRotate(180);
+                        bitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, false);
+                        bitmap = Bitmap.CreateScaledBitmap(bitmap, width, height, false);
+                        matrix.Dispose();
+                        matrix = null;
                         break;
                     default:
                         matrix.PreRotate(270);
