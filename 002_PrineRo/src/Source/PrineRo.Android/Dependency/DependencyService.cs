@@ -58,8 +58,8 @@ namespace PrineRo.Droid.Dependency
         public Task<Dictionary<string, string>> getScannerData(string data)
         {
             Scannerdatacomplted = new TaskCompletionSource<Dictionary<string, string>>();
-            var UPIqr = data.Substring(0, 4) == "upi:";
-            var BharaqeQR = data.Substring(0, 6) == "000201";
+            var UPIqr = data.StartsWith("upi:", StringComparison.Ordinal);
+            var BharaqeQR = data.StartsWith("000201", StringComparison.Ordinal);
             if (data.Length>14)
             {
                 isMandateQR = data.Substring(0, 13) == "upi://collect";
@@ -373,6 +373,14 @@ namespace PrineRo.Droid.Dependency
                 }
                 //qr type
                 Scannerdatacomplted.SetResult(bharatqrscandict);
+            }
+            if (!Scannerdatacomplted.Task.IsCompleted)
+            {
+                var invaliddict = new Dictionary<string, string>();
+                invaliddict.Add("setPa", "");
+                invaliddict.Add("QrType", "Regular");
+                invaliddict.Add("QrValidatity", "false");
+                Scannerdatacomplted.SetResult(invaliddict);
             }
             return Scannerdatacomplted.Task;
         }
