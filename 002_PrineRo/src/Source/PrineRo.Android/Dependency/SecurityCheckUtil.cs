@@ -33,7 +33,7 @@ namespace PrineRo.Droid.DependencyService
             try
             {
                 MainActivity MA = new MainActivity();
-                if (string.IsNullOrEmpty(Build.RadioVersion))
+                if (string.IsNullOrEmpty(Build.RadioVersion) && Xamarin.Essentials.DeviceInfo.DeviceType != Xamarin.Essentials.DeviceType.Physical)
                 {
                     MA.showAlertDialogAndExitApp("We have detected you are using an emulated device and cannot use this application.");
                 }
