@@ -69,14 +69,14 @@ namespace PrineRo.Views.SendMoney
 
                     if (CrossConnectivity.Current.IsConnected)
                     {
-                        if (string.IsNullOrEmpty(Minimumamount) || Minimumamount == "null")
+                        if (string.IsNullOrEmpty(Minimumamount) || Minimumamount == "null" || Minimumamount == "absent")
                         {
                             Minimumamount = "0";
                         }
 
                         var AmountValidation = Convert.ToDouble(AmountNew) >= Convert.ToDouble(Minimumamount);
                         var AmountValidation1 = Convert.ToDouble(AmountNew) <= Convert.ToDouble(MainAmount);
-                        if (sacndataDict["setMam"] == "null")
+                        if (sacndataDict["setMam"] == "null" || sacndataDict["setMam"] == "absent")
                         {
                             sacndataDict["setMam"] = "0";
                         }
@@ -350,7 +350,8 @@ namespace PrineRo.Views.SendMoney
                                 }
                                 catch (Exception)
                                 {
-
+                                    UserDialogs.Instance.HideLoading();
+                                    UserDialogs.Instance.Toast(ObvaTro.FINUPIMSG.COMMON_ERROR, default(TimeSpan?));
                                 }
                             }
                             else
@@ -460,8 +461,11 @@ namespace PrineRo.Views.SendMoney
 
                 if (sacndataDict.ContainsKey("setAccData") && TransactionType == "Acc")
                 {
-                    benAccountEntry.FinEntryText = sacndataDict["setAccData"].Substring(11);
-                    benIFSCEntry.FinEntryTextOther = sacndataDict["setAccData"].Substring(0, 11);
+                    if (!string.IsNullOrEmpty(sacndataDict["setAccData"]) && sacndataDict["setAccData"].Length >= 11)
+                    {
+                        benAccountEntry.FinEntryText = sacndataDict["setAccData"].Substring(11);
+                        benIFSCEntry.FinEntryTextOther = sacndataDict["setAccData"].Substring(0, 11);
+                    }
                     AccStack.IsVisible = true;
                     AdhStack.IsVisible = false;
                     benAccountEntry.FinIsVisible = true;
@@ -470,7 +474,7 @@ namespace PrineRo.Views.SendMoney
                     benIFSCEntry.FinIsEnabled = false;
                     benAdharNoEntry.FinIsVisible = false;
                     benAdharNoEntry.FinIsEnabled = true;
-                    if (string.IsNullOrEmpty(sacndataDict["setAccData"]))
+                    if (string.IsNullOrEmpty(sacndataDict["setAccData"]) || sacndataDict["setAccData"].Length < 11)
                     {
                         benAccountEntry.FinIsEnabled = true;
                         benIFSCEntry.FinIsEnabled = true;
