@@ -286,6 +286,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                 catch (Exception ex)
                 {
                     ex.ToString();
+                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                 }
 
 

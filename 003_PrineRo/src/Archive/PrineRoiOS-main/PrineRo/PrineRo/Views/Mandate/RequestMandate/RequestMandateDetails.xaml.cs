@@ -91,7 +91,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                 return;
 
                             }
-                            else if (!Regex.IsMatch(reqAmnt.FinEntryText, "^(₹ )(\\d{0,5}|200000)(\\.\\d{0,2})?$"))
+                            else if (!Regex.IsMatch(reqAmnt.FinEntryText, "^(₹ )(\\d{0,5}|1\\d{5}|200000)(\\.\\d{0,2})?$"))
                             {
                                 reqAmnt.FinIsValid = false;
                                 reqAmnt.FinIsValid = true;
@@ -156,9 +156,9 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                     try
                                     {
                                         var FromDate = fromdate.Date;
-                                        var fromDate1 = FromDate.ToString().Split(' ')[0];
+                                        var fromDate1 = FromDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                                         var Time = todate.Date;
-                                        var toDate1 = Time.ToString().Split(' ')[0];
+                                        var toDate1 = Time.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                                         var Todates = DateTime.ParseExact(fromDate1, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                                         var TodateDates = DateTime.ParseExact(toDate1, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                                         TimeSpan Result = (TodateDates - Todates);
@@ -227,7 +227,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                     }
                                     catch (Exception)
                                         {
-
+                                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
+                                        return;
                                         }
                                         var ValueReqData = JsonConvert.SerializeObject(_ObjectPayRequest);
 
@@ -257,6 +258,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                     }
                                     catch (Exception)
                                     {
+                                        Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                                         return;
                                     }
                                 }
@@ -295,12 +298,12 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                             try
                                             {
                                                 var FromDate = fromdate.Date;
-                                                var fromDate1 = FromDate.ToString().Split(' ')[0];
+                                                var fromDate1 = FromDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                                                 var Time = todate.Date;
-                                                var toDate1 = Time.ToString().Split(' ')[0];
+                                                var toDate1 = Time.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
 
-                                                TimeSpan Result = Convert.ToDateTime(toDate1) - Convert.ToDateTime(fromDate1);
+                                                TimeSpan Result = Time - FromDate;
                                                 var Costtt = Result.ToString().Split('.')[0];
                                                 if (fromDate1.Contains("-"))
                                                 {
@@ -367,7 +370,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                             }
                                             catch (Exception)
                                             {
-
+                                                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
+                                                return;
                                             }
                                             var ValueReqData = JsonConvert.SerializeObject(_ObjectPayRequest);
                                             try
@@ -416,7 +420,9 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                         }
                                             catch (Exception)
                                             {
-
+                                                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
+                                                return;
                                             }
                                         }
                                         notfound = true;
@@ -474,12 +480,12 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                                 try
                                                 {
                                                     var FromDate = fromdate.Date;
-                                                    var fromDate1 = FromDate.ToString().Split(' ')[0];
+                                                    var fromDate1 = FromDate.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                                                     var Time = todate.Date;
-                                                    var toDate1 = Time.ToString().Split(' ')[0];
+                                                    var toDate1 = Time.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
 
-                                                    TimeSpan Result = Convert.ToDateTime(toDate1) - Convert.ToDateTime(fromDate1);
+                                                    TimeSpan Result = Time - FromDate;
                                                     var Costtt = Result.ToString().Split('.')[0];
                                                     if (fromDate1.Contains("-"))
                                                     {
@@ -546,7 +552,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                                 }
                                                 catch (Exception)
                                                 {
-
+                                                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
+                                                    return;
                                                 }
                                                 var ValueReqData = JsonConvert.SerializeObject(_ObjectPayRequest);
 
@@ -596,7 +603,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                                 }
                                                 catch (Exception)
                                                 {
-
+                                                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                                                 }
                                                 
                                                
@@ -721,7 +729,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                     }
                                     catch (Exception)
                                     {
-
+                                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
+                                        return;
                                     }
                                     var ValueReqData = JsonConvert.SerializeObject(_ObjectPayRequest);
                                     try
@@ -769,6 +778,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                     }
                                     catch (Exception)
                                     {
+                                        Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                                         return;
                                     }
                                 }
