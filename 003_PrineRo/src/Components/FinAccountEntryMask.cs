@@ -12,7 +12,7 @@ namespace PrineRo.Components
 			finEntry.Keyboard = Keyboard.Numeric;
 			finEntry.TextChanged += FinEntry_TextChanged;
 		}
-		bool _isValid;
+		bool _isValid = true;
 
 		public bool IsValid { get => _isValid; set => _isValid = value; }
 
@@ -24,7 +24,7 @@ namespace PrineRo.Components
 		private void FinEntry_TextChanged(object sender, TextChangedEventArgs e)
 		{
 			FinUPIData.setOlderDate = System.DateTime.Now;
-			if (e.NewTextValue.Length == 0)
+			if (string.IsNullOrEmpty(e.NewTextValue))
 			{
 				myLabel.TextColor = Color.Transparent;
 			}
@@ -33,7 +33,7 @@ namespace PrineRo.Components
 				myLabel.TextColor = Color.FromHex(FinUPIData.PrimaryColor);
 			}
 			FinEntryText = e.NewTextValue;
-			if (FinEntryText.Contains("."))
+			if (FinEntryText != null && FinEntryText.Contains("."))
 			{
 				FinEntryText = e.OldTextValue;
 			}
@@ -127,7 +127,7 @@ namespace PrineRo.Components
 		}
 		void OnMandatoryChanged(bool oldValue, bool newValue)
 		{
-			IsValid = newValue;
+			IsValid = !newValue;
 		}
 
 		public static readonly BindableProperty _textColor = BindableProperty.Create(nameof(FinTextColor), typeof(Color), typeof(FinAccountEntryMask), default(Color), BindingMode.TwoWay, propertyChanged: OnTextColor);
