@@ -35,7 +35,7 @@ namespace PrineRo.Components
         {
             FinUPIData.setOlderDate = DateTime.Now;
             FinEntryText = e.NewTextValue;
-            if (!FinEntryText.Contains("."))
+            if (FinEntryText == null || !FinEntryText.Contains("."))
             {
                 if (!string.IsNullOrEmpty(FinEntryText))
                 {
@@ -181,7 +181,7 @@ namespace PrineRo.Components
 
         private void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue;
         }
 
         public static readonly BindableProperty _textColor =
