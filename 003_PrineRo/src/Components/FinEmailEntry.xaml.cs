@@ -99,6 +99,8 @@ namespace PrineRo.Components
             else
             {
                 ErrorLine.IsVisible = false;
+                if (IsMandatory)
+                    IsValid = false;
             }
 
         }
@@ -184,7 +186,7 @@ namespace PrineRo.Components
 
         private void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue;
         }
 
         public Color FinTextColor
