@@ -71,13 +71,13 @@ namespace PrineRo.Components
         private async void FinEntry_TextChanged(object sender, TextChangedEventArgs e)
         {
             FinUPIData.setOlderDate = DateTime.Now;
-            if (e.NewTextValue.Length == 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
                 myLabel.TextColor = Color.Transparent;
             else
                 myLabel.TextColor = Color.FromHex(FinUPIData.PrimaryColor);
 
             FinEntryText = e.NewTextValue;
-            if (FinEntryText.Contains(".")) FinEntryText = e.OldTextValue;
+            if (FinEntryText != null && FinEntryText.Contains(".")) FinEntryText = e.OldTextValue;
 
             if (!string.IsNullOrEmpty(FinEntryText))
             {
@@ -178,7 +178,7 @@ namespace PrineRo.Components
 
         private void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue;
         }
 
         public Color FinTextColor
