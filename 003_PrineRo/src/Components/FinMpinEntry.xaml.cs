@@ -83,7 +83,7 @@ namespace PrineRo.Components
         private async void FinEntry_TextChanged(object sender, TextChangedEventArgs e)
         {
             FinEntryText = e.NewTextValue;
-            if ((e.NewTextValue.Length == 0))
+            if (String.IsNullOrEmpty(e.NewTextValue))
             {
                 myLabel.TextColor = Color.Transparent;
             }
@@ -92,7 +92,7 @@ namespace PrineRo.Components
                 myLabel.TextColor = Color.FromHex(FinUPIData.PrimaryColor);
             }
             FinEntryText = e.NewTextValue;
-            if (FinEntryText.Contains("."))
+            if (FinEntryText != null && FinEntryText.Contains("."))
             {
                 FinEntryText = e.OldTextValue;
             }
@@ -127,6 +127,7 @@ namespace PrineRo.Components
             else
             {
                 ErrorLine.IsVisible = false;
+                IsValid = !IsMandatory;
             }
         }
 
@@ -223,7 +224,7 @@ namespace PrineRo.Components
         }
         void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue || Regex.IsMatch(FinEntryText ?? "", "^[0-9]{6}$");
         }
 
         public Color FinTextColor
