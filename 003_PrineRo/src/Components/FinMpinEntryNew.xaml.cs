@@ -98,7 +98,7 @@ namespace PrineRo.Components
         }
         void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue;
         }
         public bool IsMandatory
         {
@@ -271,7 +271,7 @@ namespace PrineRo.Components
 
                 if (IsMandatory == true)
                 {
-                    if (Regex.IsMatch(FinEntryText, "^[0-9]{6}$"))
+                    if (Regex.IsMatch(FinEntryText, "^[0-9]{" + FinUPIData.PINLength.ToString() + "}$"))
                     {
                         ErrorLine.IsVisible = false;
                         ValidationLine.BackgroundColor = Color.Transparent;
