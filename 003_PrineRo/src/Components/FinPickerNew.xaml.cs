@@ -10,7 +10,7 @@ namespace PrineRo.Components
         {
             InitializeComponent();
             myPicker.TextColor = Color.FromHex(ObvaTro.FinUPIData.EntryTextColor);
-            BindingContext = this;
+            Content.BindingContext = this;
             myPicker.SelectedIndexChanged += MyPicker_SelectedIndexChanged;
             try
             {
@@ -44,7 +44,7 @@ namespace PrineRo.Components
             try
             {
                 Picker pck = sender as Picker;
-                FinSelectedItem = pck.Items[pck.SelectedIndex];
+                FinSelectedItem = pck.SelectedIndex >= 0 ? pck.Items[pck.SelectedIndex] : null;
                 FinSelectionIndexChanged?.Invoke(sender, e);
                 if (string.IsNullOrEmpty(FinSelectedItem))
                 {
