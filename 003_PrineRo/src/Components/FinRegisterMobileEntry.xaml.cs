@@ -36,7 +36,7 @@ namespace PrineRo.Components
         {
             FinUPIData.setOlderDate = DateTime.Now;
             FinEntryText = e.NewTextValue;
-            if (FinEntryText.Contains("."))
+            if (FinEntryText != null && FinEntryText.Contains("."))
             {
                 FinEntryText = e.OldTextValue;
             }
@@ -58,9 +58,15 @@ namespace PrineRo.Components
                     else if (!Regex.IsMatch(FinEntryText, "[0-9]{10}"))
                     {
                         ErrorLine.IsVisible = true;// Error in line visible
+                        ValidationLine.BackgroundColor = Color.Red;
+                        IsValid = false;
                     }
-                    ValidationLine.BackgroundColor = Color.Red;
-                    IsValid = false;
+                    else
+                    {
+                        ErrorLine.IsVisible = false;
+                        ValidationLine.BackgroundColor = Color.Transparent;
+                        IsValid = true;
+                    }
                 }
             }
             else
@@ -170,7 +176,7 @@ namespace PrineRo.Components
 
         private void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            this.IsValid = newValue;
+            this.IsValid = !newValue;
         }
 
         public static readonly BindableProperty _textColor = BindableProperty.Create(
