@@ -240,16 +240,16 @@ namespace PrineRo.Views.Registration
                     else if (jsonResponse.ResponseCode.Equals("002"))
                     {
                         
-                        if (!string.IsNullOrEmpty(request.VirtualId))
+                        if (!string.IsNullOrEmpty(reginfo.VirtualId))
                         {
-                            CrossSecureStorage.Current.SetValue("VirtaulSetting", request.VirtualId);
+                            CrossSecureStorage.Current.SetValue("VirtaulSetting", reginfo.VirtualId);
                         }
                         else
                         {
                             CrossSecureStorage.Current.DeleteKey("VirtaulSetting");
                             
                         }
-                        FinUPIData.VirtualId = request.VirtualId;
+                        FinUPIData.VirtualId = reginfo.VirtualId;
                         if (await DisplayAlert(FinUPIData.BankName, jsonResponse.Response , FinUPIData.msgOK, FinUPIData.msgCancel))
                         {
                             await Navigation.PushAsync(new AlreadyRegistered(), false);
@@ -280,7 +280,8 @@ namespace PrineRo.Views.Registration
                 }
                 catch (Exception Ex)
                 {
-
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.COMMON_ERROR, FinUPIData.msgOK);
                 }
             }
         }
