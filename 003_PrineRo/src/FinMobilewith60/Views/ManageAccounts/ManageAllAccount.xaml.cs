@@ -241,7 +241,8 @@ namespace PrineRo.Views.ManageAccounts
                     }
                     catch (Exception)
                     {
-
+                        UserDialogs.Instance.HideLoading();
+                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                     }
                 }
                 else
