@@ -362,6 +362,8 @@ namespace PrineRo.Views.MasterPages
             catch (Exception e)
             {
                 e.ToString();
+                UserDialogs.Instance.HideLoading();
+                RanOnlyOnce = true;
             }
 
 
