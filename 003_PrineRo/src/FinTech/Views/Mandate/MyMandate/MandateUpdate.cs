@@ -9,6 +9,7 @@ using PrineRo.ViewModel;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -43,8 +44,8 @@ namespace PrineRo.Views.Mandate.MyMandate
             myDateString = myDateString.Insert(5, "/");
             String todateString = mandateData.EndDate.Insert(2, "/");
             todateString = todateString.Insert(5, "/");
-            fromdate.Date = Convert.ToDateTime(myDateString);
-            todate.Date = Convert.ToDateTime(todateString);
+            fromdate.Date = DateTime.ParseExact(myDateString, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+            todate.Date = DateTime.ParseExact(todateString, "dd/MM/yyyy", CultureInfo.InvariantCulture);
             remark.FinEntryText = mandateData.Remarks;
             todate.MaximumDate = DateTime.Now.AddDays(90);
             nextBtn.Clicked += NextBtn_Clicked;
@@ -74,7 +75,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                     Salt _sa = new Salt()
                     {
                         appId = FinUPIData.applicationid,
-                        payeeAddr = paydata.payeeName,
+                        payeeAddr = name.PayeeAddress,
                         payerAddr = ua.VirtualId,
                         deviceId = FinUPIData.deviceId,
                         mobileNumber = FinUPIData.mobileNo,
@@ -87,7 +88,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                     {
                         
                         List<UpiCredDetails> ucd = await DependencyService.Get<IClService>().openUPILibray(_sa, paydata, FinUPIData.deviceId, FinUPIData.mobileNo);
-                        ua = _dbViewModel.getAccountDetailsAllowed(name.PayerAccountNumber);
+                        ua = payeevm.GetAccountDetailsAllowed(name.PayerAccountNumber);
                         UpiMainRequest _ObjectPayRequest = new UpiMainRequest();
                         UpiPayerAccountDetails _ObjectPayerAccountDetails = new UpiPayerAccountDetails();
                         UpiPayeeAccountDetails _ObjectPayeeAccountDetails = new UpiPayeeAccountDetails();
@@ -153,6 +154,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                         _ObjectPayRequest.Note = remark.FinEntryText;
                         _ObjectPayRequest.TransactionType = "UPDATE";
                         _ObjectPayRequest.CredDetails = ucd;
+                        days = (Convert.ToDateTime(todate.Date) - Convert.ToDateTime(fromdate.Date)).ToString().Split('.')[0];
                         if (days.StartsWith("00"))
                         {
                             _ObjectPayRequest.CollectExpiryAfter = "1";
@@ -184,7 +186,9 @@ namespace PrineRo.Views.Mandate.MyMandate
                         }
                         catch (Exception)
                         {
+                            _upiresponse = new UpiMainResponse();
                             _upiresponse.ResponseCode = "Poor Network connectivity";
+                            _upiresponse.Response = "Poor Network connectivity";
                         }
                         if (_upiresponse.ResponseCode.Equals("000"))
                         {
@@ -202,7 +206,8 @@ namespace PrineRo.Views.Mandate.MyMandate
             }
             catch (Exception )
             {
-              
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
             }
         }
 
