@@ -138,6 +138,8 @@ namespace PrineRo.Views.PendingApprovals
                         }
                         catch (System.Exception ex)
                         {
+                            Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                            await DisplayAlert(FinUPIData.BankName, "Unable to process your request, please try again.", FinUPIData.msgOK);
                         }
                     }
                 }
@@ -178,18 +180,26 @@ namespace PrineRo.Views.PendingApprovals
                 string _virtulAddress = FinUPIData.VirtualId;
                 string keytoBlock = pendinValue.PayeeAddress;
                 Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Request in progress....");
-                string s = await service.BlockPendingRequest(keytoBlock);
-                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
-                UpiMainResponse _responseJsObj = JsonConvert.DeserializeObject<Model.RequestModel.UpiMainResponse>(s);
-                if (_responseJsObj.ResponseCode.Equals("000"))
+                try
                 {
-                    await DisplayAlert(FinUPIData.BankName, _responseJsObj.Response, FinUPIData.msgOK);
-                    await Navigation.PopToRootAsync();
+                    string s = await service.BlockPendingRequest(keytoBlock);
+                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                    UpiMainResponse _responseJsObj = JsonConvert.DeserializeObject<Model.RequestModel.UpiMainResponse>(s);
+                    if (_responseJsObj.ResponseCode.Equals("000"))
+                    {
+                        await DisplayAlert(FinUPIData.BankName, _responseJsObj.Response, FinUPIData.msgOK);
+                        await Navigation.PopToRootAsync();
+                    }
+                    else
+                    {
+                        await DisplayAlert(FinUPIData.BankName, "Unable to process your request, please try again.", FinUPIData.msgOK);
+                        await Navigation.PopToRootAsync();
+                    }
                 }
-                else
+                catch (System.Exception)
                 {
+                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                     await DisplayAlert(FinUPIData.BankName, "Unable to process your request, please try again.", FinUPIData.msgOK);
-                    await Navigation.PopToRootAsync();
                 }
             }
 
