@@ -72,6 +72,7 @@ namespace PrineRo.Views.MasterPages
             {
                 virtualID.FinEntryText = "";
                 textFirst.FinEntryText = "";
+                textFirst.IsEnabled = true;
                 EntryMmid.FinEntryText = "";
                 EntryPhone.FinEntryText = "";
                 textAcc.FinEntryText = "";
@@ -206,6 +207,7 @@ namespace PrineRo.Views.MasterPages
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
             }
         }
 
@@ -236,20 +238,27 @@ namespace PrineRo.Views.MasterPages
                 }
                 else
                 {
-                    _accdetails = _bdModel.bddatamainsource[0];
-                    var vpa = virtualID.FinEntryText;
-                    UserDialogs.Instance.ShowLoading("Validation in progress....");
-                    UpiMainResponse response = await _valViewModel.reqValAdd(_accdetails, vpa);
-                    UserDialogs.Instance.HideLoading();
-                    if (response.ResponseCode.Equals("000"))
+                    try
                     {
-                        textFirst.FinEntryText = response.Response;
-                        textFirst.IsEnabled = false;
+                        _accdetails = _bdModel.bddatamainsource[0];
+                        var vpa = virtualID.FinEntryText;
+                        UserDialogs.Instance.ShowLoading("Validation in progress....");
+                        UpiMainResponse response = await _valViewModel.reqValAdd(_accdetails, vpa);
+                        UserDialogs.Instance.HideLoading();
+                        if (response.ResponseCode.Equals("000"))
+                        {
+                            textFirst.FinEntryText = response.Response;
+                            textFirst.IsEnabled = false;
+                        }
+                        else
+                        {
+                            textFirst.FinEntryText = "";
+                            await DisplayAlert(FinUPIData.BankName, response.Response, FinUPIData.msgOK);
+                        }
                     }
-                    else
+                    catch (Exception ex)
                     {
-                        textFirst.FinEntryText = "";
-                        await DisplayAlert(FinUPIData.BankName, response.Response, FinUPIData.msgOK);
+                        UserDialogs.Instance.HideLoading();
                     }
                 }
 
@@ -501,6 +510,8 @@ namespace PrineRo.Views.MasterPages
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.msgOK);
             }
 
         }
