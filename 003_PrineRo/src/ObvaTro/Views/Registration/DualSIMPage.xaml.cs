@@ -275,7 +275,8 @@ namespace PrineRo.Views.Registration
                                 }
                                 else
                                 {
-                                    isSMSSendSatus = await Xamarin.Forms.DependencyService.Get<ITelePhoney>().SendSMS(FinUPIData.ICCIDOne, FinUPIData.MSG_RECEIPENT,
+                                    Objectinfo = _simViewModel.GetIccid(SimMode);
+                                    isSMSSendSatus = await Xamarin.Forms.DependencyService.Get<ITelePhoney>().SendSMS(Objectinfo.subscriptionid.ToString(), FinUPIData.MSG_RECEIPENT,
                                     FinUPIData.SMSKEY + SmsDeviceId + "-" + SmsImei + "-" + GuidData);
                                 }
 
@@ -378,7 +379,8 @@ namespace PrineRo.Views.Registration
                                 }
                                 else
                                 {
-                                    isSMSSendSatus = await Xamarin.Forms.DependencyService.Get<ITelePhoney>().SendSMS(FinUPIData.ICCIDTwo, FinUPIData.MSG_RECEIPENT,
+                                    Objectinfo = _simViewModel.GetIccid(SimMode);
+                                    isSMSSendSatus = await Xamarin.Forms.DependencyService.Get<ITelePhoney>().SendSMS(Objectinfo.subscriptionid.ToString(), FinUPIData.MSG_RECEIPENT,
                                     FinUPIData.SMSKEY + EncryptedDeviceID + "-" + EncryptedIMEI + "-" + GuidData);
 
                                 }
