@@ -330,6 +330,7 @@ namespace PrineRo.Views.Mandate.Create
 
                         if (string.IsNullOrEmpty(filePath))
                         {
+                            UserDialogs.Instance.HideLoading();
                             UserDialogs.Instance.Toast("Your QR Code Data is Empty.");
                             return;
                         }
