@@ -46,14 +46,14 @@ namespace PrineRo.Components
         {
             ObvaTro.FinUPIData.setOlderDate = DateTime.Now;
 
-            if (e.NewTextValue.Length == 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
             {
                 myLabel.TextColor = Color.Transparent;
             }
             else { myLabel.TextColor = Color.FromHex(ObvaTro.FinUPIData.PrimaryColor); }
 
             FinEntryText = e.NewTextValue;
-            if (FinEntryText.Contains("."))
+            if (FinEntryText != null && FinEntryText.Contains("."))
             {
                 FinEntryText = e.OldTextValue;
 
@@ -85,6 +85,8 @@ namespace PrineRo.Components
             else
             {
                 ErrorLine.IsVisible = false;
+                ValidationLine.BackgroundColor = Color.Transparent;
+                IsValid = false;
             }
         }
 
@@ -175,7 +177,7 @@ namespace PrineRo.Components
         }
         private void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = newValue && !string.IsNullOrEmpty(FinEntryText) && Regex.IsMatch(FinEntryText, "^[0-9]{7}$");
         }
         public Color FinTextColor
         {
