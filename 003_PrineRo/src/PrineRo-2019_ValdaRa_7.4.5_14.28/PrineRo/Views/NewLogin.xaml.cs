@@ -261,6 +261,25 @@ namespace PrineRo.Views
             await Navigation.PushAsync(new HelperView.UpiSecurityTips());
         }
 
+        private void ResetPinIndicators()
+        {
+            PIN1.IsVisible = true;
+            PINNew1.IsVisible = false;
+            PIN2.IsVisible = true;
+            PINNew2.IsVisible = false;
+            PIN3.IsVisible = true;
+            PINNew3.IsVisible = false;
+            PIN4.IsVisible = true;
+            PINNew4.IsVisible = false;
+            PIN5.IsVisible = true;
+            PINNew5.IsVisible = false;
+            PIN6.IsVisible = true;
+            PINNew6.IsVisible = false;
+            countshow = 0;
+            countmanage = 0;
+            counthide = 0;
+        }
+
         public async void OnNumberClick(object sender, EventArgs e)
         {
             var button = sender as ImageButton;
@@ -332,6 +351,7 @@ namespace PrineRo.Views
             else if (numberString == "Clear")
             {
                 appPin.Text = "";
+                ResetPinIndicators();
             }
             else if (numberString == "Delete")
             {
@@ -483,6 +503,7 @@ namespace PrineRo.Views
                                         appPin.Text = "";
                                         checkValue = "1";
                                         UserDialogs.Instance.HideLoading();
+                                        ResetPinIndicators();
                                         await DisplayAlert(FinUPIData.BankName, upiMainResponse.Response, FinUPIData.msgOK);
                                     }
                                 }
@@ -491,6 +512,7 @@ namespace PrineRo.Views
                                     appPin.Text = "";
                                     checkValue = "1";
                                     UserDialogs.Instance.HideLoading();
+                                    ResetPinIndicators();
                                     await DisplayAlert(FinUPIData.BankName, FINUPIMSG.COMMON_ERROR, FinUPIData.msgOK);
                                 }
                             }
@@ -498,6 +520,7 @@ namespace PrineRo.Views
                             {
                                 ex.ToString();
                                 appPin.Text = "";
+                                ResetPinIndicators();
                                 checkValue = "1";
                                 UserDialogs.Instance.HideLoading();
                             }
