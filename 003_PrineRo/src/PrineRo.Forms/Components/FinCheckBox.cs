@@ -36,7 +36,7 @@ namespace PrineRo.Components
         public bool Checked
         {
             get { return (bool)GetValue(CheckedProperty); }
-            set {  SetValue(CheckedProperty, value); CheckedChanged?.Invoke(this, new BoolEventArgs() { Value = value }); }
+            set {  SetValue(CheckedProperty, value); }
         }
 
         private static void OnCheckedChanged(BindableObject bindable, object oldValue, object newValue)
@@ -47,7 +47,7 @@ namespace PrineRo.Components
 
         void OncheckedChange(Boolean oldValue, Boolean newValue)
         {
-            Checked = newValue;
+            CheckedChanged?.Invoke(this, new BoolEventArgs() { Value = newValue });
         }
          
 
