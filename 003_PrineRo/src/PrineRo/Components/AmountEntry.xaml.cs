@@ -81,7 +81,7 @@ namespace PrineRo.Components
                             if (finEntry.Text.Contains("."))
                             {
                                 decimalNumeric = finEntry.Text.Remove(0, 2).Split('.');
-                                var numarr = new[] { Convert.ToInt32(decimalNumeric[0]), Convert.ToInt32(decimalNumeric[1]) };
+                                var numarr = new[] { Convert.ToInt32(decimalNumeric[0]), Convert.ToInt32(decimalNumeric[1].Length == 1 ? decimalNumeric[1] + "0" : decimalNumeric[1]) };
                                 numbertoWords = MainUtility.convert(numarr[0]);
                                 add = MainUtility.convert(numarr[1]);
                             }
@@ -257,7 +257,7 @@ namespace PrineRo.Components
 
         private void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue;
         }
 
         //Text color
