@@ -13,10 +13,13 @@ namespace PrineRo.Helpers
             set { SetValue(HasShadowProperty, value); }
         }
 
+        public static readonly BindableProperty FrameLayProperty =
+            BindableProperty.Create(nameof(FrameLay), typeof(StackLayout), typeof(CustomStackLayout), null);
+
         public StackLayout FrameLay
         {
-            get { return (StackLayout)GetValue(HasShadowProperty); }
-            set { SetValue(HasShadowProperty, value); }
+            get { return (StackLayout)GetValue(FrameLayProperty); }
+            set { SetValue(FrameLayProperty, value); }
         }
 
     }
