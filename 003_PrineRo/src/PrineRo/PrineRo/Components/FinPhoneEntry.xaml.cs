@@ -25,7 +25,7 @@ namespace PrineRo.Components
         defaultValue: null,
         propertyChanged: OnEntryChanged);
 
-        public bool IsValid { get; set; }
+        public bool IsValid { get; set; } = true;
 
         public EventHandler CompletedChanged
         {
@@ -44,7 +44,7 @@ namespace PrineRo.Components
         private void FinEntry_TextChanged(object sender, TextChangedEventArgs e)
         {
             FinUPIData.setOlderDate = DateTime.Now;
-            if (e.NewTextValue.Length == 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
             {
                 myLabel.TextColor = Color.Transparent;
                
@@ -56,7 +56,7 @@ namespace PrineRo.Components
             }
 
             FinEntryText = e.NewTextValue;
-            if (FinEntryText.Contains("."))
+            if (FinEntryText != null && FinEntryText.Contains("."))
             {
                 FinEntryText = e.OldTextValue;
             }
@@ -152,7 +152,7 @@ namespace PrineRo.Components
         }
         void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue || (FinEntryText != null && Regex.IsMatch(FinEntryText, @"^[0-9]{10}$"));
         }
 
 
