@@ -218,7 +218,7 @@ namespace PrineRo.Components
 
 		void OnMandatoryChanged(bool oldValue, bool newValue)
 		{
-			IsValid = newValue;
+			IsValid = !newValue || (!string.IsNullOrEmpty(FinEntryText) && Regex.IsMatch(FinEntryText, @"^(\d{0,13}|(\d))(\.\d{0,2})?$"));
 		}
 
 		public Color FinTextColor
