@@ -72,17 +72,26 @@ namespace PrineRo.Components
                 {
                     foreach (var item in newValue as System.Collections.IEnumerable)
                     {
-                        this.pickerValue.Items.Add(item.ToString());
+                        if (item != null)
+                            this.pickerValue.Items.Add(item.ToString());
                     }
                 }
             }
             catch (Exception)
             {
+                this.pickerValue.Items.Clear();
                 if (newValue != null)
                 {
-                    foreach (var item in newValue as System.Collections.IEnumerable)
+                    try
                     {
-                        this.pickerValue.Items.Add(item.ToString());
+                        foreach (var item in newValue as System.Collections.IEnumerable)
+                        {
+                            if (item != null)
+                                this.pickerValue.Items.Add(item.ToString());
+                        }
+                    }
+                    catch (Exception)
+                    {
                     }
                 }
             }
