@@ -7,8 +7,10 @@ namespace PrineRo.Behaviors
         uint duration = 400;
         protected override void OnAttachedTo(StackLayout bindable)
         {
-            double minheight = bindable.Height - bindable.Children[1].Height;
             base.OnAttachedTo(bindable);
+            if (bindable.Height < 0 || bindable.Children.Count < 2)
+                return;
+            double minheight = bindable.Height - bindable.Children[1].Height;
             var expandAnimation = new Animation(
                   x => bindable.HeightRequest = x,
                   minheight,
@@ -18,6 +20,8 @@ namespace PrineRo.Behaviors
         protected override void OnDetachingFrom(StackLayout bindable)
         {
             base.OnDetachingFrom(bindable);
+            if (bindable.Height < 0 || bindable.Children.Count < 2)
+                return;
             double minheight = bindable.Height - bindable.Children[1].Height;
             base.OnAttachedTo(bindable);
             var expandAnimation = new Animation(
