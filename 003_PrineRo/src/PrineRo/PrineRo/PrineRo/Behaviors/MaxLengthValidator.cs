@@ -22,7 +22,7 @@ namespace PrineRo.Behaviors
         void bindable_TextChanged(object sender, TextChangedEventArgs e)
         {
            
-            if (e.NewTextValue.Length > 0 && e.NewTextValue.Length > MaxLength)
+            if (e.NewTextValue != null && e.NewTextValue.Length > 0 && e.NewTextValue.Length > MaxLength)
             {
                 ((Entry)sender).Text = e.NewTextValue.Substring(0, MaxLength);
             }
