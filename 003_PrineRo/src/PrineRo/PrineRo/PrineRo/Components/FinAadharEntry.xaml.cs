@@ -68,14 +68,14 @@ BindableProperty.Create("FinLabelText", typeof(string), typeof(FinAadharEntry), 
             if (string.IsNullOrWhiteSpace(FinEntryText))
             {
                 ErrorLine.IsVisible = false;
-                this.IsMandatory = false;
+                IsValid = !this.IsMandatory;
             }
             else if (e.NewTextValue.Length > 12)
             {
                 FinEntryText = e.OldTextValue;
             }
 
-            if (this.IsMandatory)
+            if (this.IsMandatory && !string.IsNullOrWhiteSpace(FinEntryText))
             {
                 if (Regex.IsMatch(FinEntryText, "^[0-9]{12}$"))
                 {
@@ -161,7 +161,7 @@ BindableProperty.Create("FinLabelText", typeof(string), typeof(FinAadharEntry), 
         }
         private void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            this.IsValid = newValue;
+            this.IsValid = !newValue || (FinEntryText != null && Regex.IsMatch(FinEntryText, "^[0-9]{12}$"));
         }
         public Color FinTextColor
         {
