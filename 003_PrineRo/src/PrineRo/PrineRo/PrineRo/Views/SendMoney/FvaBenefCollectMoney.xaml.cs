@@ -262,6 +262,8 @@ namespace PrineRo.Views.SendMoney
                     }
                     catch (Exception ex)
                     {
+                        Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.TryAgain);
                     }
                 }
                 else
