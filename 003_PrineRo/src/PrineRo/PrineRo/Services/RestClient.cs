@@ -126,7 +126,7 @@ namespace PrineRo.DataService
 					Content = new StringContent(encryptedData, Encoding.UTF8, "application/json")
 				};
 			}
-			return null;
+			return new HttpRequestMessage(method, PrepareUri(url));
 		}
 
 		private HttpRequestMessage PrepareRequestwithtoken(HttpMethod method, string url, object payload)
@@ -254,7 +254,7 @@ namespace PrineRo.DataService
 					string content = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
 					if (FinUPIData.IsEncryptionEnable)
 					{
-						content = MainUtility.DecryptJsonValue(content, FinUPIData.authToken);
+						content = MainUtility.DecryptJsonValue(content, DependencyService.Get<IUpiCrypto>().CalculateMd5Hash(PrineRo.Helpers.UpiJson.GetJson(payload) + "<TOKEN_KEY>"));
 					}
 					if (string.IsNullOrWhiteSpace(content) || string.IsNullOrEmpty(content))
 					{
@@ -325,7 +325,7 @@ namespace PrineRo.DataService
 				string content = await response.Content.ReadAsStringAsync().ConfigureAwait(continueOnCapturedContext: false);
 				if (FinUPIData.IsEncryptionEnable)
 				{
-					content = MainUtility.DecryptJsonValue(content, FinUPIData.authToken);
+					content = MainUtility.DecryptJsonValue(content, DependencyService.Get<IUpiCrypto>().CalculateMd5Hash(PrineRo.Helpers.UpiJson.GetJson(payload) + "<TOKEN_KEY>"));
 				}
 				if (string.IsNullOrWhiteSpace(content) || string.IsNullOrEmpty(content))
 				{
