@@ -184,10 +184,15 @@ namespace PrineRo.ViewModel
                         UserDialogs.Instance.Toast(FINUPIMSG.TRYAGAIN);
                     }
                 }
+                else
+                {
+                    UserDialogs.Instance.HideLoading();
+                }
             }
             catch (Exception e)
             {
-
+                _upiresponse = new UpiMainResponse { ResponseCode = "100", ResponseMessage = FINUPIMSG.COMMON_ERROR, Response = FINUPIMSG.COMMON_ERROR };
+                UserDialogs.Instance.HideLoading();
             }
         }
 
@@ -303,7 +308,8 @@ namespace PrineRo.ViewModel
             }
             catch (Exception e)
             {
-
+                _upiresponse = new UpiMainResponse { ResponseCode = "100", ResponseMessage = FINUPIMSG.COMMON_ERROR, Response = FINUPIMSG.COMMON_ERROR };
+                UserDialogs.Instance.HideLoading();
             }
         }
     }
