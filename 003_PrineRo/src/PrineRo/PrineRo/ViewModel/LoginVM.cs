@@ -22,13 +22,22 @@ namespace PrineRo.ViewModel
 
         public bool counter = false;
 
-        public string Pincode { get; set; }
+        private string _pincode;
+
+        public string Pincode
+        {
+            get { return _pincode; }
+            set
+            {
+                _pincode = value;
+                Refresh(nameof(PincodeMasked));
+            }
+        }
 
         public string PincodeMasked
         {
             get
             {
-                Refresh(nameof(PincodeMasked));
                 return string.Empty.PadLeft(Pincode != null ? Pincode.Length : 0, '*');
             }
             set
@@ -54,14 +63,16 @@ namespace PrineRo.ViewModel
         private async Task EnterNumber(string key)
         {
             counter = false;
-            if (Pincode == null || Pincode.Length < 6)
+            if (key == "del")
             {
-                if (key != "del")
-                    Pincode = Pincode + key;
-                else if (!string.IsNullOrEmpty(Pincode))
+                if (!string.IsNullOrEmpty(Pincode))
                 {
                     Pincode = Pincode.Remove(Pincode.Length - 1);
                 }
+            }
+            else if (Pincode == null || Pincode.Length < 6)
+            {
+                Pincode = Pincode + key;
             }
             if (Pincode != null && Pincode.Length == 6 && !counter)
             {
