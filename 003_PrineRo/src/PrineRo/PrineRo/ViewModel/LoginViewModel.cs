@@ -61,7 +61,10 @@ namespace PrineRo.ViewModel
                 {
                     LonginName =  Plugin.SecureStorage.CrossSecureStorage.Current.GetValue("loginNameSettings");
                 }
-                LonginName = FinUPIData.loginName;
+                else
+                {
+                    LonginName = FinUPIData.loginName;
+                }
                 LoginTime = FinUPIData.loginTime;
             }
             catch (Exception d)
