@@ -47,7 +47,7 @@ namespace PrineRo.ViewModel
             await Task.Run(() =>
             {
                 Encrypt(item, FinUPIData.FinKey);
-                result = _connection.Delete<T>(item);
+                result = _connection.Delete(item);
             });
 
             return result;
@@ -67,10 +67,16 @@ namespace PrineRo.ViewModel
                 try
                 {
                     EncryptList(item, FinUPIData.FinKey);
-                    if (_connection.InsertAll(item, true) != 0)
+                    _connection.RunInTransaction(() =>
                     {
-                        _connection.UpdateAll(item, true);
-                    }
+                        foreach (T row in item)
+                        {
+                            if (_connection.Update(row) == 0)
+                            {
+                                _connection.Insert(row);
+                            }
+                        }
+                    });
                 }
                 catch (SQLiteException ex)
                 {
@@ -90,9 +96,9 @@ namespace PrineRo.ViewModel
                 try
                 {
                     Encrypt(item, FinUPIData.FinKey);
-                    if (_connection.Insert(item) != 0)
+                    if (_connection.Update(item) == 0)
                     {
-                        _connection.Update(item);
+                        _connection.Insert(item);
                     }
                 }
                 catch (SQLiteException ex)
