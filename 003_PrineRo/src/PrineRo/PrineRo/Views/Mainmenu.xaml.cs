@@ -236,6 +236,7 @@ namespace PrineRo.Views
                 }
                 catch (Exception ex)
                 {
+                    UserDialogs.Instance.HideLoading();
 
                 }
 
