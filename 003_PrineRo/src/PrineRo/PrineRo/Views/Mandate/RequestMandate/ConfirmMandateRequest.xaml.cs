@@ -109,7 +109,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                             payAmnt.FinErrorText = "Pleas enter some amount";
                             return;
                         }
-                        else if (!Regex.IsMatch(payAmnt.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})$"))
+                        else if (!Regex.IsMatch(payAmnt.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})?$"))
                         {
                             payAmnt.FinIsValid = false;
                             payAmnt.FinIsValid = true;
@@ -181,6 +181,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                             _upipayeraccount.AddressType = UpiAddressType.ACCOUNT;
                                             _upipayeraccount.Ifsc = _accdetails.Ifsc;
 
+                                            _upipayeedetail.Clear();
                                             _upipayeedetail.Add(new UpiPayeeDetails { Address = pendinValue.PayeeAddress, Type = FinUPIData.PERSON, SequenceNumber = FinUPIData.payerSeqNum, Code = FinUPIData.payerCode, Amount = pendinValue.Amount, Name = pendinValue.PayeeName });
 
 
@@ -225,6 +226,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                                         catch (Exception)
                                         {
                                             UserDialogs.Instance.HideLoading();
+                                            UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                                         }
 
                                     }
