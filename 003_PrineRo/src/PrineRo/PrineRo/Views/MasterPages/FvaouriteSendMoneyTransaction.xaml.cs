@@ -58,6 +58,8 @@ namespace PrineRo.Views.MasterPages
 			}
 			catch (Exception)
 			{
+				UserDialogs.Instance.HideLoading();
+				await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
 			}
 		}
 
@@ -115,6 +117,8 @@ namespace PrineRo.Views.MasterPages
 				}
 				catch (Exception)
 				{
+					UserDialogs.Instance.HideLoading();
+					await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
 				}
 			}
 			else
