@@ -114,7 +114,7 @@ namespace PrineRo.Views.Registration
             {
                 try
                 {
-                    UserDialogs.Instance.Loading("Wait......");
+                    UserDialogs.Instance.ShowLoading("Wait......");
 
                     var register = new UpiCheckVPARequest();
                     register.FirstName = this.fnameEntry.FinEntryText;
@@ -151,7 +151,8 @@ namespace PrineRo.Views.Registration
                 }
                 catch (Exception ex)
                 {
-
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                 }
             }
         }
@@ -184,7 +185,7 @@ namespace PrineRo.Views.Registration
                 }
 
                 //Last Name Validation
-                if (string.IsNullOrEmpty(this.lnameEntry.FinEntryText))
+                else if (string.IsNullOrEmpty(this.lnameEntry.FinEntryText))
                 {
                     this.lnameEntry.FinIsValid = true;
                     this.lnameEntry.FinErrorText = "Please Enter Last Name";
@@ -253,7 +254,9 @@ namespace PrineRo.Views.Registration
                     }
                     catch (Exception ex)
                     {
-
+                        this.btncheck.IsEnabled = true;
+                        UserDialogs.Instance.HideLoading();
+                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                     }
                 }
 
