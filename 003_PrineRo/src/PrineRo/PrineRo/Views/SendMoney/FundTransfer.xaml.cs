@@ -827,7 +827,7 @@ namespace PrineRo.Views.SendMoney
                                         upifav.BeneficiaryMobileNumber = "NA";
                                         upifav.Mmid = "NA";
                                         UsedPayee = false;
-                                        await Navigation.PushAsync(new FundTransferAccount(pyaInfoData1, upifav, accPayeesEntry.Text), false);
+                                        await Navigation.PushAsync(new FundTransferAccount(pyaInfoData1, upifav, fnameEntry.FinEntryText), false);
                                     }
 
                                     break;
