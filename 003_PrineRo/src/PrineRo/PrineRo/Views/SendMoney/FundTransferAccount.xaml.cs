@@ -154,6 +154,8 @@ namespace PrineRo.Views.SendMoney
             catch (Exception ed)
             {
                 ed.ToString();
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.msgOK);
             }
         }
 
@@ -250,6 +252,8 @@ namespace PrineRo.Views.SendMoney
             catch (Exception ex)
             {
                 ex.ToString();
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.msgOK);
             }
 
 
@@ -528,6 +532,8 @@ namespace PrineRo.Views.SendMoney
                             catch (Exception ex)
                             {
                                 ex.Message.ToString();
+                                UserDialogs.Instance.HideLoading();
+                                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.msgOK);
                             }
 
 
@@ -589,7 +595,7 @@ namespace PrineRo.Views.SendMoney
                 tinput.cancelButtonEventHandler += (sender, obj) =>
                 {
                     Navigation.PopToRootAsync();
-                    popup.PageClosedTaskCompletionSource.SetResult(((TextInputView)sender).TextInputResult);
+                    popup.PageClosedTaskCompletionSource.SetResult(string.Empty);
                 };
                 await PopupNavigation.PushAsync(popup, true);
 
