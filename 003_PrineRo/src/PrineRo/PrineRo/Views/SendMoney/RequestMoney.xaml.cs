@@ -35,6 +35,8 @@ namespace PrineRo.Views.SendMoney
             }
             catch (Exception) 
             {
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert("Error", "Unable to fetch your accounts. Please try again.", "OK");
             }
         }
 
@@ -42,7 +44,7 @@ namespace PrineRo.Views.SendMoney
         {
 
             this.Navigation.PopAsync();
-            return base.OnBackButtonPressed();
+            return true;
         }
     }
 }
