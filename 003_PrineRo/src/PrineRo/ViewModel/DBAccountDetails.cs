@@ -326,6 +326,7 @@ namespace PrineRo.ViewModel
                         {
                             bddatamain_withid.Add(item);
                             SaveRegAccountAsync(item);
+                            Decrypt(item, FinUPIData.FinKey);
 
                             if (!_payerAddr.Contains(item.VirtualId))
                             {
@@ -451,6 +452,7 @@ namespace PrineRo.ViewModel
                         foreach (UpiRegisteredAccounts item in _upiresponse.Response)
                         {
                             SaveRegAccountOtherAsync(item);
+                            Decrypt(item, FinUPIData.FinKey);
                         }
                         foreach (UpiRegisteredAccounts item in GetTRegisteredAccounts())
                         {
@@ -762,7 +764,7 @@ namespace PrineRo.ViewModel
             request.MiddleName = setNA(MidleName);
             request.LastName = setNA(LastName);
             request.AadhaarNumber = setNA(AdharEntry);
-            request.DateOfBirth = "01-01-1999";
+            request.DateOfBirth = setNA(DobEntry);
             request.Email = setNA(EmailEntry);
             request.Gender = setNA(GenderSelected);
             request.MobileNumber = setNA(MobilenoEntry);
