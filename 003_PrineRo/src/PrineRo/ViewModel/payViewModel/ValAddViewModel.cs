@@ -44,7 +44,7 @@ namespace PrineRo.ViewModel
             var abc = " ";
             try
             {
-                upivalueResponse = JsonConvert.DeserializeObject<UPIValueResponse>(abc);
+                upivalueResponse = JsonConvert.DeserializeObject<UPIValueResponse>(abc) ?? new UPIValueResponse { msgId = "Object reference not set to an instance of an object", msg = FINUPIMSG.COMMON_ERROR };
             }
             catch (Exception)
             {
@@ -111,14 +111,14 @@ namespace PrineRo.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    ex.ToString();
+                    throw;
                 }
             }
             catch (Exception)
             {
-
+                _upiresponse = null;
             }
-            return _upiresponse;
+            return _upiresponse ?? new UpiMainResponse { ResponseCode = "100", ResponseMessage = FINUPIMSG.COMMON_ERROR, Response = FINUPIMSG.COMMON_ERROR };
         }
         /// <summary>
         /// PAY-UPI-039: Check Amount Limit Service
