@@ -210,11 +210,13 @@ namespace PrineRo.Views.Mandate.Create
                         }
                         catch (Exception)
                         {
-                            if (_upiresponse == null)
-                            {
-                                _upiresponse = new UpiMainResponse();
-                            }
+                            _upiresponse = null;
+                        }
+                        if (_upiresponse == null)
+                        {
+                            _upiresponse = new UpiMainResponse();
                             _upiresponse.ResponseCode = "Poor Network connectivity";
+                            _upiresponse.Response = "Poor Network connectivity";
                         }
                         if (_upiresponse.ResponseCode.Equals("000"))
                         {
@@ -238,6 +240,8 @@ namespace PrineRo.Views.Mandate.Create
             }
             catch (Exception)
             {
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.COMMON_ERROR, FinUPIData.msgOK);
             }
         }
 
