@@ -29,6 +29,9 @@ namespace PrineRo.Views.Mandate.RequestMandate
             }
             catch (Exception)
             {
+                UserDialogs.Instance.HideLoading();
+                requestButton.IsEnabled = false;
+                UserDialogs.Instance.Alert("Unable to fetch your accounts. Please try again.");
             }
             
         }
@@ -36,7 +39,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
         protected override bool OnBackButtonPressed()
         {            
             Navigation.PopAsync();
-            return base.OnBackButtonPressed();            
+            return true;
         }
     }
 }
