@@ -163,13 +163,15 @@ namespace PrineRo.Views.Mandate.ScanMandate
                 }
                 catch (Exception ex)
                 {
-
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                     return;
                 }
 
             }
             catch (Exception ex)
             {
+                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                 return;
             }
         }
@@ -199,7 +201,7 @@ namespace PrineRo.Views.Mandate.ScanMandate
                     umnValue.Text = sacndataDict["setUmn"];
                     remarksValue.Text = string.IsNullOrEmpty(sacndataDict["setTn"]) ? "UPI Mandate" : sacndataDict["setTn"];
 
-                    transIDValue.Text = sacndataDict["setTid"];
+                    transIDValue.Text = sacndataDict.ContainsKey("setTid") ? sacndataDict["setTid"] : "";
                     MainName.Text = "₹" + sacndataDict["setAm"];
 
                     if (sacndataDict.ContainsKey("setTid"))
@@ -224,7 +226,7 @@ namespace PrineRo.Views.Mandate.ScanMandate
             }
             catch (Exception ex)
             {
-
+                await DisplayAlert(FinUPIData.BankName, "Unable to load mandate details. Please try again.", FinUPIData.msgOK);
             }
         }
 
