@@ -109,6 +109,8 @@ namespace PrineRo.Views.MasterPages
             }
             catch (Exception e3)
             {
+                UserDialogs.Instance.HideLoading();
+                PayerVirtualIdname = "";
             }
         }
 
@@ -194,6 +196,7 @@ namespace PrineRo.Views.MasterPages
 
                         if (string.IsNullOrEmpty(filenname))
                         {
+                            UserDialogs.Instance.HideLoading();
                             UserDialogs.Instance.Toast("Your QR Code Data is Empty.");
                             return;
                         }
