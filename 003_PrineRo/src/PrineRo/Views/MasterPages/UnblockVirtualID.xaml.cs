@@ -63,6 +63,8 @@ namespace PrineRo.Views.MasterPages
                 }
                 catch (Exception)
                 {
+                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                 }
             }
             else
