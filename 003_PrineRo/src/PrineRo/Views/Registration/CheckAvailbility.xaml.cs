@@ -81,6 +81,7 @@ namespace PrineRo.Views.Registration
             }
             catch (Exception)
             {
+                UserDialogs.Instance.HideLoading();
             }
         }
     }
