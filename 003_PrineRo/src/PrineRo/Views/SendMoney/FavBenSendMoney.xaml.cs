@@ -440,7 +440,14 @@ namespace PrineRo.Views.SendMoney
                                 {
                                     ep.ToString();
                                     UserDialogs.Instance.HideLoading();
+                                    UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
+                                    sendBtn.IsEnabled = true;
                                 }
+                            }
+                            else
+                            {
+                                UserDialogs.Instance.HideLoading();
+                                sendBtn.IsEnabled = true;
                             }
                             
                         }
