@@ -273,6 +273,10 @@ namespace PrineRo.Views.SendMoney
                 FileLogger.Log(GetType().FullName, "clickProceed", e.StackTrace);
                 UserDialogs.Instance.Toast(e.Message);
             }
+            finally
+            {
+                isProcessed = false;
+            }
         }
         async void StartProcessing(object sender, EventArgs e)
         {
