@@ -143,6 +143,7 @@ namespace PrineRo.Views.SendMoney
                 }
                 catch (Exception ex)
                 {
+                    UserDialogs.Instance.HideLoading();
                 }
             }
 
@@ -271,7 +272,7 @@ namespace PrineRo.Views.SendMoney
                     catch (Exception ex)
                     {
                         ex.ToString();
-
+                        UserDialogs.Instance.HideLoading();
                     }
                 }
 
@@ -334,8 +335,18 @@ namespace PrineRo.Views.SendMoney
                     UsedPayee = true;
                     Payeeselect = true;
                 }
+                else
+                {
+                    return;
+                }
+            }
+            else
+            {
+                return;
             }
 
+            try
+            {
                     UserDialogs.Instance.ShowLoading("Loading...");
                     var registeredaccount = _dbViewModel.bddatamainsource[0];
                     var child = virtualAdd.FinEntryText;
@@ -356,6 +367,11 @@ namespace PrineRo.Views.SendMoney
                         payerNameEntry.FinIsEnabled = false;
                         virtualAdd.FinIsEnabled = false;
                     }
+            }
+            catch (Exception ex)
+            {
+                UserDialogs.Instance.HideLoading();
+            }
         }
 
         private void AccReq_FinSelectionIndexChanged(object sender, EventArgs e)
@@ -424,7 +440,7 @@ namespace PrineRo.Views.SendMoney
                     catch (Exception ex)
                     {
                         ex.ToString();
-
+                        UserDialogs.Instance.HideLoading();
                     }
                 }
 
