@@ -299,7 +299,7 @@ namespace PrineRo.Views.SendMoney {
                             amountEntry.FinIsValid = true;
                             amountEntry.FinErrorText = "Please enter Amount";
                             isValid = false;
-                        } else if (!Regex.IsMatch(amountEntry.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
+                        } else if (!Regex.IsMatch(amountEntry.FinEntryText, "^(?=.*\\d)(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
                             amountEntry.FinIsValid = false;
                             amountEntry.FinIsValid = true;
                             amountEntry.FinErrorText = "Please Enter valid amount";
@@ -382,7 +382,7 @@ namespace PrineRo.Views.SendMoney {
                             accIfscamountEntry.FinIsValid = true;
                             accIfscamountEntry.FinErrorText = "Please enter Amount";
                             isValid = false;
-                        } else if (!Regex.IsMatch(accIfscamountEntry.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
+                        } else if (!Regex.IsMatch(accIfscamountEntry.FinEntryText, "^(?=.*\\d)(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
                             accIfscamountEntry.FinIsValid = false;
                             accIfscamountEntry.FinIsValid = true;
                             accIfscamountEntry.FinErrorText = "Please Enter valid amount";
@@ -458,7 +458,7 @@ namespace PrineRo.Views.SendMoney {
                             bymobileamountEntry.FinIsValid = true;
                             bymobileamountEntry.FinErrorText = "Please Enter Amount";
                             isValid = false;
-                        } else if (!Regex.IsMatch(bymobileamountEntry.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
+                        } else if (!Regex.IsMatch(bymobileamountEntry.FinEntryText, "^(?=.*\\d)(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
                             isValid = false;
                             bymobileamountEntry.FinIsValid = false;
                             bymobileamountEntry.FinIsValid = true;
@@ -530,7 +530,7 @@ namespace PrineRo.Views.SendMoney {
                             byAdharIINAmountEntry.FinIsValid = true;
                             byAdharIINAmountEntry.FinErrorText = "Please Enter Amount";
                             isValid = false;
-                        } else if (!Regex.IsMatch(byAdharIINAmountEntry.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
+                        } else if (!Regex.IsMatch(byAdharIINAmountEntry.FinEntryText, "^(?=.*\\d)(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
                             byAdharIINAmountEntry.FinIsValid = false;
                             byAdharIINAmountEntry.FinIsValid = true;
                             byAdharIINAmountEntry.FinErrorText = "Please Enter valid amount";
@@ -602,7 +602,7 @@ namespace PrineRo.Views.SendMoney {
                             byAdharAmountEntry.FinIsValid = true;
                             byAdharAmountEntry.FinErrorText = "Please Enter Amount";
                             isValid = false;
-                        } else if (!Regex.IsMatch(byAdharAmountEntry.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
+                        } else if (!Regex.IsMatch(byAdharAmountEntry.FinEntryText, "^(?=.*\\d)(\\d{0,6}|(\\d))(\\.\\d{0,2})?$")) {
                             byAdharAmountEntry.FinIsValid = false;
                             byAdharAmountEntry.FinIsValid = true;
                             byAdharAmountEntry.FinErrorText = "Please Enter valid amount";
@@ -803,10 +803,12 @@ namespace PrineRo.Views.SendMoney {
                                     }
                                 } else {
                                     UserDialogs.Instance.HideLoading();
+                                    sendBtn.IsEnabled = true;
                                     UserDialogs.Instance.Toast(FINUPIMSG.TRYAGAIN);
                                 }
                             } else {
                                 UserDialogs.Instance.HideLoading();
+                                sendBtn.IsEnabled = true;
                                 UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                             }
                         }
@@ -985,7 +987,7 @@ namespace PrineRo.Views.SendMoney {
 
         protected override bool OnBackButtonPressed() {
             Navigation.PopAsync();
-            return base.OnBackButtonPressed();
+            return true;
         }
     }
 }
