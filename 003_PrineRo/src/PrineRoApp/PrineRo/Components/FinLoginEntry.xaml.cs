@@ -75,6 +75,11 @@ namespace PrineRo.Components
             else
             {
                 this.ErrorLine.IsVisible = false;
+                if (IsMandatory)
+                {
+                    this.ValidationLine.BackgroundColor = Color.Red;
+                    this.IsValid = false;
+                }
             }
         }
 
@@ -183,7 +188,7 @@ namespace PrineRo.Components
 
         void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            this.IsValid = newValue;
+            this.IsValid = !newValue || (!string.IsNullOrEmpty(FinEntryText) && System.Text.RegularExpressions.Regex.IsMatch(FinEntryText, @"[0-9]{4}"));
         }
 
         public static readonly BindableProperty _textColor = BindableProperty.Create(
