@@ -80,8 +80,10 @@ namespace PrineRo.Views.Registration
                 }
                 catch (Exception)
                 {
+                    _upiresponse = new UpiGetRegisteredAccountsResponse();
                     _upiresponse.ResponseCode = "Poor Network Connectivity(Request Timeout)";
                     _upiresponse.ResponseMessage = FINUPIMSG.COMMON_ERROR;
+                    UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                 }
                 if (_upiresponse.ResponseCode.Equals("000"))
                 {
