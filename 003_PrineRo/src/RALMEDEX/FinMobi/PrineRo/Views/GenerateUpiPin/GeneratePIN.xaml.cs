@@ -187,6 +187,7 @@ namespace PrineRo.Views.GenerateUpiPin
                             }
                             else
                             {
+                                sendButton.IsEnabled = true;
                                 Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                                 UserDialogs.Instance.Toast(ObvaTro.FINUPIMSG.COMMON_ERROR);
                             }
@@ -194,6 +195,8 @@ namespace PrineRo.Views.GenerateUpiPin
                         catch (Exception ex)
                         {
                             ex.ToString();
+                            sendButton.IsEnabled = true;
+                            UserDialogs.Instance.Toast(ObvaTro.FINUPIMSG.COMMON_ERROR);
                         }
                     }
                 }
