@@ -527,6 +527,8 @@ namespace PrineRo.Views
 			catch (Exception ex)
 			{
 				ex.ToString();
+				UserDialogs.Instance.HideLoading();
+				UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
 			}
 		}
 
