@@ -261,7 +261,7 @@ namespace PrineRo.ViewModel
                     Demo.Add(_mandateResponse.Response);
                     aprovalList = _mandateResponse.Response;
                 }
-                else if (_upiresponse.ResponseCode.Equals("100"))
+                else if (_mandateResponse.ResponseCode.Equals("100"))
                 {
                 }
                 OnPropertyChanged("pendingaprovalSource");
