@@ -142,6 +142,7 @@ namespace PrineRo.ViewModel
                 var content = await service.GetRegisteredAccount();
                 UpiGetRegisteredAccountsResponse _upiresponse = JsonConvert.DeserializeObject<UpiGetRegisteredAccountsResponse>(content);
                 _MaskedAccounts.Clear();
+                _AllBalanceDetails.Clear();
                 if (_upiresponse.ResponseCode.Equals("000"))
                 {
                     for (int i = 0; i < _upiresponse.Response.Count; i++)
@@ -149,6 +150,7 @@ namespace PrineRo.ViewModel
                         if (!_MaskedAccounts.Contains(_upiresponse.Response[i].MaskedAccountNumber))
                         {
                             _MaskedAccounts.Add(_upiresponse.Response[i].MaskedAccountNumber);
+                            _AllBalanceDetails.Add(_upiresponse.Response[i]);
                         }
 
                     }
