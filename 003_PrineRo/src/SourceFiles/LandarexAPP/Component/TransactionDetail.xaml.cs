@@ -189,6 +189,8 @@ namespace PrineRo.Components
             virtual_stack.IsVisible = FinIvisible(newValue);
             virtul_Id.Text = newValue;
             defaultvirtual = newValue;
+            if (defaultText == "Y")
+                defaultacc_Id.Text = "(  for   " + newValue + " )";
         }
 
 
@@ -208,7 +210,7 @@ namespace PrineRo.Components
         {
             if(newValue == "Y" )
             {
-                defaultacc_Id.Text = "(  for   " + defaultvirtual + " )";
+                defaultacc_Id.Text = "(  for   " + PayeeAdrText + " )";
                 default_stack.IsVisible = FinIvisible(newValue);
             }    
             
