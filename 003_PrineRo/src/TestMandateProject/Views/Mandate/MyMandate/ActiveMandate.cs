@@ -220,7 +220,8 @@ namespace PrineRo.Views.Mandate.MyMandate
                 }
                 catch (System.Exception ex)
                 {
-                   
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, "Poor Network connectivity", FinUPIData.msgOK);
                 }
             }
             catch
@@ -327,7 +328,8 @@ namespace PrineRo.Views.Mandate.MyMandate
                 }
                 catch (System.Exception ex)
                 {
-
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, "Poor Network connectivity", FinUPIData.msgOK);
                 }
             }
             catch
@@ -477,6 +479,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                                 _upiresponse = new PrineRo.Model.RequestModel.UpiMainResponse();
                             }
                             _upiresponse.ResponseCode = "Poor Network connectivity";
+                            _upiresponse.Response = "Poor Network connectivity";
                         }
 
                         if (_upiresponse.ResponseCode.Equals("000"))
@@ -669,6 +672,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                     }
                     catch (System.Exception)
                     {
+                        UserDialogs.Instance.HideLoading();
                     }
                 }
             }
@@ -776,6 +780,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                     }
                     catch (System.Exception)
                     {
+                        UserDialogs.Instance.HideLoading();
                     }
 
                 }
@@ -816,6 +821,8 @@ namespace PrineRo.Views.Mandate.MyMandate
                     }
                     catch (System.Exception)
                     {
+                        UserDialogs.Instance.HideLoading();
+                        UserDialogs.Instance.Toast("Unable to share the QR code.");
                     }
                 }
             }
