@@ -40,12 +40,23 @@ namespace PrineRo.Views.MasterPages
         {
             base.OnAppearing();
             UserDialogs.Instance.ShowLoading("Loading in progress....");
-            var result = await service.GetComplaintList();
-            var complaintResponse = JsonConvert.DeserializeObject<UpiComplaintListResponse>(result);
-            UserDialogs.Instance.HideLoading();
-            if (complaintResponse.ResponseCode.Equals("000"))
+            UpiComplaintListResponse complaintResponse = null;
+            try
             {
-                if (complaintResponse.Complaints.Count > 0)
+                var result = await service.GetComplaintList();
+                complaintResponse = JsonConvert.DeserializeObject<UpiComplaintListResponse>(result);
+            }
+            catch (Exception)
+            {
+                complaintResponse = null;
+            }
+            finally
+            {
+                UserDialogs.Instance.HideLoading();
+            }
+            if (complaintResponse != null && "000".Equals(complaintResponse.ResponseCode))
+            {
+                if (complaintResponse.Complaints != null && complaintResponse.Complaints.Count > 0)
                 {
                     comlaintListId.ItemsSource = complaintResponse.Complaints;
                 }
