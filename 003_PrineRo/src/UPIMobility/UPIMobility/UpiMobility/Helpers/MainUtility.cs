@@ -380,7 +380,7 @@ namespace PrineRo.Helpers
             {
                 splitStr = n.ToString().Split('.');
                 intPart = double.Parse(splitStr[0]);
-                decPart = double.Parse(splitStr[1]);
+                decPart = double.Parse(splitStr[1].PadRight(2, '0'));
             }
             catch
             {
@@ -513,11 +513,11 @@ namespace PrineRo.Helpers
             if (number < 0)
                 return "minus " + ConvertNumbertoWords(Math.Abs(number));
             string strWord = "";
-            if ((number / 1000000) > 0)
+            if ((number / 100000) > 0)
             {
 
                 strWord += ConvertNumbertoWords(number / 100000) + " LAKES ";
-                number %= 1000000;
+                number %= 100000;
             }
             if ((number / 1000) > 0)
             {
@@ -530,12 +530,6 @@ namespace PrineRo.Helpers
 
                 strWord += ConvertNumbertoWords(number / 100) + " HUNDRED ";
                 number %= 100;
-            }
-            if ((number / 10) > 0)
-            {
-
-                strWord += ConvertNumbertoWords(number / 10) + " RUPEES ";
-                number %= 10;
             }
             if (number > 0)
             {
