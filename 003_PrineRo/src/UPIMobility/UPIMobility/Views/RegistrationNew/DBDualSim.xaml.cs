@@ -118,7 +118,8 @@ namespace PrineRo.Views.RegistrationNew
                                     }
                                     else
                                     {
-                                        sent = await DependencyService.Get<ITelePhoney>().SendSMS(FinUPIData.ICCIDOne, FinUPIData.MSG_RECEIPENT, FinUPIData.SMSKEY + SmsDeviceId + "-" + SmsImei + "-" + GuidData);
+                                        Objectinfo = _simViewModel.GetIccid(SimMode);
+                                        sent = await DependencyService.Get<ITelePhoney>().SendSMS(Objectinfo.subscriptionid.ToString(), FinUPIData.MSG_RECEIPENT, FinUPIData.SMSKEY + SmsDeviceId + "-" + SmsImei + "-" + GuidData);
 
                                     }
                                     await DbConn.DeleteAllAsync<Model.DeviceInfo>();
@@ -180,7 +181,8 @@ namespace PrineRo.Views.RegistrationNew
                                     }
                                     else
                                     {
-                                        sent = await DependencyService.Get<ITelePhoney>().SendSMS(FinUPIData.ICCIDTwo, FinUPIData.MSG_RECEIPENT, FinUPIData.SMSKEY + SmsDeviceId + "-" + SmsImei + "-" + GuidData);
+                                        Objectinfo = _simViewModel.GetIccid(SimMode);
+                                        sent = await DependencyService.Get<ITelePhoney>().SendSMS(Objectinfo.subscriptionid.ToString(), FinUPIData.MSG_RECEIPENT, FinUPIData.SMSKEY + SmsDeviceId + "-" + SmsImei + "-" + GuidData);
 
 
                                     }
@@ -248,6 +250,8 @@ namespace PrineRo.Views.RegistrationNew
                 catch (Exception ex)
                 {
                     string sds = ex.ToString();
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, "Problem while device registration. Please try again.", FinUPIData.msgOK);
                 }
             }
         }
