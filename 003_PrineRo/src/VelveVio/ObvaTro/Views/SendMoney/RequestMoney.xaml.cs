@@ -222,7 +222,8 @@ namespace PrineRo.Views.SendMoney
                                         }
                                         catch (Exception)
                                         {
-
+                                            Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                            await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.TryAgain);
                                             return;
 
                                         }
@@ -389,6 +390,8 @@ namespace PrineRo.Views.SendMoney
                                                 }
                                                 catch (Exception)
                                                 {
+                                                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.TryAgain);
                                                     break;
 
                                                 }
@@ -565,6 +568,8 @@ namespace PrineRo.Views.SendMoney
                                                 }
                                                 catch (Exception)
                                                 {
+                                                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.TryAgain);
                                                     break;
 
                                                 }
@@ -725,6 +730,8 @@ namespace PrineRo.Views.SendMoney
                                 }
                                 catch (Exception)
                                 {
+                                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                                    await DisplayAlert(FinUPIData.BankName, FINUPIMSG.NETWORK_ERROR, FinUPIData.TryAgain);
                                     return;
 
                                 }
