@@ -170,6 +170,9 @@ namespace PrineRo.Views.AddBankAccount
                 catch (Exception ee)
                 {
                     ee.ToString();
+                    BindingContext = generateMpinViewModel;
+                    UserDialogs.Instance.HideLoading();
+                    UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                 }
             }
         }
