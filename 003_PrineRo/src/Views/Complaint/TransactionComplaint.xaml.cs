@@ -74,7 +74,7 @@ namespace PrineRo.Views.Complaint
                         complainAmnt.FinIsValid = true;
                         complainAmnt.FinErrorText = "Please enter amount";
                     }
-                    else if (System.Text.RegularExpressions.Regex.IsMatch(complainAmnt.FinEntryText, @"^(\d{0,13}|(\d))(\.\d{0,2})$") == false)
+                    else if (System.Text.RegularExpressions.Regex.IsMatch(complainAmnt.FinEntryText, @"^(\d{0,13}|(\d))(\.\d{0,2})?$") == false)
                     {
                         complainAmnt.FinIsValid = false;
                         complainAmnt.FinIsValid = true;
@@ -114,7 +114,11 @@ namespace PrineRo.Views.Complaint
                             var data = await service.Requestcomplaint(comp);
                             var main = Newtonsoft.Json.JsonConvert.DeserializeObject<Model.PublicService.Response.UpiListKeysResponse>(data);
                             Acr.UserDialogs.UserDialogs.Instance.HideLoading();
-                            if (main.ResponseCode.Equals("000"))
+                            if (main == null || main.ResponseCode == null)
+                            {
+                                await DisplayAlert(PrineRo.ObvaTro.FinUPIData.BankName, PrineRo.ObvaTro.FINUPIMSG.TRYAGAIN, PrineRo.ObvaTro.FinUPIData.msgOK);
+                            }
+                            else if (main.ResponseCode.Equals("000"))
                             {
                                 await DisplayAlert(PrineRo.ObvaTro.FinUPIData.BankName, main.Response, PrineRo.ObvaTro.FinUPIData.msgOK);
                                 App.current.MainPage = new PrineRo.Views.MasterViews.MasterMainPage();
