@@ -190,6 +190,7 @@ namespace PrineRo.Views.GenerateUpiPin
                                     else
                                     {
                                         UserDialogs.Instance.HideLoading();
+                                        changebutton.IsEnabled = true;
                                         UserDialogs.Instance.Toast(FINUPIMSG.TRYAGAIN);
 
                                     }
@@ -200,6 +201,7 @@ namespace PrineRo.Views.GenerateUpiPin
                                 else
                                 {
                                     UserDialogs.Instance.HideLoading();
+                                    changebutton.IsEnabled = true;
                                     UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                                 }
 
@@ -212,6 +214,9 @@ namespace PrineRo.Views.GenerateUpiPin
                             {
 
                                 ex.ToString();
+                                UserDialogs.Instance.HideLoading();
+                                changebutton.IsEnabled = true;
+                                UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                             }
 
 
