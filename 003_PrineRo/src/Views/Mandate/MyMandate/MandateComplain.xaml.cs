@@ -85,7 +85,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                         complainAmnt.FinIsValid = true;
                         complainAmnt.FinErrorText = "Please enter amount";
                     }
-                    else if (!Regex.IsMatch(complainAmnt.FinEntryText, "^(\\d{0,13}|(\\d))(\\.\\d{0,2})$"))
+                    else if (!Regex.IsMatch(complainAmnt.FinEntryText, "^(\\d{0,13}|(\\d))(\\.\\d{0,2})?$"))
                     {
                         complainAmnt.FinIsValid = false;
                         complainAmnt.FinIsValid = true;
