@@ -110,6 +110,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
                             _upipayeraccount.AddressType = UpiAddressType.ACCOUNT;
                             _upipayeraccount.Ifsc = null;
 
+                            _upipayeedetail.Clear();
+
                             _upipayeedetail.Add(new UpiPayeeDetails()
                             {
                                 Address = pendinValue.PayeeAddress,
@@ -206,6 +208,8 @@ namespace PrineRo.Views.Mandate.RequestMandate
             {
                 string virtualAddress = FinUPIData.VirtualId;
                 string VPA = pendinValue.PayeeAddress;
+                try
+                {
                 UserDialogs.Instance.ShowLoading("Request in progress....");
 
                 string _response = await service.BlockMandatePendingRequest(VPA);
@@ -220,6 +224,11 @@ namespace PrineRo.Views.Mandate.RequestMandate
                 {
                     await DisplayAlert(FinUPIData.BankName, "Unable to process your request, please try again.", FinUPIData.msgOK);
                     await Navigation.PopToRootAsync();
+                }
+                }
+                catch (Exception ex)
+                {
+                    UserDialogs.Instance.HideLoading();
                 }
             }
         }
