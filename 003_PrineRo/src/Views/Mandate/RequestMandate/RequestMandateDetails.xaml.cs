@@ -145,7 +145,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                 }
                 catch (Exception ex)
                 {
-
+                    UserDialogs.Instance.HideLoading();
                 }
             }
 
@@ -285,6 +285,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                 }
                 catch (Exception ex)
                 {
+                    UserDialogs.Instance.HideLoading();
                     ex.ToString();
                     await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                 }
@@ -314,9 +315,10 @@ namespace PrineRo.Views.Mandate.RequestMandate
                 string[] actionsheet = new string[countvpa];
                 actionsheet = vpavalue.ToList().ToArray();
                 var action2 = await DisplayActionSheet(FinUPIData.BankName, FinUPIData.msgOK, FinUPIData.msgCancel,actionsheet);
-                if (action2 == ("OK") || action2 == ("Cancel"))
+                if (action2 == null || action2 == ("OK") || action2 == ("Cancel"))
                 {
-                    // Default action, nothing.
+                    // Default action, no validation.
+                    return;
                 }
                 else
                 {
@@ -325,6 +327,10 @@ namespace PrineRo.Views.Mandate.RequestMandate
                     UsedPayee = true;
                     Payeeselect = true;
                 }
+            }
+            else
+            {
+                return;
             }
             UserDialogs.Instance.ShowLoading("Loading...");
 
@@ -411,6 +417,7 @@ namespace PrineRo.Views.Mandate.RequestMandate
                 }
                 catch (Exception ex)
                 {
+                    UserDialogs.Instance.HideLoading();
                     ex.ToString();
                 }
 
