@@ -189,6 +189,8 @@ namespace PrineRo.Views.Mandate.ScanMandate
             }
             catch (Exception)
             {
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, FINUPIMSG.COMMON_ERROR, FinUPIData.msgOK);
             }
         }
     }
