@@ -91,7 +91,7 @@ namespace PrineRo.Views.MasterPages
                         complainAmnt.FinIsValid = true;
                         complainAmnt.FinErrorText = "Please enter amount";
                     }
-                    else if (!Regex.IsMatch(complainAmnt.FinEntryText, @"^(\d{0,13}|(\d))(\.\d{0,2})$"))
+                    else if (!Regex.IsMatch(complainAmnt.FinEntryText, @"^(\d{0,13}|(\d))(\.\d{0,2})?$"))
                     {
                         complainAmnt.FinIsValid = false;
                         complainAmnt.FinIsValid = true;
@@ -144,11 +144,23 @@ namespace PrineRo.Views.MasterPages
                             compvalue.Remark = complainMsg.FinEntryText;
 
                             UserDialogs.Instance.ShowLoading("Loading in progress....");
-                            var response = await service.Reqcomplaint(compvalue);
-                            UpiListKeysResponse ss = JsonConvert.DeserializeObject<UpiListKeysResponse>(response);
+                            UpiListKeysResponse ss = null;
+                            try
+                            {
+                                var response = await service.Reqcomplaint(compvalue);
+                                ss = JsonConvert.DeserializeObject<UpiListKeysResponse>(response);
+                            }
+                            catch (Exception ex)
+                            {
+                                ex.ToString();
+                            }
                             UserDialogs.Instance.HideLoading();
 
-                            if (ss.ResponseCode.Equals("000"))
+                            if (ss == null || ss.ResponseCode == null)
+                            {
+                                await DisplayAlert($"{FinUPIData.BankName}", "Somethine went wrong!!", $"{FinUPIData.msgOK}");
+                            }
+                            else if (ss.ResponseCode.Equals("000"))
                             {
                                try
                                 {
