@@ -84,9 +84,12 @@ namespace PrineRo.Views.MasterPages
                 base.OnAppearing();
                 await _bdModel.EditProfileDetails();
                 emailEntry.FinEntryText = _bdModel.EmailEntry;
+                UserDialogs.Instance.HideLoading();
             }
             catch (Exception)
             {
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, "Unable to load profile details. Please try again.", FinUPIData.TryAgain);
             }
         }
         protected override bool OnBackButtonPressed()
