@@ -72,7 +72,8 @@ namespace PrineRo.Views.MasterPages
             }
             catch (Exception ex)
             {
-
+                UserDialogs.Instance.HideLoading();
+                await this.DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
             }
         }
 
@@ -130,7 +131,8 @@ namespace PrineRo.Views.MasterPages
                     }
                     catch (Exception ex)
                     {
-
+                        UserDialogs.Instance.HideLoading();
+                        await this.DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                     }
                 }
                 else
