@@ -59,6 +59,8 @@ namespace PrineRo.Views.MasterPages
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
+                UserDialogs.Instance.Toast(FINUPIMSG.TRYAGAIN);
             }
         }
         public async void onTapped(object sender, ItemTappedEventArgs e)
