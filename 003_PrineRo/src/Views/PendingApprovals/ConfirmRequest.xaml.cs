@@ -119,7 +119,7 @@ namespace PrineRo.Views.PendingApprovals
                             payAmnt.FinErrorText = "Pleas enter some amount";
                             return;
                         }
-                        else if (!Regex.IsMatch(payAmnt.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})$"))
+                        else if (!Regex.IsMatch(payAmnt.FinEntryText, "^(\\d{0,6}|(\\d))(\\.\\d{0,2})?$"))
                         {
                             payAmnt.FinIsValid = false;
                             payAmnt.FinIsValid = true;
@@ -208,6 +208,7 @@ namespace PrineRo.Views.PendingApprovals
                                                 _upipayeraccount.AddressType = UpiAddressType.ACCOUNT;
                                                 _upipayeraccount.Ifsc = _accdetails.Ifsc;
 
+                                                _upipayeedetail.Clear();
                                                 _upipayeedetail.Add(new UpiPayeeDetails { Address = pendinValue.PayeeAddress, Type = FinUPIData.PERSON, SequenceNumber = FinUPIData.payerSeqNum, Code = FinUPIData.payerCode, Amount = pendinValue.Amount, Name = pendinValue.PayeeName });
 
                                                 _upiPayment.initiationMode = "00";
@@ -275,6 +276,7 @@ namespace PrineRo.Views.PendingApprovals
                                             catch (Exception )
                                             {
                                                 UserDialogs.Instance.HideLoading();
+                                                UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                                             }
                                         }
                                         else
