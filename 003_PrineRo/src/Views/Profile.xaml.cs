@@ -113,7 +113,8 @@ namespace PrineRo.Views
                     }
                     catch(Exception error)
                     {
-
+                        UserDialogs.Instance.HideLoading();
+                        await DisplayAlert(FinUPIData.BankName, FINUPIMSG.TRYAGAIN, FinUPIData.msgOK);
                     }
                 }
             }
