@@ -79,6 +79,8 @@ namespace PrineRo.Views.Registration
                 catch (Exception Ex)
                 {
                     Ex.ToString();
+                    UserDialogs.Instance.HideLoading();
+                    await DisplayAlert(FinUPIData.BankName, "Problem while device registration. Please try again.", FinUPIData.msgOK);
                 }
             }
             return;
@@ -293,6 +295,7 @@ namespace PrineRo.Views.Registration
                                 }
                                 catch (Exception)
                                 {
+                                    UserDialogs.Instance.HideLoading();
                                     UserDialogs.Instance.Toast("Problem occured while sending SMS to the server. Please try again.");
                                 }
                             }
