@@ -127,7 +127,8 @@ namespace PrineRo.Views.Registration
             }
             catch (Exception)
             {
-
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, "Unable to load security questions. Please try again.", FinUPIData.msgOK);
             }
         }
     }
