@@ -149,6 +149,7 @@ namespace PrineRo.Views.RegistrationNew
                                 catch (Exception ex)
                                 {
                                     ex.ToString();
+                                    UserDialogs.Instance.HideLoading();
                                     UserDialogs.Instance.Toast("Problem occured while sending SMS to the server. Please try again.");
 
                                 }
@@ -203,8 +204,39 @@ namespace PrineRo.Views.RegistrationNew
                 catch (Exception ex)
                 {
                     ex.ToString();
-
+                    UserDialogs.Instance.HideLoading();
+                    UserDialogs.Instance.Toast("Problem occured while device registration. Please try again.");
                 }
+            }
+        }
+        private async Task FetchGuidOnly(string imei, string deviceid)
+        {
+            GuidData = "";
+            try
+            {
+                UserDialogs.Instance.ShowLoading("Please Wait...");
+                var upiMainResponse = JsonConvert.DeserializeObject<UpiMainResponse>(await service.GetGuidDetails(imei, deviceid));
+                UserDialogs.Instance.HideLoading();
+                if (upiMainResponse.ResponseCode.Equals("000"))
+                {
+                    GuidData = upiMainResponse.Response;
+                    FinUPIData.MSG_RECEIPENT = string.IsNullOrEmpty(upiMainResponse.VmnNumber) ? "9000000000" : upiMainResponse.VmnNumber;
+                }
+                else
+                {
+                    await DisplayAlert(FinUPIData.BankName, upiMainResponse.Response, FinUPIData.msgOK);
+                    if (upiMainResponse.Response.Contains("Download") || upiMainResponse.Response.Contains("download")
+                      || upiMainResponse.Response.Contains("Update") || upiMainResponse.Response.Contains("update")
+                      || upiMainResponse.Response.Contains("Play Store") || upiMainResponse.Response.Contains("PlayStore"))
+                    {
+                        DependencyService.Get<IPlayStore>().NavigateToPlayStore();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+                UserDialogs.Instance.HideLoading();
             }
         }
         public async Task GetMobileNumber(string GuidData)
@@ -563,7 +595,7 @@ namespace PrineRo.Views.RegistrationNew
                 {
 
                     await _simViewModel.GetSimInfo();
-                    string singlesimname = _simViewModel.SimOneDisplayName;
+                    singlesimname = _simViewModel.SimOneDisplayName;
 
                     if (SimMngtViewModel.SimList.Count == 0)
                     {
@@ -571,7 +603,7 @@ namespace PrineRo.Views.RegistrationNew
                     }
                     else
                     {
-                        await GetGuid(SmsImei, SmsDeviceId);
+                        await FetchGuidOnly(SmsImei, SmsDeviceId);
                         if (!string.IsNullOrEmpty(GuidData))
                         {
                             var send = false;
