@@ -40,7 +40,7 @@ namespace PrineRo.Views.SendMoney
                 {
                     // a mandate QR: one carrying a UMN is an existing mandate to execute, else a request to create one
                     var qr = await DependencyService.Get<IPlatFormHelper>().getScannerData(data);
-                    FinUPIData.MandateFlag = "true";   // a new mandate flow: its page loads the accounts, as after CreateMandate
+                    if (!qr.ContainsKey("setUmn")) FinUPIData.MandateFlag = "true";   // a new mandate flow: its page loads the accounts, as after CreateMandate
                     await Navigation.PushAsync(qr.ContainsKey("setUmn") ? new ScanActiveMandateDataExecute(data) : (Page)new CreateMandateAmountviaScan(data), false);
                 }
                 else
