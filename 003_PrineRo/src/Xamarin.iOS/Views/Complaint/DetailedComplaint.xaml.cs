@@ -67,6 +67,7 @@ namespace PrineRo.Views.Complaint
             catch (Exception ex)
             {
                 ex.ToString();
+                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 await this.DisplayAlert(FinUPIData.BankName, "Something went wrong!!", FinUPIData.msgOK);
                 App.current.MainPage = new NavigationPage(new PrineRo.Views.MasterViews.MasterMainPage());
             }
