@@ -28,19 +28,19 @@ namespace PrineRo.Components
 
         private void FinEntry_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (e.NewTextValue.Length == 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
                 myLabel.TextColor = Color.Transparent;
             else
                 myLabel.TextColor = Color.FromHex(FinUPIData.EntryTextColor);
           
             FinEntryText = e.NewTextValue;
-            if (FinEntryText.Length == 1)
+            if (FinEntryText?.Length == 1)
             {
                 flag = true;
             }
             if (flag == true)
             {
-                if (FinEntryText.Length == 2)
+                if (FinEntryText?.Length == 2)
                 {
                     FinEntryText = FinEntryText + "/";
                     flag = false;
@@ -57,7 +57,7 @@ namespace PrineRo.Components
                     FinEntryText = e.NewTextValue.Substring(0, 5);
                 }
             }
-            if (!string.IsNullOrEmpty(FinEntryText))
+            if (FinEntryText != null)
             {
                 if (string.IsNullOrEmpty(FinEntryText) ||
                     string.IsNullOrWhiteSpace(FinEntryText))
