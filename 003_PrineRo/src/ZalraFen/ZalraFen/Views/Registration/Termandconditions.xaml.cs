@@ -79,6 +79,27 @@ namespace PrineRo.Views.Registration
                             await DisplayAlert(FinUPIData.BankName, "In Order to use the app you need to Accept the permission !!!", FinUPIData.msgOK);
                             DependencyService.Get<IPlatFormHelper>().CloseApp();
                         }
+                        else
+                        {
+                            FinUPIData.deviceId = DependencyService.Get<IPlatFormHelper>().Get_DeviceID();
+                            FinUPIData.appOs = FinUPIData.Forandroid_appOs;
+                            if (System.Convert.ToInt32(Build.VERSION.SdkInt) < 29)
+                            {
+                                try
+                                {
+                                    FinUPIData.imei0 = DependencyService.Get<ITelePhoney>().Get_SIM1();
+                                    FinUPIData.imei1 = DependencyService.Get<ITelePhoney>().Get_SIM2();
+                                    FinUPIData.imei = DependencyService.Get<IPlatFormHelper>().imei_get();
+                                }
+                                catch (Exception imeiEx)
+                                {
+                                    imeiEx.ToString();
+                                    FinUPIData.imei0 = DependencyService.Get<IPlatFormHelper>().imei_get();
+                                    FinUPIData.imei = FinUPIData.imei0;
+                                    FinUPIData.imei1 = DependencyService.Get<IPlatFormHelper>().imei_get();
+                                }
+                            }
+                        }
                     }
                     if (await Permission.CheckStatusAsync<Permission.Sms>() != PermissionStatus.Granted)
                         if (await Permission.RequestAsync<Permission.Sms>() != PermissionStatus.Granted)
