@@ -22,7 +22,7 @@ namespace PrineRo.Components
         void FinEntry_TextChanged(object sender, Xamarin.Forms.TextChangedEventArgs e)
         {
             ObvaTro.FinUPIData.setOlderDate = DateTime.Now;
-            if (e.NewTextValue.Length == 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
             {
                 myLabel.TextColor = Color.Transparent;
             }
@@ -31,9 +31,9 @@ namespace PrineRo.Components
                 myLabel.TextColor = Color.FromHex(ObvaTro.FinUPIData.PrimaryColor);
             }
             this.FinEntryText = e.NewTextValue;
-            if (this.FinEntryText.Contains("."))
+            if (this.FinEntryText != null && this.FinEntryText.Contains("."))
             {
-                this.FinEntryText = e.OldTextValue;
+                this.FinEntryText = e.OldTextValue ?? string.Empty;
             }
             if (!string.IsNullOrEmpty(this.FinEntryText))
             {
