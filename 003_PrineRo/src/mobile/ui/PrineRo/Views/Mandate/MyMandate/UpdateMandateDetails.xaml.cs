@@ -214,6 +214,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                         _ObjectPayRequest.Note = remarks.FinEntryText;
                         _ObjectPayRequest.TransactionType = "UPDATE";
                         _ObjectPayRequest.CredDetails = credentialsList;
+                        days = (todate.Date - fromdate.Date).ToString().Split('.')[0];
                         if (days.StartsWith("00"))
                         {
                             _ObjectPayRequest.CollectExpiryAfter = "1";
@@ -243,6 +244,7 @@ namespace PrineRo.Views.Mandate.MyMandate
                         {
                             _upiresponse = new UpiMainResponse();
                             _upiresponse.ResponseCode = "Poor Network connectivity";
+                            _upiresponse.Response = "Poor Network connectivity";
                         }
 
                         if (_upiresponse.ResponseCode.Equals("000"))
@@ -264,7 +266,8 @@ namespace PrineRo.Views.Mandate.MyMandate
             }
             catch (Exception)
             {
-
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert(FinUPIData.BankName, "Unable to update mandate. Please try again.", FinUPIData.msgOK);
             }
         }
 
