@@ -395,6 +395,8 @@ namespace PrineRo.Views.SendMoney
                                         catch (Exception ex)
                                         {
                                             ex.ToString();
+                                            UserDialogs.Instance.HideLoading();
+                                            UserDialogs.Instance.Toast(FINUPIMSG.COMMON_ERROR);
                                         }
                                     }
                                     else
