@@ -30,7 +30,7 @@ namespace PrineRo.Components
         private void FinEntry_TextChanged(object sender, TextChangedEventArgs e)
         {
             FinUPIData.setOlderDate = DateTime.Now;
-            if (e.NewTextValue.Length == 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
             {
                 myLabel.TextColor = Color.Transparent;
             }

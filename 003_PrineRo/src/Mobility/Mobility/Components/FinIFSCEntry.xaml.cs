@@ -39,7 +39,7 @@ namespace PrineRo.Components
         async void FinEntry_TextChanged(object sender, TextChangedEventArgs e)
         {
             FinUPIData.setOlderDate = DateTime.Now;
-            if (e.NewTextValue.Length == 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
             {
                 myLabel.TextColor = Color.Transparent;
             }
