@@ -84,7 +84,7 @@ propertyChanged: OnIsFocusChanged);
 
         public void hidedata()
         {
-            if (Regex.IsMatch(ObvaTro.FinUPIData.PINTWO, @"^[0-9]{6}$"))
+            if (Regex.IsMatch(ObvaTro.FinUPIData.PINTWO, "^[0-9]{" + ObvaTro.FinUPIData.PINLength.ToString() + "}$"))
             {
                 ErrorLine.IsVisible = false;
                 ValidationLine.BackgroundColor = Color.Transparent;
@@ -133,7 +133,7 @@ propertyChanged: OnIsFocusChanged);
                 if (IsMandatory)
                 {
 
-                    if (Regex.IsMatch(FinEntryText, @"^[0-9]{6}$"))
+                    if (Regex.IsMatch(FinEntryText, "^[0-9]{" + ObvaTro.FinUPIData.PINLength.ToString() + "}$"))
                     {
                         ErrorLine.IsVisible = false;
                         ValidationLine.BackgroundColor = Color.Transparent;

@@ -19,7 +19,7 @@ namespace PrineRo.Components
         public bool IsValid { get; set; }
         public void hidedata()
         {
-            if (System.Text.RegularExpressions.Regex.IsMatch(ObvaTro.FinUPIData.PINTHREE, @"^[0-9]{6}$"))
+            if (System.Text.RegularExpressions.Regex.IsMatch(ObvaTro.FinUPIData.PINTHREE, "^[0-9]{" + ObvaTro.FinUPIData.PINLength.ToString() + "}$"))
             {
                 ErrorLine.IsVisible = false;
                 ValidationLine.BackgroundColor = Color.Transparent;
@@ -73,7 +73,7 @@ namespace PrineRo.Components
                 finEntry.Focus();
                 if (IsMandatory)
                 {
-                    if (System.Text.RegularExpressions.Regex.IsMatch(FinEntryText, @"^[0-9]{6}$"))
+                    if (System.Text.RegularExpressions.Regex.IsMatch(FinEntryText, "^[0-9]{" + ObvaTro.FinUPIData.PINLength.ToString() + "}$"))
                     {
                         ErrorLine.IsVisible = false;
                         ValidationLine.BackgroundColor = Color.Transparent;
