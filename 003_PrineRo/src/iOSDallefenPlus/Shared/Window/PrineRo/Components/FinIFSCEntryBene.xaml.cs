@@ -109,7 +109,7 @@ namespace PrineRo.Components
         }
         void OnMandatoryChanged(bool oldValue, bool newValue)
         {
-            IsValid = newValue;
+            IsValid = !newValue;
         }
         private static readonly BindableProperty _textColor = BindableProperty.Create(propertyName: nameof(FinTextColor), returnType: typeof(Color), declaringType: typeof(FinMmidEntry), defaultValue: default(Color), defaultBindingMode: BindingMode.TwoWay, propertyChanged: OnTextColor);
         public Color FinTextColor
@@ -250,6 +250,7 @@ namespace PrineRo.Components
             else
             {
                 ErrorLine.IsVisible = false;
+                if (IsMandatory == true) IsValid = false;
             }
         }
     }
