@@ -61,6 +61,8 @@ public class BeneficiaryTests
         p.Pick("pickItem", "Virtual ID");
         p.Type("virtualID", World.PriyaVpa).Shows("You cannot use your own Virtual ID");
         p.Type("virtualID", "rahul.verma@").Shows("Please enter a valid Virtual ID");
+        p.Type("virtualID", World.RahulVpa);                          // the bank's name fills and locks the name field; the account type below unlocks it
+        p.WaitFor(s => s.Contains("\"Rahul Verma\" [disabled]") && !s.Contains("-- loading"), 30, "the payee's name");
 
         p.AddAccountBeneficiary("Rahul Current", "50100098765432", "50100098765433", "EXBK0000101").Shows("The beneficiary account number does not match");
         p.AddAccountBeneficiary("Rahul Current", "50100098765432", "50100098765432", "EXBK101").Shows("Please enter valid IFSC code");

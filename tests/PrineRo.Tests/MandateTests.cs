@@ -313,6 +313,7 @@ public class MandateTests
         Assert.Contains("Please Enter Amount Greater Than ₹ 0", p.Tap("nextBtn"));
         p.Type("virtualAmount", "150000");
         Assert.Contains("Please enter an amount less than Rs. 1 Lakh", p.Tap("nextBtn"));
+        Assert.Contains("Rupees twelve and fifty Paise only.", p.Type("virtualAmount", "12.5"));
         p.Type("virtualAmount", "500");
         p.Do("date fromdate " + Day(5));
         p.Do("date todate " + Day(2));

@@ -90,6 +90,29 @@ public class PayTests
     }
 
     [Fact]
+    public void SaveBeneficiary_CancelledAfterTypingAName_SavesNothing()
+    {
+        using var w = World.Start();
+        var (server, phone) = (w.Server, w.Phone);
+        phone.Tap("Send Money");
+        phone.WaitFor(Settled, 30, "the payees");
+        phone.Type("virtualadd", World.RahulVpa);
+        phone.WaitFor(s => Settled(s) && s.Contains("finEntry Entry \"Rahul Verma\""), 30, "the payee's name");
+        phone.Type("virtualAmount", "10");
+        phone.Tap("nextBtn");
+        DebitPriyaAndConfirm(phone, "Amount : ₹ 10");
+        EnterUpiPin(phone).Shows("Payment Details :");
+
+        phone.Tap("savebenevpa");
+        phone.Type("InputEntry", "Rahul");
+        phone.Tap("cancelButton");
+        phone.WaitForPage("SYRIVIK_HomeMenu");
+        phone.Tap("Manage Beneficiary");
+        phone.Reply("No Favourite Beneficiary", "ADD");
+        Assert.Empty(server.Favorites());
+    }
+
+    [Fact]
     public void PayToAccountAndIfsc_SaveThePayee_PayTheSavedBeneficiary()
     {
         using var w = World.Start();
