@@ -82,7 +82,7 @@ namespace ClLibrary
         }
     }
 
-    /// <summary>A bound CL service: challenge, app registration and credential capture as CONTRACT.md describes.</summary>
+    /// <summary>A bound CL service: challenge, app registration and credential capture (README, protocol decisions).</summary>
     sealed class CLService
     {
         object _notifier;

@@ -1,4 +1,4 @@
-// Jobs D1-D4 and D6 (jobs.md Area D, issue 16): link a bank account with a new Virtual ID, mobile banking registration, set and change
+// Link a bank account with a new Virtual ID, mobile banking registration, set and change
 // the UPI PIN, My Accounts - driven on the phone against the bank server; then the pages' own rules.
 using System.Text;
 using System.Text.Json.Nodes;
@@ -11,7 +11,7 @@ public class AccountTests
     const string PriyaAccount = "50100055556666", PriyaSsbiAccount = "30300077778888", RahulAlberixAccount = "60200011112222";
 
     [Fact]
-    public void D1_AddBank_LinksTheAccountToANewVirtualId()
+    public void AddBank_LinksTheAccountToANewVirtualId()
     {
         using var w = World.Start();
         var phone = w.Phone;
@@ -49,7 +49,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void D2_MobileBankingRegistration_Format2BankAlsoAsksTheAtmPin()
+    public void MobileBankingRegistration_Format2BankAlsoAsksTheAtmPin()
     {
         using var w = World.Start(rahul: true);
         var phone = w.Rahul;
@@ -72,7 +72,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void D3_GenerateUpiPin_WithCardAndOtp_SetsANewPin()
+    public void GenerateUpiPin_WithCardAndOtp_SetsANewPin()
     {
         using var w = World.Start();
         var phone = w.Phone;
@@ -94,7 +94,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void D4_ChangeUpiPin_OldPinThenNewPin()
+    public void ChangeUpiPin_OldPinThenNewPin()
     {
         using var w = World.Start();
         var phone = w.Phone;
@@ -114,7 +114,7 @@ public class AccountTests
     }
 
     [Fact]
-    public void D6_MyAccounts_SetDefault_InactiveActive_Delink_DeregisterVirtualId()
+    public void MyAccounts_SetDefault_InactiveActive_Delink_DeregisterVirtualId()
     {
         using var w = World.Start();
         LinkedEarlier(w.Server, PriyaSsbiAccount, "priyassbi@examplebank");

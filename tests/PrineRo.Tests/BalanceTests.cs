@@ -1,4 +1,4 @@
-// Balance enquiry (issue 10): the UPI PIN typed on the CL PIN screen reaches the server as a credBlock it decrypts and checks.
+// Balance enquiry: the UPI PIN typed on the CL PIN screen reaches the server as a credBlock it decrypts and checks.
 using Xunit;
 
 namespace PrineRo.Tests;

@@ -1,4 +1,4 @@
-// Beneficiaries (issue 16, G1-G2): Manage Beneficiary lists, deletes and adds payees (by Virtual ID, by account number and IFSC).
+// Beneficiaries: Manage Beneficiary lists, deletes and adds payees (by Virtual ID, by account number and IFSC).
 using Xunit;
 
 namespace PrineRo.Tests;
@@ -6,7 +6,7 @@ namespace PrineRo.Tests;
 public class BeneficiaryTests
 {
     [Fact]
-    public void G1_ManageBeneficiary_ListsThemByTabAndDeletesOne()
+    public void ManageBeneficiary_ListsThemByTabAndDeletesOne()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -27,7 +27,7 @@ public class BeneficiaryTests
     }
 
     [Fact]
-    public void G2_AddBeneficiary_ByVirtualIdAndByAccountNumberAndIfsc()
+    public void AddBeneficiary_ByVirtualIdAndByAccountNumberAndIfsc()
     {
         using var w = World.Start();
         var p = w.Phone;

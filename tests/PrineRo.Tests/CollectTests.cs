@@ -1,4 +1,4 @@
-// Collect (issue 16, C1-C7): requesting money, pending requests and the home badge, approving, declining, blocking and unblocking requesters.
+// Collect: requesting money, pending requests and the home badge, approving, declining, blocking and unblocking requesters.
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -9,7 +9,7 @@ public class CollectTests
     const string Shop = "shop.owner@otherbank", Spammer = "spammer@otherbank";
 
     [Fact]
-    public void C1_CollectMoneyFromVpa_SendsTheRequestAndSavesThePayer()
+    public void CollectMoneyFromVpa_SendsTheRequestAndSavesThePayer()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -35,7 +35,7 @@ public class CollectTests
     }
 
     [Fact]
-    public void C2_CollectMoneyFromSavedBeneficiary_ByTheRegisteredBeneficiaryBoxAndFromTheBeneficiaryList()
+    public void CollectMoneyFromSavedBeneficiary_ByTheRegisteredBeneficiaryBoxAndFromTheBeneficiaryList()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -71,7 +71,7 @@ public class CollectTests
     }
 
     [Fact]
-    public void C3_PendingRequests_ListedWithTheirDetailsAndCountedOnTheHomeBadge()
+    public void PendingRequests_ListedWithTheirDetailsAndCountedOnTheHomeBadge()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -94,7 +94,7 @@ public class CollectTests
     }
 
     [Fact]
-    public void C4_ApproveRequest_WithTheUpiPin_PaysTheRequester()
+    public void ApproveRequest_WithTheUpiPin_PaysTheRequester()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -120,7 +120,7 @@ public class CollectTests
     }
 
     [Fact]
-    public void C5_DeclineRequest_TheRequestIsDeclinedAndNothingMoves()
+    public void DeclineRequest_TheRequestIsDeclinedAndNothingMoves()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -138,7 +138,7 @@ public class CollectTests
     }
 
     [Fact]
-    public void C6_BlockRequester_DeclinesTheRequestAndRefusesTheirNextOnes()
+    public void BlockRequester_DeclinesTheRequestAndRefusesTheirNextOnes()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -154,7 +154,7 @@ public class CollectTests
     }
 
     [Fact]
-    public void C7_UnblockVirtualId_FromTheDrawer_LetsTheRequesterAskAgain()
+    public void UnblockVirtualId_FromTheDrawer_LetsTheRequesterAskAgain()
     {
         using var w = World.Start();
         var p = w.Phone;

@@ -1,4 +1,4 @@
-// Jobs I1-I5 (jobs.md Area I): contact, FAQ and security tips from the login page; help and about from the drawer.
+// Contact, FAQ and security tips from the login page; help and about from the drawer.
 using Xunit;
 
 namespace PrineRo.Tests;

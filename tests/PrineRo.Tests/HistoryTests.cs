@@ -1,4 +1,4 @@
-// History and complaints (issue 16, F1-F5): My Transaction with its tabs and filter button, the receipt PDF, raising a complaint, my complaints.
+// History and complaints: My Transaction with its tabs and filter button, the receipt PDF, raising a complaint, my complaints.
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -21,7 +21,7 @@ public class HistoryTests
     static string Row(string from, string to, string amount) => $"\"{from}\" | \"To\" | \":\" | \"{to}\" | \"Amount\" | \":\" | \"₹ {amount}\"";
 
     [Fact]
-    public void F1_MyTransaction_ShowsAllCreditAndDebitTabs()
+    public void MyTransaction_ShowsAllCreditAndDebitTabs()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -41,7 +41,7 @@ public class HistoryTests
     }
 
     [Fact]
-    public void F2_FilterButton_FiltersTheHistoryByVpaAmountAndDate()
+    public void FilterButton_FiltersTheHistoryByVpaAmountAndDate()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -72,7 +72,7 @@ public class HistoryTests
     }
 
     [Fact]
-    public void F3_Share_WritesTheReceiptPdfAndOpensIt()
+    public void Share_WritesTheReceiptPdfAndOpensIt()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -89,7 +89,7 @@ public class HistoryTests
     }
 
     [Fact]
-    public void F4_AddComplaint_OnAPaymentRegistersItWithTheBank()
+    public void AddComplaint_OnAPaymentRegistersItWithTheBank()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -109,7 +109,7 @@ public class HistoryTests
     }
 
     [Fact]
-    public void F5_Complaint_ListsMyComplaintsWithTheirStatusAndDetails()
+    public void Complaint_ListsMyComplaintsWithTheirStatusAndDetails()
     {
         using var w = World.Start();
         var p = w.Phone;

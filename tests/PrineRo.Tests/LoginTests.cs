@@ -1,4 +1,4 @@
-// Jobs A4-A9 (jobs.md §1.2-1.3): first login, daily PIN login, forgot/change login PIN, security question, logout/exit/resume/timeout.
+// First login, daily PIN login, forgot/change login PIN, security question, logout/exit/resume/timeout.
 using Xunit;
 
 namespace PrineRo.Tests;

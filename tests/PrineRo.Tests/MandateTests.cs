@@ -1,4 +1,4 @@
-// Mandate jobs E1-E9 (issue 15, jobs.md Area E): one-time mandates created, listed, updated, revoked, executed, requested, approved, from a QR
+// One-time mandates created, listed, updated, revoked, executed, requested, approved, from a QR
 // picture, complained about; Priya (payer) and Rahul (payee) as World gives them, other customers through the server's side channels.
 using System.Text.Json.Nodes;
 using Xunit;
@@ -10,7 +10,7 @@ public class MandateTests
     const string PriyaAccount = "50100055556666", RahulAccount = "50100012345671";
 
     [Fact]
-    public void E1_CreateOneTimeMandate_EndsOnDetailsWithUmn_ServerHoldsActiveMandate()
+    public void CreateOneTimeMandate_EndsOnDetailsWithUmn_ServerHoldsActiveMandate()
     {
         using var w = World.Start();
         var s = CreateMandate(w.Phone, World.RahulVpa, "500", "Gym fee", 10);
@@ -24,7 +24,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E2_MyMandates_TabsAndDetails_QrSavedAsImageAndPdfAndShared()
+    public void MyMandates_TabsAndDetails_QrSavedAsImageAndPdfAndShared()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -63,7 +63,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E3_UpdateMandate_NewAmountAndEndDate_WithUpiPin()
+    public void UpdateMandate_NewAmountAndEndDate_WithUpiPin()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -84,7 +84,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E4_RevokeMandate_PayerWithUpiPin_PayeeWithout()
+    public void RevokeMandate_PayerWithUpiPin_PayeeWithout()
     {
         using var w = World.Start(rahul: true);
         var p = w.Phone;
@@ -120,7 +120,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E5_PayeeAcceptsPendingMandate_MoneyMoves_MandateExecuted()
+    public void PayeeAcceptsPendingMandate_MoneyMoves_MandateExecuted()
     {
         using var w = World.Start(rahul: true);
         CreateMandate(w.Phone, World.RahulVpa, "500", "Gym fee", 10);
@@ -140,7 +140,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E6_RequestsReceived_ApproveWithUpiPin_Decline_Block()
+    public void RequestsReceived_ApproveWithUpiPin_Decline_Block()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -185,7 +185,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E7_PayeeRequestsMandate_PayerSeesItUnderRequestsReceived()
+    public void PayeeRequestsMandate_PayerSeesItUnderRequestsReceived()
     {
         using var w = World.Start(rahul: true);
         var r = w.Rahul;
@@ -212,7 +212,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E8_MandateFromQrPicture_CreateQrOpensCreatePage_UmnQrExecutes_PayQrStillPays()
+    public void MandateFromQrPicture_CreateQrOpensCreatePage_UmnQrExecutes_PayQrStillPays()
     {
         using var w = World.Start(rahul: true);
         var p = w.Phone;
@@ -252,7 +252,7 @@ public class MandateTests
     }
 
     [Fact]
-    public void E9_MandateComplaint_PrefilledFromMandate_RegisteredOnServer()
+    public void MandateComplaint_PrefilledFromMandate_RegisteredOnServer()
     {
         using var w = World.Start();
         var p = w.Phone;
@@ -349,7 +349,7 @@ public class MandateTests
 
     static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
 
-    /// <summary>E1 from the home page: Mandate, Create New, payee, account, amount, To date, remark, Next, Confirm, UPI PIN; ends on the details.</summary>
+    /// <summary>Creates a mandate from the home page: Mandate, Create New, payee, account, amount, To date, remark, Next, Confirm, UPI PIN; ends on the details.</summary>
     static string CreateMandate(Phone p, string payee, string amount, string remark, int days)
     {
         p.Tap("Mandate");

@@ -1,4 +1,4 @@
-// Jobs A1-A3 (jobs.md §1.1-1.2): first launch, device binding by SMS, registration - driven on the phone against a fresh bank server.
+// First launch, device binding by SMS, registration - driven on the phone against a fresh bank server.
 using Xunit;
 
 namespace PrineRo.Tests;

@@ -1,4 +1,4 @@
-// Pay jobs (issue 14): Priya pays Rahul by VPA, by account number + IFSC, saves him as a beneficiary and pays the saved beneficiary,
+// Priya pays Rahul by VPA, by account number + IFSC, saves him as a beneficiary and pays the saved beneficiary,
 // scans a QR picture, and pays for another app that opened a upi://pay link; then the checks the pay pages make.
 using System.Text.Json.Nodes;
 using Xunit;
@@ -44,7 +44,7 @@ public class PayTests
         using var w = World.Start();
         var (server, phone) = (w.Server, w.Phone);
 
-        // B1: Send Money to Rahul's VPA; his name comes from the bank
+        // Send Money to Rahul's VPA; his name comes from the bank
         phone.Tap("Send Money");
         phone.WaitFor(Settled, 30, "the payees");
         phone.Type("virtualadd", World.RahulVpa);
@@ -60,7 +60,7 @@ public class PayTests
         Assert.Equal(("SUCCESS", World.PriyaVpa, World.RahulVpa, 250m, "Dinner"),
             ((string)paid["Status"], (string)paid["PayerVpa"], (string)paid["PayeeVpa"], (decimal)paid["Amount"], (string)paid["Note"]));
 
-        // B3: Save Beneficiary; an empty name is refused, then the corrected name is saved
+        // Save Beneficiary; an empty name is refused, then the corrected name is saved
         phone.Tap("savebenevpa");
         phone.Tap("CloseButton").Shows("Please Enter Name", "CloseButton Button \"OK\" [disabled]");
         phone.Type("InputEntry", "Rahul");
@@ -72,7 +72,7 @@ public class PayTests
         Assert.NotNull(saved);
         Assert.Equal((0, World.RahulVpa), ((int)saved["TransactionType"], (string)saved["FavoriteVirtualAddress"]));
 
-        // B4: Manage Beneficiary -> Rahul -> Send Money; the amount goes into the amount field, not into the disabled VPA
+        // Manage Beneficiary -> Rahul -> Send Money; the amount goes into the amount field, not into the disabled VPA
         phone.Tap("Manage Beneficiary");
         phone.WaitFor(s => Settled(s) && s.Contains("\"Rahul\""), 30, "the saved beneficiary");
         phone.Tap("Rahul");
@@ -118,7 +118,7 @@ public class PayTests
         using var w = World.Start();
         var (server, phone) = (w.Server, w.Phone);
 
-        // B2: Send Money, tab "Account No"
+        // Send Money, tab "Account No"
         phone.Tap("Send Money");
         phone.WaitFor(Settled, 30, "the payees");
         phone.Tap("Account No");
@@ -135,7 +135,7 @@ public class PayTests
         Assert.Equal(("SUCCESS", $"{RahulAccount}@{RahulIfsc}.ifsc.alberix", RahulAccount, 150m),
             ((string)paid["Status"], (string)paid["PayeeVpa"], (string)paid["PayeeAccount"], (decimal)paid["Amount"]));
 
-        // B3 for an account payee
+        // Save Beneficiary for an account payee
         phone.Tap("savebeneacc");
         phone.Type("InputEntry", "Rahul Savings");
         phone.Tap("CloseButton");
@@ -145,7 +145,7 @@ public class PayTests
         Assert.NotNull(saved);
         Assert.Equal((1, RahulAccount, RahulIfsc), ((int)saved["TransactionType"], (string)saved["AccountNumber"], (string)saved["Ifsc"]));
 
-        // B4 for an account beneficiary (its note is required)
+        // Manage Beneficiary -> Send Money for an account beneficiary (its note is required)
         phone.Tap("Manage Beneficiary");
         phone.WaitFor(Settled, 30, "the beneficiaries");
         phone.Tap("Account No");

@@ -1,4 +1,4 @@
-// Jobs A6-A9 paths the login tests leave out: forgot PIN from AlreadyRegistered, ChangeMPIN's own rules, session timeout, resume after the CL PIN screen.
+// PIN and session paths the login tests leave out: forgot PIN from AlreadyRegistered, ChangeMPIN's own rules, session timeout, resume after the CL PIN screen.
 using Xunit;
 
 namespace PrineRo.Tests;

@@ -1,4 +1,4 @@
-// Jobs H1-H5 (jobs.md Area H): profile, profile picture, my QR code, QR with amount, home dashboard; then the pages' input rules.
+// Profile, profile picture, my QR code, QR with amount, home dashboard; then the pages' input rules.
 using System.Text.Json.Nodes;
 using Xunit;
 
