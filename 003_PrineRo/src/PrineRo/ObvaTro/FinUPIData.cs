@@ -60,7 +60,4 @@ namespace PrineRo.ObvaTro
         public static DateTime setOlderDate;
         public static bool IsAppRegister, IsDual, IsForgotPIN, isQrCodeFilter, smsDeliverd, firsttimelogin, gallerychecker;
     }
-
-    // The same settings under the name MainUtility uses.
-    public class MitaNor : FinUPIData { }
 }

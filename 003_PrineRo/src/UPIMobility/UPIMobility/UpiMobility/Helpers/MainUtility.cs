@@ -166,7 +166,7 @@ namespace PrineRo.Helpers
 
         public static string GenerateUUID()
         {
-            string isoCode = ObvaTro.MitaNor.BankShortName + System.Guid.NewGuid().ToString().Replace("-", "").Substring(0, 14);
+            string isoCode = ObvaTro.FinUPIData.BankShortName + System.Guid.NewGuid().ToString().Replace("-", "").Substring(0, 14);
             isoCode = isoCode.Substring(0,17);
             string dtstampSred = System.DateTime.Now.ToString("yyyyMMddHHmmssffff");
             string strCode = isoCode + dtstampSred;
@@ -282,13 +282,13 @@ namespace PrineRo.Helpers
         {
             var remark = new DataService.LibcredAllowedmain();
             var obj2 = new List<DataService.LibCredAllowed>();
-            if (libcalltype == ObvaTro.MitaNor.BALCALL)
+            if (libcalltype == ObvaTro.FinUPIData.BALCALL)
             {
                 var mpinVal = credValue.LastOrDefault(x => x.subType == "MPIN");
                 obj2.Add(new DataService.LibCredAllowed { dLength = mpinVal.dLength, dType = "NUM", subtype = mpinVal.subType, type = mpinVal.type });
                 remark.CredAllowed = obj2;
             }
-            else if (libcalltype == ObvaTro.MitaNor.CHANGEPIN)
+            else if (libcalltype == ObvaTro.FinUPIData.CHANGEPIN)
             {
                 var mpinVal = credValue.LastOrDefault(x => x.subType == "MPIN");
                 obj2.Add(new DataService.LibCredAllowed { dLength = mpinVal.dLength, dType = "NUM", subtype = mpinVal.subType, type = mpinVal.type });
@@ -296,19 +296,19 @@ namespace PrineRo.Helpers
                 obj2.Add(new DataService.LibCredAllowed { dLength = newpin.dLength, dType = "NUM", subtype = "NMPIN", type = newpin.type });
                 remark.CredAllowed = obj2;
             }
-            else if (libcalltype == ObvaTro.MitaNor.MOBREG || libcalltype == ObvaTro.MitaNor.GENUPI)
+            else if (libcalltype == ObvaTro.FinUPIData.MOBREG || libcalltype == ObvaTro.FinUPIData.GENUPI)
             {
                 string AccNum_Selected = _payInfo.accNum;
                 string RegFormat="";
-                if (ObvaTro.MitaNor.ModuleTypeData == "GeneratePinData")
+                if (ObvaTro.FinUPIData.ModuleTypeData == "GeneratePinData")
                 {
                     RegFormat = (ViewModel.DBAccountDetails.bddatamain_withalt
                                      .Where(x => x.MaskedAccountNumber == AccNum_Selected
                                 ).Select(x => x.MobRegFormat).FirstOrDefault());
                 }
-                else if (ObvaTro.MitaNor.ModuleTypeData == "AddBank")
+                else if (ObvaTro.FinUPIData.ModuleTypeData == "AddBank")
                 {
-                    RegFormat = ObvaTro.MitaNor.RegFormat;
+                    RegFormat = ObvaTro.FinUPIData.RegFormat;
                 }
                 switch (RegFormat.ToString())
                 {
@@ -655,7 +655,7 @@ namespace PrineRo.Helpers
         public static string PrepareUrlWithToken(string mainurl, string checksum)
         {
             string str = string.Empty;
-            if (!ObvaTro.MitaNor.IsTokenAuthEnable)
+            if (!ObvaTro.FinUPIData.IsTokenAuthEnable)
             {
                 str = mainurl;
             }
@@ -704,7 +704,7 @@ namespace PrineRo.Helpers
         {
             var responsetxt = string.Empty;
 				
-            if (!ObvaTro.MitaNor.IsEncryptionEnable)
+            if (!ObvaTro.FinUPIData.IsEncryptionEnable)
             {
                 responsetxt = request;
             }
