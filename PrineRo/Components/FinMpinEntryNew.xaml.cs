@@ -291,7 +291,7 @@ namespace PrineRo.Components
             {
                 ErrorLine.IsVisible = false;
                 ValidationLine.BackgroundColor = Color.Transparent;
-                IsValid = true;
+                IsValid = !IsMandatory;
             }
 
 

@@ -153,7 +153,7 @@ propertyChanged: OnIsFocusChanged);
             {
                 ErrorLine.IsVisible = false;
                 ValidationLine.BackgroundColor = Color.Transparent;
-                IsValid = true;
+                IsValid = !IsMandatory;
             }
         }
         public string FinLabelText

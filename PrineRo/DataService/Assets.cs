@@ -9,7 +9,7 @@ namespace PrineRo.DataService
         public static string XmlPayload { get; set; }
         public static string Balancedata { get; set; }
 
-        public static string ServiceURL = "http://203.0.113.87/TBGPRS/WebService1.asmx";
+        public static string ServiceURL = "https://203.0.113.87/TBGPRS/WebService1.asmx";
         public static string SessionKeyVersion = "A_4.0";
 
         public const string SharedPreferences_Name = "Pellaren";

@@ -42,6 +42,12 @@ public class BeneficiaryTests
         p.Tap("Manage Beneficiary");
         p.WaitFor(s => s.Contains("virtualidlist ListView 1 rows") && !s.Contains("-- loading"), 30, "the beneficiaries");
         p.Tap("Account No").Shows("\"Rahul Current\" | \"Account No :\" | \"50100098765432\" | \"IFSC:\" | \"EXBK0000101\"");
+        p.Tap("virtualidlist[0]");
+        p.Reply("Example Bank UPI", "Send Money");
+        p.WaitForPage("FavBenSendMoney");
+        p.Back();
+        p.WaitFor(s => Phone.Page(s) == "BeneFiciaryDetailList" && !s.Contains("-- loading"), 30, "the list again")
+            .Shows("\"Rahul Current\" | \"Account No :\" | \"50100098765432\"");
 
         var f = w.Server.Favorites();
         Assert.Equal(new[] { ("Rahul Verma", 0, World.RahulVpa, "NA", "NA"), ("Rahul Current", 1, "NA", "50100098765432", "EXBK0000101") },

@@ -206,11 +206,11 @@ namespace PrineRo.Views.MasterPages
                 }
          
 
-
+                var restored = flag == "2" && type != 0;
                 if (flag == "2" && type == 1)
                 {
 
-                    virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == type);
+                    virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == type).ToList();
 
 
                     vpaBV.IsVisible = false;
@@ -222,7 +222,7 @@ namespace PrineRo.Views.MasterPages
                 }
                 else if (flag == "2" && type == 2)
                 {
-                    virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == type);
+                    virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == type).ToList();
 
                     vpaBV.IsVisible = false;
                     virtualidlist.IsVisible = true;
@@ -232,7 +232,7 @@ namespace PrineRo.Views.MasterPages
                 }
                 else if (flag == "2" && type == 3)
                 {
-                    virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == type);
+                    virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == type).ToList();
 
                     vpaBV.IsVisible = false;
                     virtualidlist.IsVisible = true;
@@ -243,7 +243,8 @@ namespace PrineRo.Views.MasterPages
                 UserDialogs.Instance.HideLoading();
                 BindingContext = _benfdModel.allbenrfListsource.Where(x=>x.TransactionType ==0);
 
-                virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == 0);
+                if (!restored)
+                    virtualidlist.ItemsSource = _benfdModel.allbenrfListsource.Where(x => x.TransactionType == 0);
             }
             catch (Exception ex)
             {

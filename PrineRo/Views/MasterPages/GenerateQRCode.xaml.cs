@@ -45,8 +45,8 @@ namespace PrineRo.Views.MasterPages
 					remarkId.FinErrorText = "Please Enter Remark ID";
 				} else {
 					string _upiAmount = Helpers.MainUtility.PrepareAmount (amountId.FinEntryText);
-					DataService.DBAccountResponse _accountResponse = null;
-					string _name = _accountResponse?.name;
+					var _account = _bdModel.getAccountdetails (_virtulId);
+					string _name = _account?.CustomerName;
 					string _uuid = Helpers.MainUtility.GenerateUUID ();
 					string _completeString =  "upi://pay?pa="+_virtulId+"&pn="+_name+"&mc=000&tid="+_uuid+"&tn="+remarkId.FinEntryText+"&am="+_upiAmount+"&cu=INR&refUrl="+ObvaTro.FinUPIData.BankBasicURL;
 					try {
